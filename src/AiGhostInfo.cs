@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+using UnityEngine;
+
+	public class AiGhostInfo : MonoBehaviour
+	{
+		public TextAsset[] ghostTextAsset;
+		public GhostInfo[] ghosts;
+	}

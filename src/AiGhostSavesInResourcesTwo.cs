@@ -1,0 +1,9 @@
+using UnityEngine;
+
+	public class AiGhostSavesInResourcesTwo : MonoBehaviour
+	{
+		public string nameOfAiPlayer; 
+		public string carDetails;
+		public TextAsset posAndRots;
+		public string buttonInput;
+	}

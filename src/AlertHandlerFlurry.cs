@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class AlertHandlerFlurry : IAlertHandler
+{
+
+
+    #region IAlertHandler implementation
+    public void HandleAlert (AlertDefinition definition)
+    {
+        Alerts.CloseAlert (definition,string.Empty);
+        RemoteActionManager.HandleRemoteAction (new RemoteAction(){type=definition.type});
+    }
+    #endregion
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class AlertHandlerSponsorPay : IAlertHandler
+{
+    
+    #region IAlertHandler implementation
+    public void HandleAlert (AlertDefinition definition)
+    {
+        Alerts.CloseAlert (definition,string.Empty);
+        RemoteActionManager.HandleRemoteAction (new RemoteAction(){type=definition.type});
+    }
+    #endregion
+}

@@ -1,0 +1,95 @@
+using UnityEngine;
+
+public class AnimateUpgradeBtnWhenCanAfford : MonoBehaviour {
+	
+	public bool test;
+	public enum UpgradeType{ENGINE, BODYKIT, BOOST, AIRBRAKES};
+	public UpgradeType myUpgradeType;
+	private bool upgradesRemaining;
+	private Vector3 startingScale;
+	
+	public Renderer availableTextMeshRenderer;
+	
+	public float flashInterval;
+	
+	public FlashRendererAnimation flashRendererAnimation;
+	
+	public UpgradeCosts upgradeCosts;
+	
+	void Start () {
+		startingScale = transform.localScale;
+	}
+	
+	void OnEnable(){
+		CarSelectGuiManager.openedUpgradeScreenEvent +=new CarSelectGuiManager.OpenedUpgradeScreen(OpenedUpgradeScreen);
+		CarSelectGuiManager.upgradeBtnPressedEvent +=new CarSelectGuiManager.UpgradeBtnPressed(UpgradeBtnPressed);
+	}
+	
+	void OnDisable(){
+		CarSelectGuiManager.openedUpgradeScreenEvent -=new CarSelectGuiManager.OpenedUpgradeScreen(OpenedUpgradeScreen);
+		CarSelectGuiManager.upgradeBtnPressedEvent -=new CarSelectGuiManager.UpgradeBtnPressed(UpgradeBtnPressed);
+	}
+	
+	void OpenedUpgradeScreen(){
+		SetState(CheckIfUserCanAffordUpgrade(), true);
+	}
+	
+	void UpgradeBtnPressed(){
+		SetState(CheckIfUserCanAffordUpgrade(), false);
+	}
+	
+	bool CheckIfUserCanAffordUpgrade(){
+		int coinsUserHas = CoinsManager.instance.playersTotal;
+		int costOfNextUpgrade = FindCostOfNextUpgradeOnThisCar_int(myUpgradeType, StaticCarStats.instance.carSelectedPP());
+		
+		return (upgradesRemaining && (coinsUserHas >= costOfNextUpgrade));
+	}
+		
+	int FindCostOfNextUpgradeOnThisCar_int(UpgradeType type ,int carSelected){
+		upgradesRemaining = true;
+		int nextUpgradeCost = 0;
+		string currentLvl = string.Empty;
+		int[,] upgradeCostsArray = upgradeCosts.engineCosts;
+		
+		if(type == UpgradeType.ENGINE){
+			currentLvl = PlayerPrefsStrings.EngineUpgradeOnCar[carSelected];
+			upgradeCostsArray = upgradeCosts.engineCosts;
+		}
+		if(type == UpgradeType.BODYKIT){
+			currentLvl = PlayerPrefsStrings.BodyKitUpgradeOnCar[carSelected];
+			upgradeCostsArray = upgradeCosts.bodykitCosts;
+		}
+		if(type == UpgradeType.BOOST){
+			currentLvl = PlayerPrefsStrings.BoostUpgradeOnCar[carSelected];
+			upgradeCostsArray = upgradeCosts.boostCosts;
+		}
+		if(type == UpgradeType.AIRBRAKES){
+			currentLvl = PlayerPrefsStrings.BrakesUpgradeOnCar[carSelected];
+			upgradeCostsArray = upgradeCosts.brakesCosts;
+		}
+		
+		int currentLvlForType = PlayerPrefs.GetInt(currentLvl);
+		if(currentLvlForType < 4){
+			nextUpgradeCost = upgradeCostsArray[carSelected, currentLvlForType];
+			
+			if(type == UpgradeType.AIRBRAKES && carSelected <= 2){
+				upgradesRemaining = false;
+			}
+		}
+		else{
+			upgradesRemaining = false;
+		}
+		
+		return nextUpgradeCost;
+	}
+	
+	void SetState(bool canAffordItem, bool doFlash){
+		flashRendererAnimation.StopAllCoroutines();
+		availableTextMeshRenderer.enabled = canAffordItem;
+		
+		if(canAffordItem && doFlash){
+			flashRendererAnimation.Flash(flashInterval, true);
+		}
+	}
+	
+}

@@ -1,0 +1,24 @@
+/*
+ * Keeps a shadow 8.246965 units above its parent each frame, facing straight down, with its up
+ * direction taken from the parent's forward.
+ */
+using UnityEngine;
+
+public class BlobShadowController2 : MonoBehaviour
+{
+	private Transform mTranform;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		mTranform = transform;
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{		
+		mTranform.position = mTranform.parent.position + Vector3.up * 8.246965f;
+		
+		mTranform.rotation = Quaternion.LookRotation(-Vector3.up, mTranform.parent.forward);		
+	}
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class ChangeAlphaOfButtonSprites : ChangeAlphaOfGeekSprites {
+
+	InputElement button;
+
+	protected override void Awake()
+	{
+		base.Awake();
+		button = gameObject.GetComponent<InputElement>();
+	}
+
+	void OnEnable() 
+	{
+		if(button)
+		{
+			button.inputAction += Button;
+		}
+	}
+
+	void OnDisable() 
+	{
+		if(button)
+		{
+			button.inputAction -= Button;
+		}
+	}
+
+	private void Button(InputElement element, InputElement.InputAction action, IInput input)
+	{
+		if (action == InputElement.InputAction.DOWN)
+		{
+			foreach(GeekSprite gs in geekSpritesToChangeAlpha)
+			{
+				ChangeVisualState(State.ACTIVE);
+			}
+		}
+		else if (action == InputElement.InputAction.UP || action == InputElement.InputAction.OUT)
+		{
+			foreach(GeekSprite gs in geekSpritesToChangeAlpha)
+			{
+				ChangeVisualState(State.INACTIVE);
+			}
+		}
+		else if(action == InputElement.InputAction.CANCELLED)
+		{
+			foreach(GeekSprite gs in geekSpritesToChangeAlpha)
+			{
+				ChangeVisualState(State.INACTIVE);
+			}
+		}
+	}
+}

@@ -1,0 +1,12 @@
+/*
+ * Logs a console message when its object is destroyed.
+ */
+using UnityEngine;
+
+public class DebugDestroyedRoute : MonoBehaviour {
+	
+	
+	void OnDestroy(){
+		print("Script was destroyed");
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class FacebookInviteLabel : MonoBehaviour
+{
+    public FacebookWrapper.Friend friend;
+
+    public tk2dTextMesh username;
+
+    public GeekSprite rankIcon;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MoveScrollBarAlong : MonoBehaviour
+{
+    public Transform scrollAreaT;
+
+    void Awake()
+    {
+    }
+	
+}

@@ -1,0 +1,77 @@
+using UnityEngine;
+
+public class RecordPositionAndRotationForDallenex : MonoBehaviour
+{
+	public bool performRecording;
+	
+	public bool printOneRecording;
+	public bool printEachRecording;
+	public int numberOfFramesBetweenRecording = 4;
+
+	private int recordThisFrame;
+	private Transform transformToRecord;
+	
+	public string recordingString;
+	
+	public CarScriptReferences carScriptReferences;
+	public TrackWindow trackWindow;
+	
+	void Awake()
+	{
+		trackWindow = WindowManager.defaultManager.getWindowOfType<TrackWindow>();
+		carScriptReferences = trackWindow.playerCarScriptRefs;
+
+		performRecording = true;
+	}
+	
+	void Start()
+	{
+	}
+
+	void OnEnable() {
+		Timer.instance.raceFinished += SavePosAndRotUponRaceFinish;
+	}
+	
+	void OnDisable() {
+		Timer.instance.raceFinished -= SavePosAndRotUponRaceFinish;
+	}
+
+	void FixedUpdate()
+	{
+		if (transformToRecord == null) {
+			transformToRecord = carScriptReferences.carTransform;
+		}
+
+		if (performRecording && transformToRecord != null)
+		{
+		
+			recordThisFrame--;
+			if (recordThisFrame <= 0)
+			{
+				recordThisFrame = numberOfFramesBetweenRecording;
+				AppendRecording(transformToRecord.position, transformToRecord.rotation.eulerAngles);
+					if (printEachRecording) print(recordingString);
+					if (printOneRecording) printOneRecording = false;
+			}
+			
+			
+		}
+	}
+	
+	void AppendRecording(Vector3 pos, Vector3 rot){
+			recordingString += "" + pos.y.ToString("f2") + "," + pos.z.ToString("f2") + "," + rot.x.ToString("f2") + ";";
+	}
+	
+	void SavePosAndRotUponRaceFinish(float time, bool gotToFinishLine) {
+		int typeOfCar = PlayerPrefs.GetInt(PlayerPrefsStrings.CarSelected);
+		string carDataString =   string.Empty + typeOfCar + "_" + 
+						PlayerPrefs.GetInt(PlayerPrefsStrings.EngineUpgradeOnCar[typeOfCar]) + "_" + 
+						PlayerPrefs.GetInt(PlayerPrefsStrings.BodyKitUpgradeOnCar[typeOfCar]) + "_" + 
+						PlayerPrefs.GetInt(PlayerPrefsStrings.BoostUpgradeOnCar[typeOfCar]) + "_" + 
+						PlayerPrefs.GetInt(PlayerPrefsStrings.BrakesUpgradeOnCar[typeOfCar]);
+
+		DallenexSaveEverything.instance.RecordPosAndRot(recordingString);
+		DallenexSaveEverything.instance.RecordCarDetails(carDataString);
+		DallenexSaveEverything.instance.RecordColour(PlayerPrefs.GetInt(PlayerPrefsStrings.ColourOnCar[typeOfCar]).ToString());
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SoundControllerJH : MonoBehaviour {
+
+	public AudioClip engineThrottle;
+	private AudioSource engineThrottleSource;
+	
+	public CarScriptReferences carScriptReferences;
+}

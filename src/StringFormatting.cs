@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+public static class StringFormatting
+{
+  public static string FormatTimeInSecondsShort(float duration)
+	{
+		string timeString = NiceFormatShortMilliseconds(TimeSpan.FromSeconds(duration));
+		return timeString;
+	}
+	
+	public static string FormatTimeInSecondsLong(float duration)
+	{
+		string timeString = NiceFormatLongMilliseconds(TimeSpan.FromSeconds(duration));
+		return timeString;
+	}
+	
+	public static string NiceFormatShortMilliseconds(TimeSpan t)
+	{
+   		return string.Format("{0:D1}:{1:D2}.{2}", t.Minutes, t.Seconds, Mathf.Floor(t.Milliseconds/100.0f).ToString());
+	}
+	
+	public static string NiceFormatLongMilliseconds(TimeSpan t)
+	{
+		string extraZero = string.Empty;
+		if(t.Milliseconds < 100)
+		{
+			extraZero = "0";
+		}
+			
+		return string.Format("{0:D1}:{1:D2}.{2}{3}", t.Minutes, t.Seconds, extraZero, Mathf.Floor(t.Milliseconds).ToString());
+	}
+	
+}
