@@ -10,12 +10,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Jumpcar.Remote;
 using System.Linq;
 using System.Linq.Expressions;
-using Ionic.Zlib;
-using JsonFx.Serialization;
-using JsonFxExtension;
 
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class AppleStoreReceipt
+public class AppleStoreReceipt : IJSONEntity, IJSONEncodable
 {
 	public int quantity;
 	public string product_id;

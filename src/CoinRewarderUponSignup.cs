@@ -17,7 +17,7 @@ public class CoinRewarderUponSignup : MonoBehaviour {
 
 	void HandleLoginStateChange (DallenexClientAPI.LoginChangeState change, User user)
 	{
-		if(change == DallenexClientAPI.LoginChangeState.LOGIN)
+		if(change == DallenexClientAPI.LoginChangeState.LOGGED_IN)
 		{
 			DallenexPersuaderPopup dallenexPersuaderPopup = WindowManager.defaultManager.getWindowOfType<DallenexPersuaderPopup>();
 			if(dallenexPersuaderPopup != null && !dallenexPersuaderPopup.comingFromTrackSelectSoShowPlayAsGuestButton)

@@ -203,7 +203,7 @@ public class CoinsAndLevelGuiManager : MonoBehaviour
     
     private void OnDallenexUserLoginStateChange(ZenroRa.DallenexClientAPI.LoginChangeState change, ZenroRa.User user)
     {
-        if(change == ZenroRa.DallenexClientAPI.LoginChangeState.LoggedIn) {
+        if(change == ZenroRa.DallenexClientAPI.LoginChangeState.LOGGED_IN) {
             SetDallenexText();
         }
     }

@@ -33,7 +33,7 @@ public class CoinsAndLevelWindow : Window
 
     void HandleLoginStateChange(DallenexClientAPI.LoginChangeState change, User user)
     {
-        if (change == DallenexClientAPI.LoginChangeState.LOGIN)
+        if (change == DallenexClientAPI.LoginChangeState.LOGGED_IN)
         {
             OpenDallenexLoginPage.ChangeDallenexOverlayState(false);
             

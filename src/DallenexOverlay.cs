@@ -286,7 +286,10 @@ public class DallenexOverlay : MonoBehaviour {
     }
 
     private void UpdateLayers() {
-        
+        int layer = LayerMask.NameToLayer(LAYER_NAME), scrollLayer = LayerMask.NameToLayer(SCROLL_LAYER_NAME);
+        foreach (Transform child in GetComponentsInChildren<Transform>(true)) {
+            if (child.gameObject.layer != scrollLayer) child.gameObject.layer = layer;
+        }
     }
 
     public static CameraInputHandler mainCamera {

@@ -37,7 +37,7 @@ public class DallenexOverlayForgottenPasswordView : BaseDallenexView {
                         return;
                     }
 
-                    if (state.result == ZenroRa.RequestState.ResultType.ERROR) {
+                    if (state.result == ZenroRa.RequestState.Result.ERROR) {
 
                         DallenexOverlay.ShowAlert(state.error.description);
 

@@ -47,7 +47,7 @@ public class DallenexOverlayLoginView : BaseDallenexView {
                         return;
                     }
 
-                    if(state.result == ZenroRa.RequestState.ResultType.ERROR) {
+                    if(state.result == ZenroRa.RequestState.Result.ERROR) {
 
                         DallenexOverlay.ShowAlert(state.error.description);
                     

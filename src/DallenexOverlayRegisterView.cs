@@ -86,7 +86,7 @@ public class DallenexOverlayRegisterView : BaseDallenexView
                                                                return;
                                                            }
 
-                                                           if (state.result == RequestResult.Failed)
+                                                           if (state.result == RequestState.Result.ERROR)
                                                            {
                                                                DallenexOverlay.ShowAlert(state.error.description);
                                                                return;

@@ -73,7 +73,7 @@ public class DallenexOverlayWelcomeView : BaseDallenexView
             overlay.ShowLoader("Creating account..");
             client.HandleRequest<RegisterRequest, RegisterRequestResult>(new RegisterRequest(), delegate(RegisterRequest request, RegisterRequestResult result, RequestState state)
                 {
-                    if (state.result == RequestResult.Failed)
+                    if (state.result == RequestState.Result.ERROR)
                     {
                         DallenexOverlay.ShowAlert("Account creation failed..");
                     }

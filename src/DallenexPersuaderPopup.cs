@@ -37,7 +37,7 @@ public class DallenexPersuaderPopup : CorePopupCreator
 
     void HandleLoginStateChange(ZenroRa.DallenexClientAPI.LoginChangeState change, ZenroRa.User user)
     {
-        if (change == ZenroRa.DallenexClientAPI.LoginChangeState.LOGIN)
+        if (change == ZenroRa.DallenexClientAPI.LoginChangeState.LOGGED_IN)
         {
             HidePopup();
         }

@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using ZenroRa;
-using GameSFS;
 
 public class GameOverWindow : WindowJH
 {

@@ -19,7 +19,7 @@ public class HelperPopupWindow : CorePopupCreator {
 			titleTextString = "";
 			bodyTextString = "You now have enough to\nbuy your next car!\n\nClick on Vulcan then\nclick buy!";
 		
-		} else if(helperType == HelperPopupManager.HelperType.NITRO_KEY) {
+		} else if(helperType == HelperPopupManager.HelperType.FIRST_UPGRADE) {
 			titleTextString = "";
 			bodyTextString = "You now have enough to\nupgrade your Bodykit!\n\nClick the Bodykit button\nthen click buy!";
 		

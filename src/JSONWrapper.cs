@@ -235,11 +235,25 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity{
 	}
 	
 
-	public bool Get<T>(string name, ref T target) where T:IJSONEntity{
+	public bool Get<T>(string name, ref T target){
 		JSONWrapper encoded = null;
-		if(Get(name, ref encoded)){
-			target.PopulateFromJSON(encoded);
-			return true;
+		if(typeof(IJSONEntity).IsAssignableFrom(typeof(T))){
+			if(Get(name, ref encoded)){
+				if(target == null) target = (T)Activator.CreateInstance(typeof(T), true);
+				((IJSONEntity)target).PopulateFromJSON(encoded);
+				return true;
+			}
+		}else if(typeof(T) == typeof(string)){
+			string text = null;
+			if(Get(name, ref text)){
+				target = (T)(object)text;
+				return true;
+			}
+		}else if(IsValid() && data.Contains(name) && data[name] != null){
+			try{
+				target = (T)Convert.ChangeType(data[name].ToString(), typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+				return true;
+			}catch(FormatException){}
 		}
 		return false;
 	}

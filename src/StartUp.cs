@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
+using ZenroRa;
 
 public class Startup : StaticScript
 {
@@ -74,6 +75,8 @@ public class Startup : StaticScript
 		if (GameObject.Find("ButtonAndSlideOutSfxGoReferences") != null) ButtonAndSlideOutSfx.slideOutSoundStatic = GameObject.Find("ButtonAndSlideOutSfxGoReferences").GetComponent<ButtonAndSlideOutSfxGoReferences>().slideOutSound;
 		
 		JumpCarRemoteActionHandler remote = new GameObject {name = "JumpCarRemoteActionHandler"}.AddComponent<JumpCarRemoteActionHandler>();
+
+		Notifications.instance.Init(); // push registration: GCMNotifications registers in its Start
 
 		DallenexClientAPI.Init(GameSettings.instance.buildSettings.dallenex.projectId, 18, "DALLENEX_SECRET_PLACEHOLDER");
 		

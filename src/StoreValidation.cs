@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Fabric;
 using System;
 
 public class StoreValidation <T> : MonoBehaviour where T : StorePurchase, new() {

@@ -22,13 +22,7 @@ public static class StringFormatting
 	
 	public static string NiceFormatLongMilliseconds(TimeSpan t)
 	{
-		string extraZero = string.Empty;
-		if(t.Milliseconds < 100)
-		{
-			extraZero = "0";
-		}
-			
-		return string.Format("{0:D1}:{1:D2}.{2}{3}", t.Minutes, t.Seconds, extraZero, Mathf.Floor(t.Milliseconds).ToString());
+		return string.Format("{0:D1}:{1:D2}.{2:D3}", t.Minutes, t.Seconds, t.Milliseconds);
 	}
 	
 }

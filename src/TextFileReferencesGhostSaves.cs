@@ -197,8 +197,8 @@ public class OpponentGhostData {
 		{
 			string[] _cars = _carDetails.Split('_');
 			carNumber = int.Parse(_cars[0]);
-			bodyKitUpgradeNumber = int.Parse(_cars[1]);
-			engineUpgradeNumber = int.Parse(_cars[2]);
+			bodyKitUpgradeNumber = int.Parse(_cars[2]);
+			engineUpgradeNumber = int.Parse(_cars[1]);
 			boostNumber = int.Parse(_cars[3]);
 			brakesNumber = int.Parse(_cars[4]);
 		}

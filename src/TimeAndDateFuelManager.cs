@@ -63,7 +63,7 @@ public class TimeAndDateFuelManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Reads the saved close time, or uses now when none is saved, so a first run gets zero fuel.
-	/// It then divides the Seconds part of the elapsed span: with 25 and a 10-second interval, 2
+	/// It then divides the whole elapsed span in seconds: with 25 and a 10-second interval, 2
 	/// fuel are added and 5 seconds go into remainderOfSeconds.
 	/// </summary>
 	void OnNewSessionAction () {
@@ -82,8 +82,8 @@ public class TimeAndDateFuelManager : MonoBehaviour {
 			"      lastTimeAppWasClosed_DateTime = " + lastTimeAppWasClosed_DateTime +
 			"      Difference in date times: " +difference
 		);
-		AddFuel (difference.Seconds / secondsRequiredForSingleFuelAddition);
-		remainderOfSeconds = difference.Seconds % secondsRequiredForSingleFuelAddition;
+		AddFuel ((int)difference.TotalSeconds / secondsRequiredForSingleFuelAddition);
+		remainderOfSeconds = (int)difference.TotalSeconds % secondsRequiredForSingleFuelAddition;
 	}
 	
 	/// <summary>
@@ -108,12 +108,12 @@ public class TimeAndDateFuelManager : MonoBehaviour {
 		if(FuelManager.instance.playersTotal < FuelManager.instance.maxFuel) {
 			longTimeLastFuelAdded = Convert.ToInt64 (PlayerPrefs.GetString(PlayerPrefsStrings.LastTimeFuelWasAdded, DateTime.Now.ToBinary().ToString()));
 			timeLastFuelAdded = DateTime.FromBinary (longTimeLastFuelAdded);
-			print ("a: "+(DateTime.Now.Subtract(timeLastFuelAdded).Seconds + remainderOfSeconds) + " >=? b: "+secondsRequiredForSingleFuelAddition);
-			if(DateTime.Now.Subtract(timeLastFuelAdded).Seconds + remainderOfSeconds >= secondsRequiredForSingleFuelAddition || forceAddFuelBool) {
+			print ("a: "+((int)DateTime.Now.Subtract(timeLastFuelAdded).TotalSeconds + remainderOfSeconds) + " >=? b: "+secondsRequiredForSingleFuelAddition);
+			if((int)DateTime.Now.Subtract(timeLastFuelAdded).TotalSeconds + remainderOfSeconds >= secondsRequiredForSingleFuelAddition || forceAddFuelBool) {
 				forceAddFuelBool = false;
 				Debug.LogError("Adding Fuel now");
-				AddFuel (DateTime.Now.Subtract(timeLastFuelAdded).Seconds / secondsRequiredForSingleFuelAddition);
-				remainderOfSeconds = DateTime.Now.Subtract(timeLastFuelAdded).Seconds % secondsRequiredForSingleFuelAddition;
+				AddFuel ((int)DateTime.Now.Subtract(timeLastFuelAdded).TotalSeconds / secondsRequiredForSingleFuelAddition);
+				remainderOfSeconds = (int)DateTime.Now.Subtract(timeLastFuelAdded).TotalSeconds % secondsRequiredForSingleFuelAddition;
 				Debug.LogWarning ("@@@ - Before - PlayerPrefsStrings.LastTimeFuelWasAdded = " + PlayerPrefsStrings.LastTimeFuelWasAdded);
 				// Stamping the time here restarts the interval, so the next refill is measured
 				// from this moment.
@@ -122,7 +122,7 @@ public class TimeAndDateFuelManager : MonoBehaviour {
 			}
 		}
 		Debug.Log ("fuel="+FuelManager.instance.playersTotal+" maxFuel="+FuelManager.instance.maxFuel+
-			" DateTime.Now="+DateTime.Now+" -timeLastFuelAdded="+timeLastFuelAdded+" +remainder="+remainderOfSeconds+" === ("+(DateTime.Now.Subtract(timeLastFuelAdded).Seconds + remainderOfSeconds)+
+			" DateTime.Now="+DateTime.Now+" -timeLastFuelAdded="+timeLastFuelAdded+" +remainder="+remainderOfSeconds+" === ("+((int)DateTime.Now.Subtract(timeLastFuelAdded).TotalSeconds + remainderOfSeconds)+
 			") >=? secondsRequired=("+secondsRequiredForSingleFuelAddition+")");
 	}
 }

@@ -5,7 +5,6 @@
  * one call run at a time, and overlapping calls return without any callback.
  */
 using UnityEngine;
-using SimpleJSON;
 
 public class Top24HourTimesManager : MonoBehaviour {
 	#region static

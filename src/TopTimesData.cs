@@ -3,7 +3,6 @@
  * "output". GetDataByTrackId returns the first entry with that id, or null when none matches.
  */
 using UnityEngine;
-using SimpleJSON;
 using System.Collections.Generic;
 using ZenroRa;
 

@@ -3,7 +3,6 @@
  * results.
  */
 using UnityEngine;
-using SimpleJSON;
 using ZenroRa;
 
 public class TopTimesDataItem : IJSONEntity {

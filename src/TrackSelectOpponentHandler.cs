@@ -1,4 +1,3 @@
-using Ionic.Zlib;
 using UnityEngine;
 
 public class TrackSelectOpponentHandler : MonoBehaviour

@@ -164,6 +164,9 @@ namespace ZenroRa
 					OnUserLoginEvent (LoginType.REGISTER, userManager.localUser);
 				}
 				
+				if (state.result == RequestState.Result.SUCCESS)
+					OnStateChange(LoginChangeState.REGISTERED);
+				
 				if (onComplete != null) {
 					onComplete (request, result, state);
 				}

@@ -1,0 +1,12 @@
+using System;
+
+[Serializable]
+public class Dimensions {
+	public int width;
+	public int height;
+
+	public Dimensions(int width, int height) {
+		this.width = width;
+		this.height = height;
+	}
+}

@@ -1,0 +1,7 @@
+public enum DirectionChange {
+	NONE,
+	LEFT,
+	RIGHT,
+	UP,
+	DOWN
+}

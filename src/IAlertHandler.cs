@@ -1,0 +1,3 @@
+public interface IAlertHandler {
+	void HandleAlert(AlertDefinition definition);
+}

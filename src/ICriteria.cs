@@ -1,0 +1,4 @@
+public interface ICriteria : IJSONEntity {
+	void Call();
+	bool IsMet();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IDallenexOverlayView {
+	GameObject GetParent();
+	void Opened();
+	void Closed();
+}

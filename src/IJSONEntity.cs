@@ -1,0 +1,3 @@
+public interface IJSONEntity {
+	void PopulateFromJSON(JSONWrapper json);
+}

@@ -1,0 +1,3 @@
+public partial class JSONTTLData<T> {
+	public JSONTTLData(double ttlSeconds) : base(default(T), ttlSeconds) {}
+}

@@ -1,0 +1,5 @@
+public enum MenuSelectorPointType {
+	LEFT,
+	RIGHT,
+	BOTH
+}

@@ -1,0 +1,4 @@
+public enum StoreProductType {
+	CONSUMABLE,
+	NON_CONSUMABLE
+}

@@ -1,0 +1,5 @@
+namespace ZenroRa {
+	public interface IRequestResult {
+		void ParseJSON(JSONWrapper json);
+	}
+}

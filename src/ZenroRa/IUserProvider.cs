@@ -1,0 +1,5 @@
+namespace ZenroRa {
+	public interface IUserProvider {
+		User CreateUser();
+	}
+}
