@@ -158,6 +158,8 @@ public class CarSelectButtonHandler : MonoBehaviour {
 	}
 	
 	public void SetCarColour(int colourToSetTo){
+		PlayerPrefs.SetInt(PlayerPrefsStrings.ColourOnCar[currentCarSelectedInt], colourToSetTo);
+		carSelectCarColourChanger.SendMessage("SetCarColour", currentCarSelectedInt);
 	}
 	
 	public void CycleColours(){

@@ -62,7 +62,7 @@ public static class Tracking {
         if (GameSettings.instance.definition.GetRawplotItem(ref rpItem, trackingName))
         {
             rpItem.stringParamOne = stringToPass1;
-            rpItem.stringParamOne = stringToPass2;
+            rpItem.stringParamTwo = stringToPass2;
             Rawplot.Track(rpItem);
         }
     }
@@ -77,7 +77,7 @@ public static class Tracking {
         if (GameSettings.instance.definition.GetRawplotItem(ref rpItem, trackingName))
         {
             rpItem.stringParamOne = stringToPass1;
-            rpItem.stringParamOne = stringToPass2;
+            rpItem.stringParamTwo = stringToPass2;
             rpItem.intParamOne = intToPass.ToString();
             Rawplot.Track(rpItem);
         }

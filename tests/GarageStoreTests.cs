@@ -1,41 +1,244 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Threading;
+using Services;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
+using UpgradeType = UpgradesPurchaseManager.UpgradeType;
 
 namespace Tests
 {
+	// Jobs 8-11 (the garage) and 20-22 (coins, coin packs, free coins), through the car select and store screens.
 	public class GarageStoreTests : GameTest
 	{
-		readonly ITestOutputHelper output;
-		public GarageStoreTests(ITestOutputHelper output) { this.output = output; }
+		ServiceHost services;
+		readonly StringWriter log = new StringWriter();
+		readonly TextWriter console = Console.Out;
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			Console.SetOut(console); File.WriteAllText("/tmp/garage/log-" + GetHashCode() + ".txt", log.ToString());
+			if (services != null) services.Dispose();
+		}
+
+		static T Find<T>() where T : UnityEngine.Object { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
+
+		static T Open<T>() where T : Window { return WindowManager.defaultManager.getWindowOfType<T>(); }
+
+		static int Coins
+		{
+			get { return CoinsManager.instance.playersTotal; }
+			set { PlayerPrefs.SetInt(PlayerPrefsStrings.Coins, value); }
+		}
+
+		// The car select screen with these cars owned, settled after its opening slides.
+		static CarSelectButtonHandler Garage(params int[] owned)
+		{
+			StaticCarStats.SetPlayerPrefStrings();
+			foreach (int car in owned) PlayerPrefs.SetInt(PlayerPrefsStrings.UnlockedCar[car], 1);
+			Application.LoadLevel("CarSelectWindow");
+			Engine.RunSeconds(1);
+			return Find<CarSelectButtonHandler>();
+		}
+
+		// The game started against the stand-in services, its remote settings in.
+		void StartGame()
+		{
+			services = ServiceHost.Start();
+			Engine.ServicesUrl = services.BaseUrl;
+			// A static constructor's objects (the store, AuthWWW's coroutine host) died with an earlier test's engine: make them again.
+			if (StoreManager.instance == null) foreach (Type type in new[] { typeof(StoreManager), typeof(AuthWWW) }) type.TypeInitializer.Invoke(null, null);
+			Console.SetOut(log);
+			Console.WriteLine("DEBUG " + (StoreManager.instance == null) + " " + ((object)StoreManager.instance == null) + " " + (GameObject.Find("StoreManagerGoogle") != null) + " " + (StoreManager.instance.gameObject == null) + " " + typeof(StoreManager).GetField("instance").GetValue(null).GetHashCode() + " " + StoreManager.instance.GetHashCode());
+			new GameObject("Startup").AddComponent<Startup>();
+			RunUntil(() => PlayerPrefs.HasKey("GameSettings_RawSettingsJSON"));
+		}
+
+		static void RunUntil(Func<bool> done)
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			while (!done() && clock.Elapsed.TotalSeconds < 10) { Engine.Step(); Thread.Sleep(2); }
+			Assert.True(done());
+		}
+
+		// A press and release on the element, as the camera's input handler raises them.
+		static void Tap(InputElement element)
+		{
+			IInput input = new MouseInput(0, null);
+			element.RaiseInputAction(InputElement.InputAction.DOWN, input);
+			element.RaiseInputAction(InputElement.InputAction.UP, input);
+			Engine.RunFrames(5);
+		}
 
 		[Fact]
-		public void Scratch()
+		public void SelectingAnOwnedCarSelectsItAndAnUnownedOneOpensThePurchaseCheck()
 		{
-			Application.LoadLevel("CarSelectWindow");
+			CarSelectButtonHandler garage = Garage(0, 2);
+			garage.CarSelected(UnitDefinition.UnitType.CAR3);
+			Assert.Equal(2, PlayerPrefs.GetInt(PlayerPrefsStrings.CarSelected));
+
+			Engine.RunSeconds(1);
+			garage.CarSelected(UnitDefinition.UnitType.CAR2);
+			Assert.Equal(CarSelectGuiManager.MenuScreen.PURCHASE_CHECK, Find<CarSelectGuiManager>().menuScreen);
+			Assert.Equal(2, PlayerPrefs.GetInt(PlayerPrefsStrings.CarSelected));
+		}
+
+		[Fact]
+		public void BuyingACarSpendsItsCostUnlocksAndSelectsItAndTooFewCoinsOfferTheShop()
+		{
+			CarSelectButtonHandler garage = Garage(0);
+			int[] costs = Find<CarCosts>().carCosts;
+			Coins = costs[1] + costs[2] - 1;
+			garage.CarSelected(UnitDefinition.UnitType.CAR2);
+			garage.ConfirmCarPurchaseBtnPressed(true);
+			Assert.Equal(costs[2] - 1, Coins);
+			Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsStrings.UnlockedCar[1]));
+			Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsStrings.CarSelected));
+
 			Engine.RunSeconds(3);
-			var h = (CarSelectButtonHandler)UnityEngine.Object.FindObjectOfType(typeof(CarSelectButtonHandler));
-			output.WriteLine("A");
-			try { h.CarSelected(UnitDefinition.UnitType.CAR2); } catch (Exception e) { output.WriteLine(e.ToString()); }
-			Engine.RunSeconds(3);
-			output.WriteLine("B");
-			try { h.CarSelected(UnitDefinition.UnitType.CAR1); } catch (Exception e) { output.WriteLine(e.ToString()); }
-			Engine.RunSeconds(3);
-			output.WriteLine("C");
-			CoinsManager.instance.AddExpendables(100000);
-			try { h.CarSelected(UnitDefinition.UnitType.CAR2); h.ConfirmCarPurchaseBtnPressed(true); } catch (Exception e) { output.WriteLine(e.ToString()); }
-			Engine.RunSeconds(3);
-			output.WriteLine("D " + PlayerPrefs.GetInt(PlayerPrefsStrings.CarSelected) + " " + CoinsManager.instance.playersTotal);
-			try { h.UpgradeBtnTypePressed(UpgradesPurchaseManager.UpgradeType.ENGINE); } catch (Exception e) { output.WriteLine(e.ToString()); }
-			Engine.RunSeconds(3);
-			output.WriteLine("E " + CarSelectUpgradePanel.priceForUpgrade);
-			try { h.ConfirmUpgradePurchaseBtnPressed(true); } catch (Exception e) { output.WriteLine(e.ToString()); }
-			Engine.RunSeconds(3);
-			output.WriteLine("F " + StaticCarStats.instance.engineUpgradeNumberPP() + " " + CoinsManager.instance.playersTotal);
-			try { h.CycleColours(); h.SetCarColour(3); } catch (Exception e) { output.WriteLine(e.ToString()); }
-			output.WriteLine("G");
+			garage.CarSelected(UnitDefinition.UnitType.CAR3);
+			garage.ConfirmCarPurchaseBtnPressed(true);
+			Engine.RunFrames(5);
+			Assert.Equal(costs[2] - 1, Coins);
+			Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefsStrings.UnlockedCar[2]));
+			Assert.NotNull(Open<GoToShopPopupWindow>());
+		}
+
+		[Fact]
+		public void EachUpgradeIsBoughtAtItsPriceUpToLevelFourAndTheStatsFollow()
+		{
+			const int car = 3; // the first car with air brakes
+			CarSelectButtonHandler garage = Garage(0, car);
+			garage.CarSelected(UnitDefinition.UnitType.CAR4);
+			CarSelectUpgradePanel panel = Find<CarSelectUpgradePanel>();
+			UpgradeCosts costs = panel.upgradeCosts;
+			var prices = new Dictionary<UpgradeType, int[,]> { { UpgradeType.ENGINE, costs.engineCosts }, { UpgradeType.BODYKIT, costs.bodykitCosts }, { UpgradeType.BOOST, costs.boostCosts }, { UpgradeType.BRAKES, costs.brakesCosts } };
+
+			Engine.RunSeconds(1);
+			garage.UpgradeBtnTypePressed(UpgradeType.ENGINE);
+			Engine.RunSeconds(1);
+			garage.ConfirmUpgradePurchaseBtnPressed(true); // no coins: refused, the shop offered
+			Engine.RunFrames(5);
+			Assert.Equal(0, StaticCarStats.instance.engineUpgradeNumberPP());
+			Assert.NotNull(Open<GoToShopPopupWindow>());
+
+			Coins = 100000;
+			foreach (var kind in prices)
+				for (int level = 0; level <= 4; level++)
+				{
+					Engine.RunSeconds(2);
+					garage.UpgradeBtnTypePressed(kind.Key);
+					Engine.RunSeconds(1);
+					Assert.Equal(level < 4, panel.upgradeBtn.activeSelf);
+					if (level == 4) break;
+					Assert.Equal(kind.Value[car, level], CarSelectUpgradePanel.priceForUpgrade);
+					int before = Coins;
+					garage.ConfirmUpgradePurchaseBtnPressed(true);
+					Assert.Equal(before - kind.Value[car, level], Coins);
+				}
+
+			StaticCarStats stats = StaticCarStats.instance;
+			Assert.Equal(new[] { 4, 4, 4, 4 }, new[] { stats.engineUpgradeNumberPP(), stats.bodyKitUpgradeNumberPP(), stats.boostUpgradeNumberPP(), stats.airbrakesUpgradeNumberPP() });
+			UnitDefinition definition = stats.carType(car);
+			Assert.Equal(definition.topSpeed * 1.14f * 1.214286f, stats.topSpeedAfterTakingUpgradesIntoAccount(car, 4, 4), 3);
+			Assert.Equal(definition.startingBoostLength + 8, stats.boostTimeAllowedStat(car, stats.boostUpgradeNumberPP()));
+			Assert.Equal(definition.startingAirBrakeStrength + 8, stats.airBrakeStrengthStat(car, stats.airbrakesUpgradeNumberPP()));
+		}
+
+		[Fact]
+		public void CyclingAndTheColourSwatchesPaintTheCar()
+		{
+			CarSelectButtonHandler garage = Garage(0);
+			Renderer body = new GameObject("Body") { tag = "CarColoursToChange" }.AddComponent<MeshRenderer>();
+
+			garage.CycleColours();
+			Assert.Equal(CarColours.instance.coloursForAllCars[0, 1], body.material.GetColor("_Diffuse1"));
+			Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsStrings.ColourOnCar[0]));
+
+			garage.SetCarColour(4);
+			Assert.Equal(CarColours.instance.coloursForAllCars[0, 4], body.material.GetColor("_Diffuse1"));
+			Assert.Equal(4, PlayerPrefs.GetInt(PlayerPrefsStrings.ColourOnCar[0]));
+		}
+
+		[Fact]
+		public void TheWalletAddsSpendsRefusesAnOverdraftAndTellsOfEachChange()
+		{
+			List<int> changes = new List<int>();
+			CoinsManager.CoinsChanged += (total, delay) => changes.Add(total);
+			CoinsManager.instance.AddExpendables(500);
+			Assert.True(CoinsManager.instance.RequestExpendableSpend(200));
+			Assert.False(CoinsManager.instance.RequestExpendableSpend(301));
+			Assert.Equal(300, Coins);
+			Assert.Equal(new[] { 500, 300 }, changes);
+		}
+
+		// What the billing plugin sends on a device once a purchase is paid (test-only: the stand-in never pays).
+		static void Paid(string orderId, string productId)
+		{
+			string signedData = "{\\\"orderId\\\":\\\"" + orderId + "\\\",\\\"productId\\\":\\\"" + productId + "\\\",\\\"purchaseState\\\":0}";
+			GameObject.Find("StoreManagerGoogle").SendMessage("ExternalOnPurchaseSuccess", "{\"purchase\":{\"signedData\":\"" + signedData + "\",\"signature\":\"signed\"}}");
+		}
+
+		[Fact]
+		public void ACoinPackIsNotPaidByTheStandInAndAPaidOneGrantsItsCoinsOnlyOnceItsReceiptIsValid()
+		{
+			StartGame();
+			List<string> failures = new List<string>();
+			StoreManager.OnPurchaseFailed += (purchase, reason) => failures.Add(reason);
+			Application.LoadLevelAdditive("IapWindow");
+			Engine.RunFrames(5);
+			string small = IapManager.instance.coinsSmallIdString;
+
+			Tap(Open<IapWindow>().iapBtn1);
+			Assert.Equal(new[] { "Purchase not paid: " + small }, failures);
+
+			Paid("GPA.1", small); // the stand-in validator finds no receipt valid
+			RunUntil(() => failures.Count == 2);
+			Assert.Equal("External validation failed", failures[1]);
+
+			List<string> validated = new List<string>();
+			services.Register("receipts.example", r => { validated.Add(r["receipt"]); return ServiceResponse.Json("{\"result\":{\"valid\":true}}"); });
+			Paid("GPA.2", small);
+			PurchaseTrackingService tracking = services.Service<PurchaseTrackingService>();
+			RunUntil(() => tracking.Purchases().Count == 1);
+			Assert.Equal((int)IapManager.instance.coinsRewardSmall, Coins);
+			Assert.Contains("GPA.2", Assert.Single(validated));
+			Assert.Equal(small, tracking.Purchases()[0].Key);
+			Assert.Equal(validated[0], tracking.Purchases()[0].Value);
+			Assert.Equal(2, failures.Count);
+		}
+
+		[Fact]
+		public void FreeCoinsComeFromTheOffersAndAdsOfTheStandInsAndEarnedTapjoyPointsBecomeCoins()
+		{
+			StartGame();
+			Application.LoadLevelAdditive("IapWindow");
+			Engine.RunFrames(5);
+			IapWindow store = Open<IapWindow>();
+
+			Tap(store.freeCoinsBtn); // no Flurry ad fetched yet: straight to Tapjoy's offer wall
+			PluginManager.OpenFlurry(); // shows an ad and fetches the next
+			Tap(store.freeCoinsBtn); // an ad is ready: the choice of both
+			Engine.RunFrames(5);
+			Tap(Open<FreeCoinsPopup>().tapjoy);
+			Assert.Null(Open<FreeCoinsPopup>());
+			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "vungle" });
+			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "chartboostinter" });
+			Engine.RunSeconds(0.5f);
+			string shown = log.ToString();
+			Assert.Equal(2, shown.Split("[ads] Tapjoy offer wall").Length - 1);
+			foreach (string ad in new[] { "Flurry interstitial in space Free Coins", "Vungle video", "Chartboost interstitial at games" }) Assert.Contains("[ads] " + ad, shown);
+
+			Engine.SendToAll("OnApplicationPause", false); // back in the game: the currency server has none
+			Engine.RunSeconds(1);
+			Assert.Equal(0, Coins);
+			services.Register("www.currency-service.example", r => ServiceResponse.Text(r["user_id"] == PlayerPrefs.GetString("userId") ? "250^coins|50" : "none"));
+			Engine.SendToAll("OnApplicationPause", false);
+			RunUntil(() => Coins == 300);
 		}
 	}
 }

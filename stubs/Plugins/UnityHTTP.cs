@@ -1,4 +1,4 @@
-// Stand-in for UnityHTTP (third-party HTTP client; its HTTPException lives in src/HTTP): a Request sent on a background
+// Stand-in for UnityHTTP (third-party HTTP client; its own HTTPException is in HTTP/HTTPException.cs beside it): a Request sent on a background
 // thread over real HTTP (System.Net.Http) to where UnityEngine.Engine.Route sends the url, i.e. the stand-in services.
 // Offline, or with no services address, a request fails with no response.
 using System;

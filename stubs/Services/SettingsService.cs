@@ -20,7 +20,8 @@ namespace Services
 		public const string ProjectKey = "DALLENEX_SECRET_PLACEHOLDER";
 
 		// The settings documents by game name.
-		public readonly JsonObject games = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "settings.json"))).AsObject();
+		public JsonObject games => loaded ??= JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "settings.json"))).AsObject();
+		private JsonObject loaded;
 
 		public ServiceResponse Handle(ServiceRequest request)
 		{

@@ -17,6 +17,7 @@ namespace UnityEngine
 		static readonly List<PendingLoad> pending = new List<PendingLoad>();
 		static int level = -1;
 		static string levelName = "";
+		static bool loading;
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isPlaying { get { return true; } }
@@ -57,18 +58,24 @@ namespace UnityEngine
 		static void Request(string name, bool additive, AsyncOperation operation)
 		{
 			lock (pending) pending.Add(new PendingLoad { name = name, additive = additive, operation = operation });
-			if (!Engine.InFrame) ProcessPendingLoads();
+			if (!Engine.InFrame && !loading) ProcessPendingLoads();
 		}
 
 		/// <summary>Stand-in only: loads the levels asked for during the frame (Engine.Step calls it after the end-of-frame coroutines).</summary>
 		public static void ProcessPendingLoads()
 		{
-			while (true)
+			if (loading) return;
+			loading = true;
+			try
 			{
-				PendingLoad load;
-				lock (pending) { if (pending.Count == 0) return; load = pending[0]; pending.RemoveAt(0); }
-				Load(load);
+				while (true)
+				{
+					PendingLoad load;
+					lock (pending) { if (pending.Count == 0) return; load = pending[0]; pending.RemoveAt(0); }
+					Load(load);
+				}
 			}
+			finally { loading = false; }
 		}
 
 		static void Load(PendingLoad load)
@@ -93,6 +100,7 @@ namespace UnityEngine
 		public static void ResetState()
 		{
 			lock (pending) pending.Clear();
+			loading = false;
 			levelNames.Clear();
 			level = -1;
 			levelName = "";

@@ -12,19 +12,11 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write(null, message); }
-		public static void Log(object message, Object context) { Write(null, message); }
 		public static void LogWarning(object message) { Write("[warning] ", message); }
-		public static void LogWarning(object message, Object context) { Write("[warning] ", message); }
 		public static void LogError(object message) { Write("[error] ", message); }
-		public static void LogError(object message, Object context) { Write("[error] ", message); }
 		public static void LogException(Exception exception) { Write("[exception] ", exception); }
-		public static void LogException(Exception exception, Object context) { Write("[exception] ", exception); }
 
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
 }

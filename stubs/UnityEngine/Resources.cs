@@ -124,18 +124,22 @@ namespace UnityEngine
 			public readonly List<KeyValuePair<Component, List<Type>>> toWire = new List<KeyValuePair<Component, List<Type>>>();
 		}
 
-		/// <summary>The scene of that name: its root object carrying the type of that name (or its JSON prefab description), and beside it one root object
-		/// for each game behaviour sharing its stem (not the window's variants such as MainMenuWindowOld, nor the windows of other scenes).</summary>
+		/// <summary>The scene of that name: its root object carrying the type of that name (or its JSON prefab description), and beside it, on a child object of it,
+		/// each game behaviour sharing its stem (not the window's variants such as MainMenuWindowOld, nor the windows of other scenes).</summary>
 		internal static void BuildScene(string name)
 		{
 			Type main = Serialization.FindType(name);
 			if (main != null && !main.IsSubclassOf(typeof(MonoBehaviour))) main = null;
 			string stem = name.EndsWith("Window") ? name.Substring(0, name.Length - 6) : name.EndsWith("Popup") ? name.Substring(0, name.Length - 5) : name;
 			Job job = new Job();
-			if (main != null || Serialization.IsPrefabSpec(Serialization.FileData(name), null)) Root(name, main, job);
+			GameObject window = main != null || Serialization.IsPrefabSpec(Serialization.FileData(name), null) ? Root(name, main, job) : null;
 			if (stem.Length > 0)
 				foreach (Type t in Serialization.GameBehavioursStartingWith(stem))
-					if (!t.Name.StartsWith(name, StringComparison.Ordinal) && !t.Name.EndsWith("Window") && !t.Name.EndsWith("Popup")) Root(t.Name, t, job);
+					if (!t.Name.StartsWith(name, StringComparison.Ordinal) && !t.Name.EndsWith("Window") && !t.Name.EndsWith("Popup"))
+					{
+						GameObject script = Root(t.Name, t, job);
+						if (window != null) script.transform.AttachTo(window.transform);
+					}
 			Wire(job);
 			foreach (GameObject root in job.roots) if (root != null) root.SetActive(true);
 		}
@@ -243,19 +247,27 @@ namespace UnityEngine
 				if (named == null) named = Child(go, field);
 				return ft == typeof(GameObject) ? (Object)named : named.transform;
 			}
+			// objects named after the component's other fields are theirs, not this field's
+			HashSet<string> others = new HashSet<string>();
+			foreach (System.Reflection.FieldInfo f in Serialization.SerializedFields(c.GetType())) if (f.Name != field) others.Add(f.Name);
 			Component found = named != null ? named.GetComponent(ft) : null;
-			if (found == null) found = Search(go.transform, ft, c) ?? Search(go.transform.root, ft, c);
-			foreach (GameObject root in job.roots) if (found == null && root != null && root.transform != go.transform.root) found = Search(root.transform, ft, c);
+			if (found == null) found = Search(go.transform, ft, c, others) ?? Search(go.transform.root, ft, c, others);
+			foreach (GameObject root in job.roots) if (found == null && root != null && root.transform != go.transform.root) found = Search(root.transform, ft, c, others);
 			if (found != null) return found;
 			int depth = chain.Count - 1;
 			if (ft.IsAbstract || ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour) || depth >= MaxDepth || chain.Contains(ft)) return null;
 			return Populate(named ?? Child(go, field), ft, ft.Name, job, chain);
 		}
 
-		static Component Search(Transform t, Type type, Component exclude)
+		static Component Search(Transform t, Type type, Component exclude, HashSet<string> others)
 		{
 			foreach (Component c in t.gameObject.components) if (c != exclude && !c.destroyed && type.IsInstanceOfType(c)) return c;
-			foreach (Transform child in t.children) { Component found = Search(child, type, exclude); if (found != null) return found; }
+			foreach (Transform child in t.children)
+			{
+				if (others.Contains(child.gameObject.name)) continue;
+				Component found = Search(child, type, exclude, others);
+				if (found != null) return found;
+			}
 			return null;
 		}
 	}
