@@ -81,7 +81,7 @@ public class JumpCarRemoteActionHandler : StaticScript
             {
                 if (!WindowManager.defaultManager.isLoading)
                 {
-                    WindowManager.defaultManager.LoadWindow<Window>(action.payload, window =>
+                    WindowManager.defaultManager.LoadWindow<Window>(action.payload == "StoreWindow" ? "IapWindow" : action.payload, window =>
                     {
                     });
                 }

@@ -181,6 +181,10 @@ public class JumpCarExtension : DallenexExtension {
 	}
 	
 	public override void PlayGhost(ZenroRa.Ghost ghost) {
+		OpponentGhostData.instance.ResetAllValues();
+		opponentsUsername = ghost.user.username;
+		opponentsRank = opponentsRankSaved = ghost.user.progress.rank;
+		DallenexClientAPI.instance.HandleRequest<GhostDataRequest, GhostDataRequestResult>(new GhostDataRequest(new int[] {ghost.id}), OnGhostLoaded);
 	}
 	
 	void OnGhostLoaded(ZenroRa.GhostDataRequest request, ZenroRa.GhostDataRequestResult result, ZenroRa.RequestState state){

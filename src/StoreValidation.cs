@@ -124,11 +124,9 @@ public class StoreValidation <T> : MonoBehaviour where T : StorePurchase, new() 
 
             } else {
 
-                // we have hit the maximum number of attempts
+                // we have hit the maximum number of attempts (before that, it is tried again later)
                 if (current.attempts > MAX_ATTEMPTS_BEFORE_SUCCESS) {
                     CompleteCurrent(response.json, true);
-                } else {
-                    CompleteCurrent(response.json, false);
                 }
 
             }
@@ -143,7 +141,7 @@ public class StoreValidation <T> : MonoBehaviour where T : StorePurchase, new() 
 
 	void CompleteCurrent (JSONWrapper json, bool forceSuccess) {
 		current.complete = true;
-		current.data.SetReceiptValidationReponse(json, forceSuccess);
+		current.data.SetReceiptValidationReponse(json ?? new JSONWrapper(), forceSuccess);
 		RaiseValidationCompleteEvent(current.data);
 	    current = null;
 	}

@@ -59,6 +59,7 @@ public class TurnShadowsOffPopup : CorePopupCreator {
         if(action == InputElement.InputAction.Select) {
             CorePopupCreator.HidePopup();
             GameObject.Find("Blob Shadow Projector").GetComponent<CarShadowProjector>().SetShadowProjection(false);
+            PlayerPrefs.SetInt(PlayerPrefsStrings.enableShadows, 0);
         }
     }
 }

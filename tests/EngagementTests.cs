@@ -1,121 +1,301 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Services;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Tests
 {
+	// Jobs 6, 7 and 32-37: pause menu, helper popups, low-FPS advice, 24-hour top times, server alerts, remote
+	// actions, analytics, push notifications and the test-build expiry.
 	public class EngagementTests : GameTest
 	{
-		readonly ITestOutputHelper output;
-		public EngagementTests(ITestOutputHelper output) { this.output = output; }
+		readonly TextWriter console = Console.Out;
+		readonly StringWriter device = new StringWriter(); // what the stand-ins print (URLs opened ...)
+		ServiceHost services;
 
-		static T Open<T>() where T : Window { return WindowManager.defaultManager.getWindowOfType<T>(); }
-		static void Press(InputElement button) { button.RaiseInputAction(InputElement.InputAction.DOWN, null); button.RaiseInputAction(InputElement.InputAction.UP, null); Engine.Step(); }
-		void Dump() { output.WriteLine(string.Join(", ", WindowManager.defaultManager.windows.Select(w => w.GetType().Name)) + " ts=" + Time.timeScale + " paused=" + MainLevelManager.gamePaused); }
-
-		[Fact]
-		public void Scratch4()
+		public EngagementTests()
 		{
-			using (Services.ServiceHost host = Services.ServiceHost.Start())
-			{
-				Engine.ServicesUrl = host.BaseUrl;
-				GameSettings.Init();
-				PlayerPrefsStrings.SetStrings();
-				TrackReferences.TrackEnum track0 = TrackReferences.trackTypeList[0].trackEnum;
-				string key = TrackReferences.trackTypeList[0].TrackKey() + "-" + StartingCarValues.instance.definitions[0].nameOfCar;
-				Top24HourTimesManager.RetreiveTopTimesDataItem(track0, "Racer", key, "12.345", "150.000");
-				var svc = host.Service<Services.TopTimesService>();
-				var sw = System.Diagnostics.Stopwatch.StartNew();
-				while (!svc.boards.ContainsKey(key) && sw.Elapsed.TotalSeconds < 10) { Engine.Step(); System.Threading.Thread.Sleep(2); }
-				Engine.RunFrames(10);
-				output.WriteLine(key + " " + string.Join(",", svc.boards.Keys.Take(3)));
-				Application.LoadLevel("TrackSelectWindow");
-				Engine.RunFrames(3);
-				ScrollingText ticker = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("ScrollingText"))).GetComponent<ScrollingText>();
-				sw.Restart();
-				while (sw.Elapsed.TotalSeconds < 3) { Engine.Step(); System.Threading.Thread.Sleep(2); }
-				output.WriteLine(ticker.textMesh.text + " | " + StaticGlobalManager.timeNeededToSubmit24HourScore);
-				Press(ticker.btn);
-			}
+			Console.SetOut(device);
+			PlayerPrefsStrings.SetStrings();
 		}
 
-		[Fact]
-		public void Scratch2()
+		public override void Dispose()
+		{
+			base.Dispose();
+			Console.SetOut(console);
+			if (services != null) services.Dispose();
+		}
+
+		T Service<T>() where T : class, IService
+		{
+			if (services == null) { services = ServiceHost.Start(); Engine.ServicesUrl = services.BaseUrl; }
+			return services.Service<T>();
+		}
+
+		// The start as the game runs it (the main menu and Startup), with these remote settings already cached.
+		static void Launch(string settings)
 		{
 			GameSettings.Init();
-			PlayerPrefsStrings.SetStrings();
+			GameSettings.instance.definition.UpdateJSON(settings);
+			Application.LoadLevel("MainMenuWindow");
+			new GameObject("Startup").AddComponent<Startup>();
+			Engine.RunFrames(3);
+		}
+
+		static void RunUntil(Func<bool> done)
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			while (!done() && clock.Elapsed.TotalSeconds < 10) { Engine.Step(); Thread.Sleep(2); }
+			Assert.True(done());
+		}
+
+		static T Open<T>() where T : Window { return WindowManager.defaultManager == null ? null : WindowManager.defaultManager.getWindowOfType<T>(); }
+		static T Find<T>() where T : UnityEngine.Object { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
+
+		// A touch on the button: pressed and let go on it.
+		static void Tap(InputElement button)
+		{
+			button.RaiseInputAction(InputElement.InputAction.DOWN, null);
+			button.RaiseInputAction(InputElement.InputAction.UP, null);
+			Engine.RunFrames(3);
+		}
+
+		// A track running at 5 frames a second (the track scene is not written: its window alone, inactive) until the advice shows.
+		static TurnShadowsOffPopup SlowTrack()
+		{
+			GameSettings.Init();
 			new GameObject("WindowManager").AddComponent<WindowManager>();
 			GameObject track = new GameObject("Track0");
 			track.SetActive(false);
 			WindowManager.defaultManager.openWindow(track.AddComponent<TrackWindow>());
-			GameObject shadow = new GameObject("Blob Shadow Projector");
-			CarShadowProjector csp = shadow.AddComponent<CarShadowProjector>();
-			csp.projector = shadow.AddComponent<Projector>();
-			FpsCounter fps = new GameObject("FpsCounter").AddComponent<FpsCounter>();
-			for (int i = 0; i < 30; i++) { Engine.Step(0.2f); }
-			Dump();
-			output.WriteLine("fps " + fps.smoothFPS + " adv " + PlayerPrefs.GetInt(PlayerPrefsStrings.AdvisedToTurnOffShadows) + " proj " + csp.projector.enabled);
-			TurnShadowsOffPopup p = Open<TurnShadowsOffPopup>();
-			Press(p.turnOffShadows);
-			Engine.RunFrames(5);
-			Dump();
-			output.WriteLine("fps " + fps.smoothFPS + " adv " + PlayerPrefs.GetInt(PlayerPrefsStrings.AdvisedToTurnOffShadows) + " proj " + csp.projector.enabled);
+			new GameObject("FpsCounter").AddComponent<FpsCounter>();
+			for (int i = 0; i < 20 && Open<TurnShadowsOffPopup>() == null; i++) Engine.Step(0.2f);
+			return Open<TurnShadowsOffPopup>();
+		}
+
+		static CarShadowProjector Shadow()
+		{
+			GameObject go = new GameObject("Blob Shadow Projector"); // on the car prefab
+			CarShadowProjector shadow = go.AddComponent<CarShadowProjector>();
+			shadow.projector = go.AddComponent<Projector>();
+			return shadow;
 		}
 
 		[Fact]
-		public void Scratch3()
+		public void PauseMenuPausesResumesRestartsAndQuitsToTrackSelect()
 		{
 			GameSettings.Init();
-			PlayerPrefsStrings.SetStrings();
-			CoinsManager.instance.AddExpendables(100000);
-			Application.LoadLevel("CarSelectWindow");
-			Engine.RunSeconds(2);
-			Dump();
-			HelperPopupWindow w = Open<HelperPopupWindow>();
-			output.WriteLine(w.bodyText.text);
-			Press(((HelperPopupButtonListener)UnityEngine.Object.FindObjectOfType(typeof(HelperPopupButtonListener))).close);
-			Engine.RunSeconds(1);
-			Dump();
-			Application.LoadLevel("CarSelectWindow");
-			Engine.RunSeconds(2);
-			Dump();
-		}
-
-		[Fact]
-		public void Scratch()
-		{
 			StaticGlobalManager.trackNumber = 0;
 			StaticGlobalManager.aiOpponentBeingChallenged = 0;
-			GameSettings.Init();
 			Application.LoadLevel("HudWindow");
-			Engine.RunFrames(3);
-			HudWindow hud = (HudWindow)UnityEngine.Object.FindObjectOfType(typeof(HudWindow));
-			WindowManager.defaultManager.openWindow(hud);
-			Dump();
-			Press(hud.topLeftButton);
+			RunUntil(() => Open<HudWindow>() != null);
+			HudWindow hud = Open<HudWindow>();
+			Func<PauseMenuButtonListener> pause = () => { Tap(Open<HudWindow>().topLeftButton); RunUntil(() => Open<PauseMenuPopup>() != null); return Find<PauseMenuButtonListener>(); };
+
+			PauseMenuButtonListener menu = pause();
+			Assert.True(MainLevelManager.gamePaused);
+			Assert.True(Time.timeScale < 0.001f);
+			Assert.Equal(0f, AudioListener.volume);
+			Tap(menu.close);
+			Assert.Null(Open<PauseMenuPopup>());
+			Assert.False(MainLevelManager.gamePaused);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(1f, AudioListener.volume);
+
+			Tap(pause().restartBtn);
+			RunUntil(() => hud == null && Open<HudWindow>() != null);
+			Assert.Null(Open<PauseMenuPopup>());
+
+			Tap(pause().mainMenuBtn);
+			RunUntil(() => Open<TrackSelectWindow>() != null);
+			Assert.Null(Open<HudWindow>());
+			Assert.Null(Open<PauseMenuPopup>());
+			Assert.Equal("TrackSelectWindow", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void TheFirstCarHelperIsShownOnceWhenTheCarIsAffordable()
+		{
+			GameSettings.Init();
+			CoinsManager.instance.AddExpendables((int)StartingCarValues.instance.definitions[1].cost);
+			Application.LoadLevel("CarSelectWindow");
+			RunUntil(() => Open<HelperPopupWindow>() != null);
+			HelperPopupWindow helper = Open<HelperPopupWindow>();
+			Assert.Contains("buy your next car", helper.bodyText.text);
+			Tap(Find<HelperPopupButtonListener>().close);
+			Assert.Null(Open<HelperPopupWindow>());
+
+			Application.LoadLevel("CarSelectWindow");
+			Engine.RunSeconds(3);
+			Assert.NotNull(Open<CarSelectWindow>());
+			Assert.Null(Open<HelperPopupWindow>());
+		}
+
+		[Fact]
+		public void LowFrameRateOnATrackAdvisesOnceToTurnShadowsOff()
+		{
+			CarShadowProjector shadow = Shadow();
+			TurnShadowsOffPopup advice = SlowTrack();
+			Assert.NotNull(advice);
+			Assert.True(MainLevelManager.gamePaused);
+			Tap(advice.turnOffShadows);
+			Assert.Null(Open<TurnShadowsOffPopup>());
+			Assert.False(shadow.projector.enabled);
+			Assert.Equal(1f, Time.timeScale);
+
+			for (int i = 0; i < 20; i++) Engine.Step(0.2f);
+			Assert.Null(Open<TurnShadowsOffPopup>());
+		}
+
+		[Fact]
+		public void TheGoToShopPopupOpensTheStore()
+		{
+			GameSettings.Init();
+			Application.LoadLevel("CarSelectWindow");
+			Engine.RunSeconds(1);
+			CarSelectButtonHandler garage = Find<CarSelectButtonHandler>();
+			garage.CarSelected(UnitDefinition.UnitType.CAR2);
+			garage.ConfirmCarPurchaseBtnPressed(true); // no coins
+			RunUntil(() => Open<GoToShopPopupWindow>() != null);
+			Tap(Open<GoToShopPopupWindow>().yesBtn);
+			RunUntil(() => Open<IapWindow>() != null);
+			Assert.Null(Open<GoToShopPopupWindow>());
+		}
+
+		[Fact]
+		public void TopTimesAreSubmittedAndShownOnTheTrackSelectTicker()
+		{
+			TopTimesService board = Service<TopTimesService>();
+			GameSettings.Init();
+			// AuthWWW's coroutine host, made once a run by its static constructor (an earlier test's reset destroyed it)
+			typeof(AuthWWW).GetField("io", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new GameObject("AuthWWIO").AddComponent<StaticScript>());
+			TrackType track = TrackReferences.trackTypeList[0];
+			string key = track.TrackKey() + "-" + StartingCarValues.instance.definitions[0].nameOfCar;
+			Top24HourTimesManager.RetreiveTopTimesDataItem(track.trackEnum, "Racer", key, "41.250", "120.000");
+			RunUntil(() => board.boards.ContainsKey(key));
 			Engine.RunFrames(5);
-			Dump();
-			PauseMenuButtonListener l = (PauseMenuButtonListener)UnityEngine.Object.FindObjectOfType(typeof(PauseMenuButtonListener));
-			Press(l.close);
-			Engine.RunFrames(5);
-			Dump();
-			Press(hud.topLeftButton);
-			Engine.RunFrames(5);
-			l = (PauseMenuButtonListener)UnityEngine.Object.FindObjectOfType(typeof(PauseMenuButtonListener));
-			Press(l.restartBtn);
-			Engine.RunFrames(10);
-			Dump();
-			hud = (HudWindow)UnityEngine.Object.FindObjectOfType(typeof(HudWindow));
-			WindowManager.defaultManager.openWindow(hud);
-			Press(hud.topLeftButton);
-			Engine.RunFrames(5);
-			l = (PauseMenuButtonListener)UnityEngine.Object.FindObjectOfType(typeof(PauseMenuButtonListener));
-			Press(l.mainMenuBtn);
-			Engine.RunFrames(10);
-			Dump();
-			output.WriteLine(Application.loadedLevelName);
+
+			Application.LoadLevel("TrackSelectWindow");
+			RunUntil(() => Open<TrackSelectWindow>() != null);
+			ScrollingText ticker = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("ScrollingText"))).GetComponent<ScrollingText>();
+			RunUntil(() => ticker.textMesh.text.Contains("Racer 41.250"));
+			Assert.Equal(float.Parse(TopTimesService.OpenTime), StaticGlobalManager.timeNeededToSubmit24HourScore);
+			Tap(ticker.btn);
+			Assert.Contains("open URL http://www.scores.example/jumpracer/?track=" + key, device.ToString());
+		}
+
+		const string AlertSettings = @"{""alertsEnabled"": true, ""timeBetweenAlerts"": 60, ""alerts"": [{""name"": ""CarSelectScreenOpened"", ""alertDefinitions"": [
+			{""name"": ""gift"", ""title"": ""A gift"", ""body"": ""Coins for a winner"", ""type"": ""internal"", ""priority"": 1, ""count"": 3, ""timebetween"": 0,
+			 ""criteria"": {""type"": ""AiProgressCriteria"", ""AIProgress"": 1, ""operator"": "">=""},
+			 ""buttons"": [{""text"": ""Later""}, {""text"": ""Take"", ""actions"": [{""type"": ""coins"", ""payload"": ""300""}]}]}]}]}";
+
+		[Fact]
+		public void AServerAlertPassingItsCriteriaAndThrottleRunsItsButtonsActions()
+		{
+			Launch(AlertSettings);
+			AlertsJH.TryTriggerAlert("CarSelectScreenOpened");
+			Engine.RunSeconds(1);
+			Assert.Null(Open<AlertPopup>()); // no AI beaten yet
+
+			PlayerPrefs.SetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[0], 1);
+			AlertsJH.TryTriggerAlert("CarSelectScreenOpened");
+			RunUntil(() => Open<AlertPopup>() != null && Open<AlertPopup>().gameObject.activeSelf);
+			AlertPopup popup = Open<AlertPopup>();
+			Assert.Equal("A gift", popup.titleText.text);
+			Assert.Equal("Take", popup.yesBtnText.text);
+			Assert.Equal("Later", popup.noBtnText.text);
+			int coins = CoinsManager.instance.playersTotal;
+			Tap(popup.yesBtn);
+			Assert.Null(Open<AlertPopup>());
+			Assert.Equal(coins + 300, CoinsManager.instance.playersTotal);
+
+			AlertsJH.TryTriggerAlert("CarSelectScreenOpened"); // within timeBetweenAlerts
+			Engine.RunSeconds(1);
+			Assert.Null(Open<AlertPopup>());
+		}
+
+		[Fact]
+		public void RemoteActionsGrantCoinsOpenAWindowAndAnExternalUrl()
+		{
+			Launch("{}");
+			Alerts.Init();
+			int coins = CoinsManager.instance.playersTotal;
+			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "coins", payload = "5000000" });
+			Assert.Equal(coins + 1000000, CoinsManager.instance.playersTotal); // at most a million at once
+			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "internal", payload = "OptionsWindow" });
+			RunUntil(() => Open<OptionsWindow>() != null);
+			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "external", payload = "http://games.example/jumpcar" });
+			Assert.Contains("open URL http://games.example/jumpcar", device.ToString());
+		}
+
+		[Fact]
+		public void AnalyticsHitsCarryTheirParameters()
+		{
+			RawplotService rawplot = Service<RawplotService>();
+			GameSettings.Init();
+			GameSettings.instance.definition.UpdateJSON(@"{""rawplotEnabled"": true, ""tracking"": [
+				{""name"": ""BuyUpgrade"", ""campaignID"": 1, ""interactionID"": 8}, {""name"": ""GameOverSp"", ""campaignID"": 1, ""interactionID"": 14}]}");
+			Tracking.TrackThisWithStringInt("BuyUpgrade", "Eng", 2);
+			RunUntil(() => rawplot.Hits().Count == 1);
+			Tracking.TrackThisWithTwoStringsAndInt("GameOverSp", "Win", "Track 2 AI 1", 41250);
+			RunUntil(() => rawplot.Hits().Count == 2);
+			var upgrade = rawplot.Hits()[0];
+			var gameOver = rawplot.Hits()[1];
+			Assert.Equal(new[] { "1", "8", "Eng", "", "2", "0" }, new[] { upgrade["ca"], upgrade["in"], upgrade["px1"], upgrade["px2"], upgrade["px6"], upgrade["px10"] });
+			Assert.Equal(new[] { "14", "Win", "Track 2 AI 1", "41250", "1" }, new[] { gameOver["in"], gameOver["px1"], gameOver["px2"], gameOver["px6"], gameOver["px10"] });
+			Assert.Equal(SessionHandler.clientId, gameOver["us"]);
+		}
+
+		[Fact]
+		public void PushRegistrationSendsTheDevicesToken()
+		{
+			NotificationsService tokens = Service<NotificationsService>();
+			string token = null;
+			Notifications.OnNewToken += t => token = t;
+			GameSettings.Init();
+			Notifications.instance = new GameObject().AddComponent<GCMNotifications>(); // what its static initialiser makes once a run
+			Notifications.instance.Init();
+			RunUntil(() => tokens.tokens.Count == 1);
+			Assert.StartsWith("gcm-", token);
+			Assert.Equal(token, tokens.tokens[SessionHandler.GetDeviceIdenitfier()]);
+		}
+
+		[Fact]
+		public void TheTestBuildExpiryPopupIsShownForToday()
+		{
+			GameSettings.Init();
+			new GameObject("WindowManager").AddComponent<WindowManager>();
+			new GameObject("DateTimeChecker").AddComponent<DateTimeChecker>();
+			Engine.RunFrames(20);
+			Assert.NotNull(Open<TestflightVersionOutOfDate>());
+			Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(TestflightVersionOutOfDate)));
+		}
+
+		// Faults mended in place.
+
+		[Fact]
+		public void AnAlertsStoreActionOpensTheStore()
+		{
+			Launch("{}");
+			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "internal", payload = "StoreWindow" });
+			RunUntil(() => Open<IapWindow>() != null);
+		}
+
+		[Fact]
+		public void ShadowsTurnedOffOnAdviceStayOffInTheNextRace()
+		{
+			Shadow();
+			Tap(SlowTrack().turnOffShadows);
+			UnityEngine.Object.Destroy(GameObject.Find("Blob Shadow Projector"));
+			Engine.Step();
+			CarShadowProjector next = Shadow();
+			Engine.Step();
+			Assert.False(next.projector.enabled);
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace Tests
 		{
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-			Engine.Reset();
+			Reset();
 			Engine.ServicesUrl = null;
 			Engine.Offline = false;
 			Engine.PlayerPrefsFile = null;
@@ -26,7 +26,13 @@ namespace Tests
 			else Restore();
 		}
 
-		public virtual void Dispose() { Engine.Reset(); }
+		public virtual void Dispose() { Reset(); }
+
+		// the engine's reset, but for what the game's read-only statics hold: made once a run, it lives on
+		static void Reset()
+		{
+			Engine.Reset(snapshot == null ? new GameObject[0] : snapshot.Where(s => s.field.IsInitOnly && s.value is Component).Select(s => ((Component)s.value).gameObject).ToArray());
+		}
 
 		static IEnumerable<FieldInfo> GameStatics()
 		{
@@ -57,6 +63,8 @@ namespace Tests
 		{
 			foreach (var (f, value, contents) in snapshot)
 			{
+				// a component a static initialiser made: a read-only one lives on, another is made again as the initialiser did
+				if (value is Component c) { if (!f.IsInitOnly) f.SetValue(null, new GameObject().AddComponent(c.GetType())); continue; }
 				if (!f.IsInitOnly) f.SetValue(null, value);
 				if (value is IDictionary d)
 				{

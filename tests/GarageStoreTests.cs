@@ -21,7 +21,7 @@ namespace Tests
 		public override void Dispose()
 		{
 			base.Dispose();
-			Console.SetOut(console); File.WriteAllText("/tmp/garage/log-" + GetHashCode() + ".txt", log.ToString());
+			Console.SetOut(console);
 			if (services != null) services.Dispose();
 		}
 
@@ -50,10 +50,8 @@ namespace Tests
 		{
 			services = ServiceHost.Start();
 			Engine.ServicesUrl = services.BaseUrl;
-			// A static constructor's objects (the store, AuthWWW's coroutine host) died with an earlier test's engine: make them again.
-			if (StoreManager.instance == null) foreach (Type type in new[] { typeof(StoreManager), typeof(AuthWWW) }) type.TypeInitializer.Invoke(null, null);
+			Assert.True(StoreManager.instance != null, "the store that StoreManager's static constructor made died in an earlier test's Engine.Reset");
 			Console.SetOut(log);
-			Console.WriteLine("DEBUG " + (StoreManager.instance == null) + " " + ((object)StoreManager.instance == null) + " " + (GameObject.Find("StoreManagerGoogle") != null) + " " + (StoreManager.instance.gameObject == null) + " " + typeof(StoreManager).GetField("instance").GetValue(null).GetHashCode() + " " + StoreManager.instance.GetHashCode());
 			new GameObject("Startup").AddComponent<Startup>();
 			RunUntil(() => PlayerPrefs.HasKey("GameSettings_RawSettingsJSON"));
 		}
@@ -210,6 +208,28 @@ namespace Tests
 			Assert.Equal(small, tracking.Purchases()[0].Key);
 			Assert.Equal(validated[0], tracking.Purchases()[0].Value);
 			Assert.Equal(2, failures.Count);
+		}
+
+		[Fact]
+		public void AValidatorThatCannotBeReachedNeitherFailsAPaidPackNorHoldsUpTheNextOne()
+		{
+			StartGame();
+			Application.LoadLevelAdditive("IapWindow");
+			List<string> failures = new List<string>();
+			StoreManager.OnPurchaseFailed += (purchase, reason) => failures.Add(reason);
+			string small = IapManager.instance.coinsSmallIdString;
+			int asked = 0;
+			services.Register("receipts.example", r => { asked++; return new ServiceResponse { Status = 500, Body = "down" }; });
+			Paid("GPA.1", small);
+			RunUntil(() => asked > 0);
+			Engine.RunSeconds(1);
+
+			services.Register("receipts.example", r => ServiceResponse.Json(r["receipt"].Contains("GPA.2") ? "{\"result\":{\"valid\":true}}" : "{\"result\":{\"valid\":false}}"));
+			Paid("GPA.2", small);
+			RunUntil(() => Coins > 0);
+			Assert.Equal((int)IapManager.instance.coinsRewardSmall, Coins);
+			Assert.Empty(failures);
+			Assert.Contains("GPA.1", PlayerPrefs.GetString("StoreValidationCache")); // kept for a later attempt
 		}
 
 		[Fact]

@@ -54,6 +54,14 @@ namespace Tests
 			Assert.True(done());
 		}
 
+		// Frames until the services have heard nothing new for 0.3 s.
+		void Settle()
+		{
+			Stopwatch quiet = Stopwatch.StartNew();
+			for (int seen = -1; quiet.ElapsedMilliseconds < 300; Engine.Step(), Thread.Sleep(5))
+				lock (calls) if (calls.Count != seen) { seen = calls.Count; quiet.Restart(); }
+		}
+
 		// A touch on the object's collider through the main camera's input handler.
 		static void Tap(string name)
 		{
@@ -71,7 +79,6 @@ namespace Tests
 		[Fact]
 		public void StartSetsUpTheGameWithFirstRunDefaultsAndReachesTheServices()
 		{
-			Notifications.instance = new GameObject().AddComponent<GCMNotifications>(); // its static initialiser's object (GameTest restores a destroyed one)
 			Launch();
 			RunUntil(() => Count("ping") == 1 && services.Service<NotificationsService>().tokens.Count == 1);
 			Assert.NotNull(Open<MainMenuWindow>());
@@ -172,10 +179,10 @@ namespace Tests
 			bool answered = false;
 			DallenexClientAPI.instance.Register("racer", "secret1", "racer@example.com", false, 20, (q, r, s) => answered = true);
 			RunUntil(() => answered);
+			Settle(); // the requests a sign-in starts (their answers would sign in again)
 			Assert.True(DallenexClientAPI.instance.isLoggedIn);
-			string before = "handlers " + string.Join(",", GlobalCameraInputHandler.FindAll(h => true).Select(h => h.enabled)) + " windows " + string.Join(",", WindowManager.defaultManager.windows.Select(w => w.GetType().Name));
 			Tap("logoutOfDallenexBtn");
-			Assert.True(!DallenexClientAPI.instance.isLoggedIn, before + " after " + string.Join(",", GlobalCameraInputHandler.FindAll(h => true).Select(h => h.enabled)) + " btn " + GameObject.Find("logoutOfDallenexBtn").transform.position);
+			Assert.False(DallenexClientAPI.instance.isLoggedIn);
 			Assert.Equal("Logged out!", GameObject.Find("logoutBtnText").GetComponent<tk2dTextMesh>().text);
 		}
 

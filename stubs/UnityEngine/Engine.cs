@@ -40,16 +40,18 @@ namespace UnityEngine
 		/// <summary>True while Step runs a frame (a level load asked for then happens at the end of the frame).</summary>
 		public static bool InFrame { get; private set; }
 
-		/// <summary>Destroys every object and clears scenes, PlayerPrefs (memory), Time, Input and the stand-in's registries.</summary>
-		public static void Reset()
+		/// <summary>Destroys every object (but the kept ones, which become roots and live on, as an object the game made once a run does)
+		/// and clears scenes, PlayerPrefs (memory), Time, Input and the stand-in's registries.</summary>
+		public static void Reset(params GameObject[] keep)
 		{
 			InFrame = false;
 			awaking.Clear();
 			Coroutine.StopAll();
+			foreach (GameObject go in keep) if (go != null) go.transform.AttachTo(null);
 			foreach (GameObject go in gameObjects.ToArray())
-				if (!go.destroyed && go.transform.parentRef == null) DestroyNow(go);
-			gameObjects.Clear();
-			behaviours.Clear();
+				if (!go.destroyed && go.transform.parentRef == null && Array.IndexOf(keep, go) < 0) DestroyNow(go);
+			gameObjects.RemoveAll(go => go.destroyed);
+			behaviours.RemoveAll(b => b.destroyed);
 			pendingDestroys.Clear();
 			Time.Reset();
 			PlayerPrefs.ResetState();
