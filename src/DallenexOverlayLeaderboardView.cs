@@ -156,7 +156,8 @@ public class DallenexOverlayLeaderboardView : BaseDallenexView {
             return;
         }
 
-        cache.Set(gameObject.name + result.page, new TTLData<LeaderboardRequestResult>(result, CACHE_TTL));
+        if(state.result == ZenroRa.RequestState.Result.SUCCESS)
+            cache.Set(gameObject.name + result.page, new TTLData<LeaderboardRequestResult>(result, CACHE_TTL));
 
         Load(result);
     }

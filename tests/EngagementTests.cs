@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using Services;
 using UnityEngine;
@@ -172,8 +171,6 @@ namespace Tests
 		{
 			TopTimesService board = Service<TopTimesService>();
 			GameSettings.Init();
-			// AuthWWW's coroutine host, made once a run by its static constructor (an earlier test's reset destroyed it)
-			typeof(AuthWWW).GetField("io", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new GameObject("AuthWWIO").AddComponent<StaticScript>());
 			TrackType track = TrackReferences.trackTypeList[0];
 			string key = track.TrackKey() + "-" + StartingCarValues.instance.definitions[0].nameOfCar;
 			Top24HourTimesManager.RetreiveTopTimesDataItem(track.trackEnum, "Racer", key, "41.250", "120.000");
@@ -258,7 +255,6 @@ namespace Tests
 			string token = null;
 			Notifications.OnNewToken += t => token = t;
 			GameSettings.Init();
-			Notifications.instance = new GameObject().AddComponent<GCMNotifications>(); // what its static initialiser makes once a run
 			Notifications.instance.Init();
 			RunUntil(() => tokens.tokens.Count == 1);
 			Assert.StartsWith("gcm-", token);

@@ -12,27 +12,23 @@ namespace Tests
 	public abstract class GameTest : IDisposable
 	{
 		static List<(FieldInfo field, object value, object contents)> snapshot;
+		static GameObject[] kept = new GameObject[0];
+		static List<(FieldInfo field, Type type)> madeAgain;
 
 		protected GameTest()
 		{
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-			Reset();
+			Engine.Reset(kept);
 			Engine.ServicesUrl = null;
 			Engine.Offline = false;
 			Engine.PlayerPrefsFile = null;
 			Engine.ResourcesPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
-			if (snapshot == null) snapshot = TakeSnapshot();
-			else Restore();
+			if (snapshot == null) TakeSnapshot();
+			Restore();
 		}
 
-		public virtual void Dispose() { Reset(); }
-
-		// the engine's reset, but for what the game's read-only statics hold: made once a run, it lives on
-		static void Reset()
-		{
-			Engine.Reset(snapshot == null ? new GameObject[0] : snapshot.Where(s => s.field.IsInitOnly && s.value is Component).Select(s => ((Component)s.value).gameObject).ToArray());
-		}
+		public virtual void Dispose() { Engine.Reset(kept); }
 
 		static IEnumerable<FieldInfo> GameStatics()
 		{
@@ -44,27 +40,35 @@ namespace Tests
 			}
 		}
 
-		static List<(FieldInfo, object, object)> TakeSnapshot()
+		// Runs every static initialiser of the game. A component one made lives on when a read-only static holds it (made once
+		// a run); another is made again before each test, as the initialiser did. The rest is kept as it stands once they are gone.
+		static void TakeSnapshot()
 		{
-			var list = new List<(FieldInfo, object, object)>();
+			var made = new List<(FieldInfo field, Component value)>();
 			foreach (FieldInfo f in GameStatics())
 			{
+				try { if (f.GetValue(null) is Component c) made.Add((f, c)); } catch (Exception) { }
+			}
+			kept = made.Where(m => m.field.IsInitOnly).Select(m => m.value.gameObject).ToArray();
+			madeAgain = made.Where(m => !m.field.IsInitOnly).Select(m => (m.field, m.value.GetType())).ToList();
+			Engine.Reset(kept);
+			snapshot = new List<(FieldInfo, object, object)>();
+			foreach (FieldInfo f in GameStatics())
+			{
+				if (made.Any(m => m.field == f)) continue;
 				object value;
 				try { value = f.GetValue(null); } catch (Exception) { continue; }
 				object contents = null;
 				if (value is IDictionary d) contents = d.Keys.Cast<object>().Select(k => new DictionaryEntry(k, d[k])).ToList();
 				else if (value is IList l && !(value is Array)) contents = l.Cast<object>().ToList();
-				list.Add((f, value, contents));
+				snapshot.Add((f, value, contents));
 			}
-			return list;
 		}
 
 		static void Restore()
 		{
 			foreach (var (f, value, contents) in snapshot)
 			{
-				// a component a static initialiser made: a read-only one lives on, another is made again as the initialiser did
-				if (value is Component c) { if (!f.IsInitOnly) f.SetValue(null, new GameObject().AddComponent(c.GetType())); continue; }
 				if (!f.IsInitOnly) f.SetValue(null, value);
 				if (value is IDictionary d)
 				{
@@ -77,6 +81,7 @@ namespace Tests
 					foreach (object o in (List<object>)contents) l.Add(o);
 				}
 			}
+			foreach (var (f, type) in madeAgain) f.SetValue(null, new GameObject().AddComponent(type));
 		}
 	}
 }

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using Services;
 using UnityEngine;
 using Xunit;
-using UpgradeType = UpgradesPurchaseManager.UpgradeType;
 
 namespace Tests
 {
@@ -35,14 +33,14 @@ namespace Tests
 			set { PlayerPrefs.SetInt(PlayerPrefsStrings.Coins, value); }
 		}
 
-		// The car select screen with these cars owned, settled after its opening slides.
-		static CarSelectButtonHandler Garage(params int[] owned)
+		// The car select screen with these cars owned, settled after its opening slides: its buttons.
+		static CarSelectButtonListener Garage(params int[] owned)
 		{
 			StaticCarStats.SetPlayerPrefStrings();
 			foreach (int car in owned) PlayerPrefs.SetInt(PlayerPrefsStrings.UnlockedCar[car], 1);
 			Application.LoadLevel("CarSelectWindow");
 			Engine.RunSeconds(1);
-			return Find<CarSelectButtonHandler>();
+			return Find<CarSelectButtonListener>();
 		}
 
 		// The game started against the stand-in services, its remote settings in.
@@ -50,8 +48,7 @@ namespace Tests
 		{
 			services = ServiceHost.Start();
 			Engine.ServicesUrl = services.BaseUrl;
-			Assert.True(StoreManager.instance != null, "the store that StoreManager's static constructor made died in an earlier test's Engine.Reset");
-			Console.SetOut(log);
+			Assert.True(StoreManager.instance != null, "the store that StoreManager's static constructor made is gone");
 			new GameObject("Startup").AddComponent<Startup>();
 			RunUntil(() => PlayerPrefs.HasKey("GameSettings_RawSettingsJSON"));
 		}
@@ -75,12 +72,12 @@ namespace Tests
 		[Fact]
 		public void SelectingAnOwnedCarSelectsItAndAnUnownedOneOpensThePurchaseCheck()
 		{
-			CarSelectButtonHandler garage = Garage(0, 2);
-			garage.CarSelected(UnitDefinition.UnitType.CAR3);
+			CarSelectButtonListener garage = Garage(0, 2);
+			Tap(garage.selectCar3Btn);
 			Assert.Equal(2, PlayerPrefs.GetInt(PlayerPrefsStrings.CarSelected));
 
 			Engine.RunSeconds(1);
-			garage.CarSelected(UnitDefinition.UnitType.CAR2);
+			Tap(garage.selectCar2Btn);
 			Assert.Equal(CarSelectGuiManager.MenuScreen.PURCHASE_CHECK, Find<CarSelectGuiManager>().menuScreen);
 			Assert.Equal(2, PlayerPrefs.GetInt(PlayerPrefsStrings.CarSelected));
 		}
@@ -88,19 +85,18 @@ namespace Tests
 		[Fact]
 		public void BuyingACarSpendsItsCostUnlocksAndSelectsItAndTooFewCoinsOfferTheShop()
 		{
-			CarSelectButtonHandler garage = Garage(0);
+			CarSelectButtonListener garage = Garage(0);
 			int[] costs = Find<CarCosts>().carCosts;
 			Coins = costs[1] + costs[2] - 1;
-			garage.CarSelected(UnitDefinition.UnitType.CAR2);
-			garage.ConfirmCarPurchaseBtnPressed(true);
+			Tap(garage.selectCar2Btn);
+			Tap(garage.buyCarBtn);
 			Assert.Equal(costs[2] - 1, Coins);
 			Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsStrings.UnlockedCar[1]));
 			Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsStrings.CarSelected));
 
 			Engine.RunSeconds(3);
-			garage.CarSelected(UnitDefinition.UnitType.CAR3);
-			garage.ConfirmCarPurchaseBtnPressed(true);
-			Engine.RunFrames(5);
+			Tap(garage.selectCar3Btn);
+			Tap(garage.buyCarBtn);
 			Assert.Equal(costs[2] - 1, Coins);
 			Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefsStrings.UnlockedCar[2]));
 			Assert.NotNull(Open<GoToShopPopupWindow>());
@@ -110,17 +106,16 @@ namespace Tests
 		public void EachUpgradeIsBoughtAtItsPriceUpToLevelFourAndTheStatsFollow()
 		{
 			const int car = 3; // the first car with air brakes
-			CarSelectButtonHandler garage = Garage(0, car);
-			garage.CarSelected(UnitDefinition.UnitType.CAR4);
+			CarSelectButtonListener garage = Garage(0, car);
+			Tap(garage.selectCar4Btn);
 			CarSelectUpgradePanel panel = Find<CarSelectUpgradePanel>();
 			UpgradeCosts costs = panel.upgradeCosts;
-			var prices = new Dictionary<UpgradeType, int[,]> { { UpgradeType.ENGINE, costs.engineCosts }, { UpgradeType.BODYKIT, costs.bodykitCosts }, { UpgradeType.BOOST, costs.boostCosts }, { UpgradeType.BRAKES, costs.brakesCosts } };
+			var prices = new Dictionary<InputElement, int[,]> { { garage.engineScreenBtn, costs.engineCosts }, { garage.bodyScreenBtn, costs.bodykitCosts }, { garage.boostScreenBtn, costs.boostCosts }, { garage.airBrakeScreenBtn, costs.brakesCosts } };
 
 			Engine.RunSeconds(1);
-			garage.UpgradeBtnTypePressed(UpgradeType.ENGINE);
+			Tap(garage.engineScreenBtn);
 			Engine.RunSeconds(1);
-			garage.ConfirmUpgradePurchaseBtnPressed(true); // no coins: refused, the shop offered
-			Engine.RunFrames(5);
+			Tap(garage.buyUpgradeBtn); // no coins: refused, the shop offered
 			Assert.Equal(0, StaticCarStats.instance.engineUpgradeNumberPP());
 			Assert.NotNull(Open<GoToShopPopupWindow>());
 
@@ -129,13 +124,13 @@ namespace Tests
 				for (int level = 0; level <= 4; level++)
 				{
 					Engine.RunSeconds(2);
-					garage.UpgradeBtnTypePressed(kind.Key);
+					Tap(kind.Key);
 					Engine.RunSeconds(1);
 					Assert.Equal(level < 4, panel.upgradeBtn.activeSelf);
 					if (level == 4) break;
 					Assert.Equal(kind.Value[car, level], CarSelectUpgradePanel.priceForUpgrade);
 					int before = Coins;
-					garage.ConfirmUpgradePurchaseBtnPressed(true);
+					Tap(garage.buyUpgradeBtn);
 					Assert.Equal(before - kind.Value[car, level], Coins);
 				}
 
@@ -150,14 +145,14 @@ namespace Tests
 		[Fact]
 		public void CyclingAndTheColourSwatchesPaintTheCar()
 		{
-			CarSelectButtonHandler garage = Garage(0);
+			CarSelectButtonListener garage = Garage(0);
 			Renderer body = new GameObject("Body") { tag = "CarColoursToChange" }.AddComponent<MeshRenderer>();
 
-			garage.CycleColours();
+			Tap(garage.cycleColoursBtn);
 			Assert.Equal(CarColours.instance.coloursForAllCars[0, 1], body.material.GetColor("_Diffuse1"));
 			Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsStrings.ColourOnCar[0]));
 
-			garage.SetCarColour(4);
+			Tap(garage.colour4);
 			Assert.Equal(CarColours.instance.coloursForAllCars[0, 4], body.material.GetColor("_Diffuse1"));
 			Assert.Equal(4, PlayerPrefs.GetInt(PlayerPrefsStrings.ColourOnCar[0]));
 		}
@@ -194,17 +189,17 @@ namespace Tests
 			Tap(Open<IapWindow>().iapBtn1);
 			Assert.Equal(new[] { "Purchase not paid: " + small }, failures);
 
-			Paid("GPA.1", small); // the stand-in validator finds no receipt valid
+			Paid("GPA.pack.1", small); // the stand-in validator finds no receipt valid
 			RunUntil(() => failures.Count == 2);
 			Assert.Equal("External validation failed", failures[1]);
 
 			List<string> validated = new List<string>();
 			services.Register("receipts.example", r => { validated.Add(r["receipt"]); return ServiceResponse.Json("{\"result\":{\"valid\":true}}"); });
-			Paid("GPA.2", small);
+			Paid("GPA.pack.2", small);
 			PurchaseTrackingService tracking = services.Service<PurchaseTrackingService>();
 			RunUntil(() => tracking.Purchases().Count == 1);
 			Assert.Equal((int)IapManager.instance.coinsRewardSmall, Coins);
-			Assert.Contains("GPA.2", Assert.Single(validated));
+			Assert.Contains("GPA.pack.2", Assert.Single(validated));
 			Assert.Equal(small, tracking.Purchases()[0].Key);
 			Assert.Equal(validated[0], tracking.Purchases()[0].Value);
 			Assert.Equal(2, failures.Count);
@@ -220,22 +215,23 @@ namespace Tests
 			string small = IapManager.instance.coinsSmallIdString;
 			int asked = 0;
 			services.Register("receipts.example", r => { asked++; return new ServiceResponse { Status = 500, Body = "down" }; });
-			Paid("GPA.1", small);
+			Paid("GPA.down.1", small);
 			RunUntil(() => asked > 0);
 			Engine.RunSeconds(1);
 
-			services.Register("receipts.example", r => ServiceResponse.Json(r["receipt"].Contains("GPA.2") ? "{\"result\":{\"valid\":true}}" : "{\"result\":{\"valid\":false}}"));
-			Paid("GPA.2", small);
+			services.Register("receipts.example", r => ServiceResponse.Json(r["receipt"].Contains("GPA.down.2") ? "{\"result\":{\"valid\":true}}" : "{\"result\":{\"valid\":false}}"));
+			Paid("GPA.down.2", small);
 			RunUntil(() => Coins > 0);
 			Assert.Equal((int)IapManager.instance.coinsRewardSmall, Coins);
 			Assert.Empty(failures);
-			Assert.Contains("GPA.1", PlayerPrefs.GetString("StoreValidationCache")); // kept for a later attempt
+			Assert.Contains("GPA.down.1", PlayerPrefs.GetString("StoreValidationCache")); // kept for a later attempt
 		}
 
 		[Fact]
 		public void FreeCoinsComeFromTheOffersAndAdsOfTheStandInsAndEarnedTapjoyPointsBecomeCoins()
 		{
 			StartGame();
+			Console.SetOut(log); // the stand-ins print what a device would show
 			Application.LoadLevelAdditive("IapWindow");
 			Engine.RunFrames(5);
 			IapWindow store = Open<IapWindow>();
@@ -253,9 +249,12 @@ namespace Tests
 			Assert.Equal(2, shown.Split("[ads] Tapjoy offer wall").Length - 1);
 			foreach (string ad in new[] { "Flurry interstitial in space Free Coins", "Vungle video", "Chartboost interstitial at games" }) Assert.Contains("[ads] " + ad, shown);
 
+			TapjoyCurrencyService currency = services.Service<TapjoyCurrencyService>();
+			string answer = null;
+			services.Register("www.currency-service.example", r => { ServiceResponse a = currency.Handle(r); answer = a.Body; return a; });
 			Engine.SendToAll("OnApplicationPause", false); // back in the game: the currency server has none
-			Engine.RunSeconds(1);
-			Assert.Equal(0, Coins);
+			RunUntil(() => answer != null);
+			Assert.Equal("none", answer);
 			services.Register("www.currency-service.example", r => ServiceResponse.Text(r["user_id"] == PlayerPrefs.GetString("userId") ? "250^coins|50" : "none"));
 			Engine.SendToAll("OnApplicationPause", false);
 			RunUntil(() => Coins == 300);

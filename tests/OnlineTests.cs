@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Services;
 using UnityEngine;
@@ -25,6 +26,8 @@ namespace Tests
 		{
 			Engine.ServicesUrl = host.BaseUrl;
 			api = host.Service<OnlineApi>();
+			// the board's cache lives in a static field across tests: start each test without it
+			((TTLCollection<LeaderboardRequestResult>)typeof(DallenexOverlayLeaderboardView).GetField("cache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).RemoveAll();
 			host.Register("api.gameservice.example", r =>
 			{
 				lock (commands) commands.Add(r["cmd"]);
@@ -50,7 +53,6 @@ namespace Tests
 		// The first scene as the player builds it, until the client's first ping is answered.
 		void Launch()
 		{
-			Notifications.instance = new GameObject().AddComponent<GCMNotifications>(); // its static initialiser's object (GameTest restores a destroyed one)
 			Application.LoadLevel("MainMenuWindow");
 			new GameObject("Startup").AddComponent<Startup>();
 			GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
@@ -249,12 +251,9 @@ namespace Tests
 			RunUntil(() => Texts<LeaderboardLabel>(l => l.usernameText).Length == 25);
 			Assert.Contains("player1", Texts<LeaderboardLabel>(l => l.usernameText));
 			Assert.Equal("Page: 001/002", board.pagination.pageText.text);
-			Engine.RunSeconds(1);
-			Console.WriteLine("NEXT " + board.pagination.nextButton.gameObject.activeInHierarchy + " " + Overlay.camera.WorldToScreenPoint(board.pagination.nextButton.GetComponent<Collider>().bounds.center));
 			Tap(board.pagination.nextButton);
-			Console.WriteLine("AFTER " + board.pagination.pageText.text + " " + Texts<LeaderboardLabel>(l => l.usernameText).Length + " " + board.loadingText.text);
-			RunUntil(() => Texts<LeaderboardLabel>(l => l.usernameText).Length == 4);
-			Assert.Equal(new[] { "26", "27", "28", "29" }, Texts<LeaderboardLabel>(l => l.rankText).OrderBy(r => r));
+			RunUntil(() => Texts<LeaderboardLabel>(l => l.usernameText).Length == 5); // the 29 and the new racer, whose sign-up submitted a score
+			Assert.Equal(new[] { "26", "27", "28", "29", "30" }, Texts<LeaderboardLabel>(l => l.rankText).OrderBy(r => r));
 			Assert.Equal("Page: 002/002", board.pagination.pageText.text);
 			Engine.RunSeconds(1);
 			Tap(board.pagination.backButton);
@@ -293,6 +292,9 @@ namespace Tests
 			api.ghosts.Add(new OnlineApi.Ghost { id = 2, userId = rival.id, rating = 500, track = "0", data = record, added = DateTime.UtcNow });
 			Launch();
 			SignUp("racer");
+			WindowManager.defaultManager.LoadWindow<TrackSelectWindow>("TrackSelectWindow", w => { });
+			RunUntil(() => WindowManager.defaultManager.getWindowOfType<TrackSelectWindow>() != null);
+			Engine.RunSeconds(1);
 			OpenOverlay();
 			Shown<DallenexOverlayChallengeView>();
 			RunUntil(() => Object.FindObjectsOfType(typeof(ChallengeLabel)).Length == 1);
@@ -303,6 +305,7 @@ namespace Tests
 			RunUntil(() => OpponentGhostData.instance.usingDallenex);
 			Assert.Equal(17f, OpponentGhostData.instance.timeFinishedRace);
 			Assert.Equal("rival", JumpCarExtension.instance.opponentsUsername);
+			RunUntil(() => WindowManager.defaultManager.getWindowOfType<HudWindow>() != null && WindowManager.defaultManager.getWindowOfType<TrackSelectWindow>() == null); // the race loads
 		}
 
 		[Fact]
@@ -319,15 +322,18 @@ namespace Tests
 			SignUp("racer");
 			FacebookWrapper.friends.Add(new FacebookWrapper.Friend { id = "fb-friend", name = "Friend" });
 			FacebookWrapper.facebookIDList.Add("fb-friend");
+			// with friends known but no Facebook session, the friend views offer to connect and ask the service nothing
 			Overlay.ShowView<DallenexOverlayPvPView>();
 			Assert.True(Shown<DallenexOverlayPvPView>().connectButton.activeSelf);
+			Overlay.ShowView<DallenexOverlayFacebookView>();
+			Assert.False(Shown<DallenexOverlayFacebookView>().loadingText.gameObject.activeSelf);
 			Overlay.ShowView<DallenexOverlayFacebookLeaderboardView>();
 			Tap(Shown<DallenexOverlayFacebookLeaderboardView>().facebookButton);
 			Assert.Empty(Object.FindObjectsOfType(typeof(LeaderboardLabel)));
 			Overlay.ShowView<DallenexOverlayGameView>();
 			Shown<DallenexOverlayGameView>();
 			RunUntil(() => Object.FindObjectsOfType(typeof(ThreeSlice)).Length == 1);
-			Assert.Equal(new[] { "Project 1", "Project 1" }, new[] { Texts<ThreeSlice>(t => t.content.GetComponent<tk2dTextMesh>()).Single(), api.projects[1].name });
+			Assert.Equal("Project 1", Texts<ThreeSlice>(t => t.content.GetComponent<tk2dTextMesh>()).Single()); // the games the service knows
 			Assert.Equal(0, Sent("facebook.leaderboard") + Sent("facebook.ghosts") + Sent("facebook.connections"));
 		}
 
@@ -364,6 +370,39 @@ namespace Tests
 			Engine.RunFrames(2);
 			OpenOverlay();
 			Assert.Equal("Version out of date.\nPlease download the latest version.", Shown<DallenexOverlayErrorView>().errorText.text);
+		}
+			// Rules the online jobs rest on.
+
+		[Fact]
+		public void AnAnswerFromBeforeALogOutNeitherSignsBackInNorCounts()
+		{
+			Launch();
+			SignUp("racer");
+			RequestState? state = null;
+			Client.HandleRequest<LeaderboardRankRequest, LeaderboardRankRequestResult>(new LeaderboardRankRequest(), (q, r, s) => state = s);
+			Client.Logout();
+			RunUntil(() => state != null);
+			Assert.Equal(RequestState.Result.ERROR, state.Value.result);
+			Assert.False(Client.isLoggedIn);
+		}
+
+		[Fact]
+		public void AFailedLeaderboardPageIsNotCachedInPlaceOfTheFirst()
+		{
+			for (int i = 1; i <= 30; i++) Seed("player" + i, score: 1000 - i);
+			Launch();
+			SignUp("racer");
+			OpenOverlay();
+			MenuTap<DallenexOverlayLeaderboardView>();
+			DallenexOverlayLeaderboardView board = Shown<DallenexOverlayLeaderboardView>();
+			RunUntil(() => Texts<LeaderboardLabel>(l => l.usernameText).Length == 25);
+			Engine.Offline = true;
+			Tap(board.pagination.nextButton);
+			RunUntil(() => !board.loadingText.gameObject.activeSelf || board.loadingText.text != "Loading....");
+			Engine.Offline = false;
+			MenuTap<DallenexOverlayLeaderboardView>(); // back online, the board opened again shows its first page
+			Shown<DallenexOverlayLeaderboardView>();
+			Assert.Equal(25, Texts<LeaderboardLabel>(l => l.usernameText).Length);
 		}
 	}
 }

@@ -236,7 +236,8 @@ namespace ZenroRa
 					{
 						error = ValidateJSON(json);
 						
-						PreprocessResult(json);
+						if(json.GetInt("requestID", -1) == requestID)
+							PreprocessResult(json);
 						
 						if(error == null)
 						{

@@ -47,7 +47,7 @@ namespace UnityEngine
 			InFrame = false;
 			awaking.Clear();
 			Coroutine.StopAll();
-			foreach (GameObject go in keep) if (go != null) go.transform.AttachTo(null);
+			foreach (GameObject go in keep) if (go != null) { go.dontDestroyOnLoad |= go.transform.root.gameObject.dontDestroyOnLoad; go.transform.AttachTo(null); }
 			foreach (GameObject go in gameObjects.ToArray())
 				if (!go.destroyed && go.transform.parentRef == null && Array.IndexOf(keep, go) < 0) DestroyNow(go);
 			gameObjects.RemoveAll(go => go.destroyed);

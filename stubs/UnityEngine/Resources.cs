@@ -255,6 +255,8 @@ namespace UnityEngine
 			foreach (GameObject root in job.roots) if (found == null && root != null && root.transform != go.transform.root) found = Search(root.transform, ft, c, others);
 			if (found != null) return found;
 			int depth = chain.Count - 1;
+			// a window or popup is the root of a scene of its own: it is found, never made a part of another object
+			if (ft.Name.EndsWith("Window") || ft.Name.EndsWith("Popup")) return null;
 			if (ft.IsAbstract || ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour) || depth >= MaxDepth || chain.Contains(ft)) return null;
 			return Populate(named ?? Child(go, field), ft, ft.Name, job, chain);
 		}
