@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using ZenroRa;
 
 namespace Tests
 {
@@ -21,6 +23,33 @@ namespace Tests
 			Assert.Contains(overlay, manager.windows);
 			Engine.Step();
 			Assert.True(first == null);
+		}
+
+		[Fact]
+		public void JSONWrapperReadsNumbersStringsListsAndNestedObjectsAndRefusesAMalformedDocument()
+		{
+			JSONWrapper json = "{\"maxFuel\":12,\"scale\":1.5,\"name\":\"jump\",\"ids\":[3,4],\"ghost\":{\"id\":7,\"rating\":900},\"data\":{\"t\":\"1\"}}";
+			Assert.Equal(12, json.GetInt("maxFuel", 0));
+			Assert.Equal(1.5f, json.GetFloat("scale", 0f));
+			Assert.Equal(7, json.GetInt("missing", 7));
+			List<int> ids = null;
+			Assert.True(json.Get("ids", ref ids));
+			Assert.Equal(new List<int> { 3, 4 }, ids);
+
+			GhostData ghost = new GhostData();
+			ghost.PopulateFromJSON(json);
+			Assert.Equal(7, ghost.ghost.id);
+			Assert.Equal(900, ghost.ghost.rating);
+			Assert.Equal("1", ghost.data.GetString("t", null));
+			string name = null;
+			Assert.True(json.Get<string>("name", ref name));
+			Assert.Equal("jump", name);
+			int notANumber = 5;
+			Assert.False(json.Get<int>("name", ref notANumber));
+
+			JSONWrapper malformed = "{\"maxFuel\":";
+			Assert.False(malformed.IsValid());
+			Assert.Equal(10, malformed.GetInt("maxFuel", 10));
 		}
 	}
 }

@@ -173,17 +173,20 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AnOnlineOpponentIsMatchedByRatingOnceSignedInElseThePersuaderShows()
+		public void AnOnlineOpponentIsMatchedByRatingOnceSignedInElseThePersuaderOrNoConnectionPopupShows()
 		{
 			OnlineApi online = Online();
 			PlayerPrefs.SetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[0], 1);
-			SeedRival(online, 12.5f);
 			TrackSelect();
 			TrackSelectButtonHandler buttons = Find<TrackSelectButtonHandler>();
 			buttons.PressedMultiplayerBtn();
 			RunUntil(() => Open<DallenexPersuaderPopup>() != null);
 			Assert.Equal(-1f, OpponentGhostData.instance.trackNumber);
 			SignIn();
+			buttons.PressedMultiplayerBtn();
+			RunUntil(() => Open<MustHaveInternetConnection>() != null); // no ghost at any rating
+			CorePopupCreator.HidePopup();
+			SeedRival(online, 12.5f);
 			buttons.PressedMultiplayerBtn();
 			RunUntil(() => OpponentGhostData.instance.usingDallenex);
 			Assert.Equal("rival", JumpCarExtension.instance.opponentsUsername);
