@@ -309,12 +309,15 @@ namespace UnityEngine
 		{
 			foreach (Transform child in t.children.ToArray()) DestroyTree(child);
 			GameObject go = t.gameObjectRef;
-			foreach (Component c in go.components.ToArray()) DestroyComponent(c);
+			// every component hears OnDisable/OnDestroy while its siblings are still there, as in Unity
+			Component[] components = go.components.ToArray();
+			foreach (Component c in components) DestroyComponent(c, false);
+			foreach (Component c in components) c.destroyed = true;
 			go.destroyed = true;
 			gameObjects.Remove(go);
 		}
 
-		static void DestroyComponent(Component c)
+		static void DestroyComponent(Component c, bool mark = true)
 		{
 			if (c.destroyed) return;
 			MonoBehaviour b = c as MonoBehaviour;
@@ -325,7 +328,7 @@ namespace UnityEngine
 				Coroutine.Stop(b, null);
 				behaviours.Remove(b);
 			}
-			c.destroyed = true;
+			c.destroyed = mark;
 		}
 	}
 }
