@@ -80,7 +80,9 @@ static class Program
 	// handles its layer sees it.
 	static bool Tap(string name)
 	{
-		GameObject target = GameObject.Find(name);
+		// a button before another object of the same name (a swatch's sprite, say)
+		InputElement button = ((InputElement[])UnityEngine.Object.FindObjectsOfType(typeof(InputElement))).FirstOrDefault(e => e.name == name);
+		GameObject target = button != null ? button.gameObject : GameObject.Find(name);
 		if (target == null) { Console.WriteLine("> tap: no active object " + name); return true; }
 		Collider collider = target.GetComponent<Collider>() ?? target.GetComponentInChildren<Collider>();
 		if (collider == null) Console.WriteLine("> tap: " + name + " has no collider: a touch cannot hit it");
