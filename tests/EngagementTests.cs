@@ -46,16 +46,6 @@ namespace Tests
 			Engine.RunFrames(3);
 		}
 
-		static void RunUntil(Func<bool> done)
-		{
-			Stopwatch clock = Stopwatch.StartNew();
-			while (!done() && clock.Elapsed.TotalSeconds < 10) { Engine.Step(); Thread.Sleep(2); }
-			Assert.True(done());
-		}
-
-		static T Open<T>() where T : Window { return WindowManager.defaultManager == null ? null : WindowManager.defaultManager.getWindowOfType<T>(); }
-		static T Find<T>() where T : UnityEngine.Object { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
-
 		// A touch on the button: pressed and let go on it.
 		static void Tap(InputElement button)
 		{

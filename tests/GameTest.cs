@@ -30,6 +30,17 @@ namespace Tests
 
 		public virtual void Dispose() { Engine.Reset(kept); }
 
+		// Frames (with real time for the services to answer) until done, for at most 10 s.
+		protected static void RunUntil(Func<bool> done)
+		{
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			while (!done() && clock.Elapsed.TotalSeconds < 10) { Engine.Step(); System.Threading.Thread.Sleep(2); }
+			Xunit.Assert.True(done());
+		}
+
+		protected static T Open<T>() where T : Window { return WindowManager.defaultManager == null ? null : WindowManager.defaultManager.getWindowOfType<T>(); }
+		protected static T Find<T>() where T : UnityEngine.Object { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
+
 		static IEnumerable<FieldInfo> GameStatics()
 		{
 			foreach (Type type in typeof(Startup).Assembly.GetTypes())

@@ -23,10 +23,6 @@ namespace Tests
 			if (services != null) services.Dispose();
 		}
 
-		static T Find<T>() where T : UnityEngine.Object { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
-
-		static T Open<T>() where T : Window { return WindowManager.defaultManager.getWindowOfType<T>(); }
-
 		static int Coins
 		{
 			get { return CoinsManager.instance.playersTotal; }
@@ -51,13 +47,6 @@ namespace Tests
 			Assert.True(StoreManager.instance != null, "the store that StoreManager's static constructor made is gone");
 			new GameObject("Startup").AddComponent<Startup>();
 			RunUntil(() => PlayerPrefs.HasKey("GameSettings_RawSettingsJSON"));
-		}
-
-		static void RunUntil(Func<bool> done)
-		{
-			Stopwatch clock = Stopwatch.StartNew();
-			while (!done() && clock.Elapsed.TotalSeconds < 10) { Engine.Step(); Thread.Sleep(2); }
-			Assert.True(done());
 		}
 
 		// A press and release on the element, as the camera's input handler raises them.

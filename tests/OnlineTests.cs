@@ -43,13 +43,6 @@ namespace Tests
 		static DallenexOverlay Overlay { get { return DallenexOverlay.instance; } }
 		int Sent(string cmd) { lock (commands) return commands.Count(c => c == cmd); }
 
-		static void RunUntil(Func<bool> done)
-		{
-			Stopwatch clock = Stopwatch.StartNew();
-			while (!done() && clock.Elapsed.TotalSeconds < 10) { Engine.Step(); Thread.Sleep(2); }
-			Assert.True(done());
-		}
-
 		// The first scene as the player builds it, until the client's first ping is answered.
 		void Launch()
 		{

@@ -42,17 +42,6 @@ namespace Tests
 			RunUntil(() => DallenexClientAPI.instance.isLoggedIn);
 		}
 
-		static void RunUntil(Func<bool> done)
-		{
-			Stopwatch clock = Stopwatch.StartNew();
-			while (!done() && clock.Elapsed.TotalSeconds < 10) { Engine.Step(); Thread.Sleep(1); }
-			Assert.True(done());
-		}
-
-		static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
-
-		static T Open<T>() where T : Window { return WindowManager.defaultManager.getWindowOfType<T>(); }
-
 		// Track select as car select opens it (with the coins bar it keeps); the scene's lock and tick images.
 		static TrackSelectOpponentHandler TrackSelect()
 		{

@@ -47,13 +47,6 @@ namespace Tests
 			RunUntil(() => Engine.Offline || Count("settings") > 0 && PlayerPrefs.HasKey("GameSettings_RawSettingsJSON"));
 		}
 
-		static void RunUntil(Func<bool> done)
-		{
-			Stopwatch clock = Stopwatch.StartNew();
-			while (!done() && clock.Elapsed.TotalSeconds < 10) { Engine.Step(); Thread.Sleep(2); }
-			Assert.True(done());
-		}
-
 		// Frames until the services have heard nothing new for 0.3 s.
 		void Settle()
 		{
@@ -71,8 +64,6 @@ namespace Tests
 			Input.SimulateMouse(at, false);
 			Engine.Step();
 		}
-
-		static T Open<T>() where T : Window { return WindowManager.defaultManager.getWindowOfType<T>(); }
 
 		static GameSettingsDefinition Settings { get { return GameSettings.instance.definition; } }
 
