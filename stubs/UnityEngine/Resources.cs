@@ -229,14 +229,14 @@ namespace UnityEngine
 				{
 					Type ft = f.FieldType;
 					if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
-					if (f.IsDefined(typeof(HideInInspector), true) || (f.GetValue(c) as Object) != null) continue;
+					if (f.IsDefined(typeof(HideInInspector), true) || (f.GetValue(c) as Object) != null || Serialization.SetToNull(c, f.Name)) continue;
 					Object found = Find(c, f.Name, ft, job, chain);
 					if (found != null) f.SetValue(c, found);
 				}
 			}
 		}
 
-		/// <summary>What a scene would have given the field: a child named after it, the same-typed component in the object's tree, in the rest of the build, else a new child carrying it.</summary>
+		/// <summary>What a scene would have given the field: a child named after it, the same-typed component in the object's own tree, the scene's script of that type, else a new child carrying it.</summary>
 		static Object Find(Component c, string field, Type ft, Job job, List<Type> chain)
 		{
 			GameObject go = c.gameObject;
@@ -251,8 +251,9 @@ namespace UnityEngine
 			HashSet<string> others = new HashSet<string>();
 			foreach (System.Reflection.FieldInfo f in Serialization.SerializedFields(c.GetType())) if (f.Name != field) others.Add(f.Name);
 			Component found = named != null ? named.GetComponent(ft) : null;
-			if (found == null) found = Search(go.transform, ft, c, others) ?? Search(go.transform.root, ft, c, others);
-			foreach (GameObject root in job.roots) if (found == null && root != null && root.transform != go.transform.root) found = Search(root.transform, ft, c, others);
+			if (found == null) found = Search(go.transform, ft, c, others);
+			// the scene's own scripts (its window and the scripts beside it) are found by the scripts beside them
+			foreach (GameObject root in job.roots) if (found == null && root != null && root != go) found = root.GetComponent(ft);
 			if (found != null) return found;
 			int depth = chain.Count - 1;
 			// a window or popup is the root of a scene of its own: it is found, never made a part of another object

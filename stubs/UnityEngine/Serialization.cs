@@ -16,6 +16,7 @@ namespace UnityEngine
 		const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 		static readonly Dictionary<string, JsonElement?> files = new Dictionary<string, JsonElement?>();
+		static readonly ConditionalWeakTable<object, HashSet<string>> nulls = new ConditionalWeakTable<object, HashSet<string>>();
 		static Dictionary<string, Type> typesByName;
 		static int assembliesSeen;
 
@@ -200,13 +201,25 @@ namespace UnityEngine
 				{
 					FieldInfo f = null;
 					for (Type t = target.GetType(); t != null && f == null; t = t.BaseType) f = t.GetField(p.Name, InstanceFields);
-					if (f != null && !f.IsInitOnly) { f.SetValue(target, Convert(p.Value, f.FieldType, f.GetValue(target))); continue; }
+					if (f != null && !f.IsInitOnly)
+					{
+						f.SetValue(target, Convert(p.Value, f.FieldType, f.GetValue(target)));
+						if (p.Value.ValueKind == JsonValueKind.Null) nulls.GetOrCreateValue(target).Add(p.Name);
+						continue;
+					}
 					PropertyInfo prop = target.GetType().GetProperty(p.Name, BindingFlags.Instance | BindingFlags.Public);
 					if (prop != null && prop.CanWrite) prop.SetValue(target, Convert(p.Value, prop.PropertyType, prop.CanRead ? prop.GetValue(target) : null));
 					else Debug.LogWarning("Resources: " + target.GetType().Name + " has no field " + p.Name);
 				}
 				catch (Exception e) { Debug.LogWarning("Resources: " + target.GetType().Name + "." + p.Name + ": " + (e.InnerException ?? e).Message); }
 			}
+		}
+
+		/// <summary>True when the target's data set that field to null: wiring leaves it so.</summary>
+		internal static bool SetToNull(object target, string field)
+		{
+			HashSet<string> names;
+			return nulls.TryGetValue(target, out names) && names.Contains(field);
 		}
 
 		static object Convert(JsonElement v, Type t, object existing)
