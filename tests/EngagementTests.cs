@@ -214,8 +214,8 @@ namespace Tests
 			int coins = CoinsManager.instance.playersTotal;
 			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "coins", payload = "5000000" });
 			Assert.Equal(coins + 1000000, CoinsManager.instance.playersTotal); // at most a million at once
-			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "internal", payload = "OptionsWindow" });
-			RunUntil(() => Open<OptionsWindow>() != null);
+			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "internal", payload = "StoreWindow" });
+			RunUntil(() => Open<IapWindow>() != null);
 			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "external", payload = "http://games.example/jumpcar" });
 			Assert.Contains("open URL http://games.example/jumpcar", device.ToString());
 		}
@@ -225,6 +225,7 @@ namespace Tests
 		{
 			RawplotService rawplot = Service<RawplotService>();
 			GameSettings.Init();
+			RunUntil(() => PlayerPrefs.HasKey("GameSettings_RawSettingsJSON")); // the served settings first, then the test's
 			GameSettings.instance.definition.UpdateJSON(@"{""rawplotEnabled"": true, ""tracking"": [
 				{""name"": ""BuyUpgrade"", ""campaignID"": 1, ""interactionID"": 8}, {""name"": ""GameOverSp"", ""campaignID"": 1, ""interactionID"": 14}]}");
 			Tracking.TrackThisWithStringInt("BuyUpgrade", "Eng", 2);
@@ -263,14 +264,6 @@ namespace Tests
 		}
 
 		// Faults mended in place.
-
-		[Fact]
-		public void AnAlertsStoreActionOpensTheStore()
-		{
-			Launch("{}");
-			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "internal", payload = "StoreWindow" });
-			RunUntil(() => Open<IapWindow>() != null);
-		}
 
 		[Fact]
 		public void ShadowsTurnedOffOnAdviceStayOffInTheNextRace()

@@ -359,8 +359,7 @@ namespace Tests
 			Engine.Offline = false;
 			apiVersion = "2.0.0";
 			Client.OnNewSession();
-			RunUntil(() => Sent("ping") == 2);
-			Engine.RunFrames(2);
+			RunUntil(() => Client.serverApiVersion.major == 2);
 			OpenOverlay();
 			Assert.Equal("Version out of date.\nPlease download the latest version.", Shown<DallenexOverlayErrorView>().errorText.text);
 		}

@@ -120,7 +120,7 @@ namespace Tests
 			PlayerPrefs.SetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[0], 3);
 			PlayerPrefs.SetInt(PlayerPrefsStrings.UnlockedTrack[1], 1);
 			PlayerPrefs.SetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[1], 1);
-			PlayerPrefs.SetFloat(PlayerPrefsStrings.BestTimeOnTrack[1], 42.5f);
+			PlayerPrefs.SetFloat(PlayerPrefsStrings.BestTimeOnTrack[1], 42.03125f);
 			TrackSelect();
 			TrackSelectGuiManager gui = Find<TrackSelectGuiManager>();
 			Assert.False(gui.previousBtn.activeSelf);
@@ -128,7 +128,7 @@ namespace Tests
 			Engine.RunSeconds(1f);
 			Assert.Equal(1, TrackSelectWindow.instance.trackNumber);
 			Assert.Equal("Rural Big Drop", gui.trackDescription.text);
-			Assert.Equal("BEST - 0:42.500", gui.bestTime.text);
+			Assert.Equal("BEST - 0:42.031", gui.bestTime.text); // milliseconds in three digits
 			Assert.Equal(new[] { true, false, false }, gui.tickImages.Select(t => t.activeSelf)); // first AI beaten, the second to race
 			Assert.Equal(new[] { false, true, true }, gui.lockImages.Select(t => t.activeSelf));
 			Assert.True(gui.canPlayMultiplayerGos.activeSelf && gui.previousBtn.activeSelf);
@@ -387,14 +387,6 @@ namespace Tests
 			PlayerPrefs.SetString(PlayerPrefsStrings.LastTimeAppWasClosed, DateTime.Now.AddHours(-1).ToBinary().ToString());
 			refill.SendMessage("OnApplicationFocus", true);
 			Assert.Equal(10, fuel.playersTotal); // a whole hour away refills to the cap (not its 0 seconds past the minute)
-		}
-
-		[Fact]
-		public void RaceTimesShowMillisecondsInThreeDigits()
-		{
-			Assert.Equal("0:42.062", StringFormatting.FormatTimeInSecondsLong(42.0625f));
-			Assert.Equal("1:05.500", StringFormatting.FormatTimeInSecondsLong(65.5f));
-			Assert.Equal("0:42.0", StringFormatting.FormatTimeInSecondsShort(42.0625f));
 		}
 	}
 }

@@ -176,15 +176,5 @@ namespace Tests
 			Assert.False(DallenexClientAPI.instance.isLoggedIn);
 			Assert.Equal("Logged out!", GameObject.Find("logoutBtnText").GetComponent<tk2dTextMesh>().text);
 		}
-
-		[Fact]
-		public void FuelComesBackForAnHourAway()
-		{
-			Launch();
-			FuelManager.instance.RequestExpendableSpend(8);
-			PlayerPrefs.SetString(PlayerPrefsStrings.LastTimeAppWasClosed, DateTime.Now.AddHours(-1).ToBinary().ToString());
-			Engine.SendToAll("OnApplicationFocus", true);
-			Assert.Equal(10, FuelManager.instance.playersTotal);
-		}
 	}
 }
