@@ -67,8 +67,11 @@ namespace Tests
 
 			Engine.RunSeconds(1);
 			Tap(garage.selectCar2Btn);
-			Assert.Equal(CarSelectGuiManager.MenuScreen.PURCHASE_CHECK, Find<CarSelectGuiManager>().menuScreen);
+			CarSelectGuiManager gui = Find<CarSelectGuiManager>();
+			Assert.Equal(CarSelectGuiManager.MenuScreen.PURCHASE_CHECK, gui.menuScreen);
 			Assert.Equal(2, PlayerPrefs.GetInt(PlayerPrefsStrings.CarSelected));
+			Engine.RunSeconds(1);
+			Assert.Equal(new[] { "Scout", "1,000", "Buy car 2:\n1000 coins" }, new[] { gui.carInfoText.text, gui.purchaseAmountText.text, Find<CarSelectTextManager>().newCar2.text });
 		}
 
 		[Fact]
@@ -115,7 +118,7 @@ namespace Tests
 					Engine.RunSeconds(2);
 					Tap(kind.Key);
 					Engine.RunSeconds(1);
-					Assert.Equal(level < 4, panel.upgradeBtn.activeSelf);
+					Assert.Equal(level < 4, garage.buyUpgradeBtn.gameObject.activeInHierarchy); // the tapped button is hidden at the top level
 					if (level == 4) break;
 					Assert.Equal(kind.Value[car, level], CarSelectUpgradePanel.priceForUpgrade);
 					int before = Coins;
@@ -132,18 +135,28 @@ namespace Tests
 		}
 
 		[Fact]
-		public void CyclingAndTheColourSwatchesPaintTheCar()
+		public void TheSwatchesPaintTheLoadedModelAndEachCarKeepsItsColour()
 		{
-			CarSelectButtonListener garage = Garage(0);
-			Renderer body = new GameObject("Body") { tag = "CarColoursToChange" }.AddComponent<MeshRenderer>();
+			CarSelectButtonListener garage = Garage(0, 1);
+			LoadCarModels models = Find<LoadCarModels>();
+			Color[,] colours = CarColours.instance.coloursForAllCars;
+			Func<Color> paint = () => models.carGo.GetComponentInChildren<MeshRenderer>().material.GetColor("_Diffuse1");
 
 			Tap(garage.cycleColoursBtn);
-			Assert.Equal(CarColours.instance.coloursForAllCars[0, 1], body.material.GetColor("_Diffuse1"));
-			Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsStrings.ColourOnCar[0]));
-
+			Assert.Equal(colours[0, 1], paint());
 			Tap(garage.colour4);
-			Assert.Equal(CarColours.instance.coloursForAllCars[0, 4], body.material.GetColor("_Diffuse1"));
-			Assert.Equal(4, PlayerPrefs.GetInt(PlayerPrefsStrings.ColourOnCar[0]));
+			Assert.Equal(colours[0, 4], paint());
+
+			Engine.RunSeconds(1);
+			Tap(garage.selectCar2Btn); // the next car's model comes in, in its colour, and the swatches take its colours
+			Assert.Equal("ShowroomCar2(Clone)", models.carGo.name);
+			Assert.Equal(colours[1, 0], paint());
+			Assert.Equal(colours[1, 2], Find<CarSelectColourPickerChanger>().colour2.config.colors[0]);
+			Tap(garage.colour2);
+			Engine.RunSeconds(1);
+			Tap(garage.selectCar1Btn);
+			Assert.Equal(colours[0, 4], paint());
+			Assert.Equal(new[] { 4, 2 }, new[] { PlayerPrefs.GetInt(PlayerPrefsStrings.ColourOnCar[0]), PlayerPrefs.GetInt(PlayerPrefsStrings.ColourOnCar[1]) });
 		}
 
 		[Fact]

@@ -173,7 +173,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>Adds the type (with its data) and what the JSON file of specName describes (components, children).</summary>
+		/// <summary>Adds the type (with its data) and what the JSON file of specName describes (tag, components, children).</summary>
 		static Component Populate(GameObject go, Type type, string specName, Job job, List<Type> chain)
 		{
 			Component c = type == null ? null : Add(go, type, null, job, chain);
@@ -185,6 +185,7 @@ namespace UnityEngine
 		static void ApplySpec(GameObject go, JsonElement spec, Job job, List<Type> chain)
 		{
 			JsonElement part;
+			if (spec.TryGetProperty("tag", out part)) go.tag = part.GetString();
 			if (spec.TryGetProperty("components", out part) && part.ValueKind == JsonValueKind.Object)
 				foreach (JsonProperty p in part.EnumerateObject())
 				{
