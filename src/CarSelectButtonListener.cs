@@ -112,7 +112,6 @@ public class CarSelectButtonListener : MonoBehaviour {
 	
 	void Start () {
 		carSelectWindow = WindowManager.defaultManager.getWindowOfType<CarSelectWindow>();
-		carSelectButtonHandler.carSelectGuiManager.carSelectUpgradePanel.upgradeBtn = buyUpgradeBtn.gameObject;
 	}
 	
 	void ChangeMenuScreenBtn (InputElement element, InputElement.InputAction action, IInput input) {

@@ -231,7 +231,8 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
 					if (f.IsDefined(typeof(HideInInspector), true) || (f.GetValue(c) as Object) != null || Serialization.SetToNull(c, f.Name)) continue;
-					Object found = Find(c, f.Name, ft, job, chain);
+					string named = Serialization.SceneRef(c, f.Name);
+					Object found = named != null ? Named(job, named, ft) : Find(c, f.Name, ft, job, chain);
 					if (found != null) f.SetValue(c, found);
 				}
 			}
@@ -261,6 +262,16 @@ namespace UnityEngine
 			if (ft.Name.EndsWith("Window") || ft.Name.EndsWith("Popup")) return null;
 			if (ft.IsAbstract || ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour) || depth >= MaxDepth || chain.Contains(ft)) return null;
 			return Populate(named ?? Child(go, field), ft, ft.Name, job, chain);
+		}
+
+		/// <summary>The object of that name in the scene being built (the field's GameObject, Transform or component of its type).</summary>
+		static Object Named(Job job, string name, Type ft)
+		{
+			foreach (GameObject root in job.roots)
+				foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+					if (t.gameObject.name == name) return ft == typeof(GameObject) ? (Object)t.gameObject : t.GetComponent(ft);
+			Debug.LogWarning("Resources: no object " + name + " in the scene");
+			return null;
 		}
 
 		static Component Search(Transform t, Type type, Component exclude, HashSet<string> others)

@@ -17,6 +17,7 @@ namespace UnityEngine
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 		static readonly Dictionary<string, JsonElement?> files = new Dictionary<string, JsonElement?>();
 		static readonly ConditionalWeakTable<object, HashSet<string>> nulls = new ConditionalWeakTable<object, HashSet<string>>();
+		static readonly ConditionalWeakTable<object, Dictionary<string, string>> sceneRefs = new ConditionalWeakTable<object, Dictionary<string, string>>();
 		static Dictionary<string, Type> typesByName;
 		static int assembliesSeen;
 
@@ -201,6 +202,11 @@ namespace UnityEngine
 				{
 					FieldInfo f = null;
 					for (Type t = target.GetType(); t != null && f == null; t = t.BaseType) f = t.GetField(p.Name, InstanceFields);
+					if (f != null && !f.IsInitOnly && p.Value.ValueKind == JsonValueKind.String && p.Value.GetString().StartsWith("#") && typeof(Object).IsAssignableFrom(f.FieldType))
+					{
+						sceneRefs.GetOrCreateValue(target)[p.Name] = p.Value.GetString().Substring(1); // "#name": that object of the scene, found by wiring
+						continue;
+					}
 					if (f != null && !f.IsInitOnly)
 					{
 						f.SetValue(target, Convert(p.Value, f.FieldType, f.GetValue(target)));
@@ -220,6 +226,14 @@ namespace UnityEngine
 		{
 			HashSet<string> names;
 			return nulls.TryGetValue(target, out names) && names.Contains(field);
+		}
+
+		/// <summary>The name of the scene object the target's data gives that field ("#name"), or null.</summary>
+		internal static string SceneRef(object target, string field)
+		{
+			Dictionary<string, string> names;
+			string name;
+			return sceneRefs.TryGetValue(target, out names) && names.TryGetValue(field, out name) ? name : null;
 		}
 
 		static object Convert(JsonElement v, Type t, object existing)
