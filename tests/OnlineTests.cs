@@ -167,7 +167,10 @@ namespace Tests
 			Type(register.age, "12");
 			Tap(register.submitButton);
 			Assert.Equal(new[] { "I'm sorry, you can't register\nif you are under 13." }, Alerts());
-			Type(register.age, "\b\b25");
+			bool entered = false;
+			register.age.submit += () => entered = true;
+			Type(register.age, "\b\b25\n");
+			Assert.True(entered);
 			Tap(register.submitButton);
 			RunUntil(() => Client.isLoggedIn);
 			OnlineApi.User created = Assert.Single(api.users);
@@ -346,6 +349,18 @@ namespace Tests
 			DallenexOverlay.ClearAllAlerts();
 			Engine.Step();
 			Assert.Empty(Alerts());
+		}
+
+		[Fact]
+		public void TheOverlayShowsTheServicesAdvertAndATapRunsItsAction()
+		{
+			RemoteAction ran = null;
+			RemoteActionManager.onRemoteAction += action => ran = action;
+			Launch();
+			OpenOverlay();
+			RunUntil(() => GameObject.Find("DallenexAdvert") != null);
+			Tap(GameObject.Find("DallenexAdvert").transform);
+			Assert.Equal(("external", "market://search?q=pub:RenroRel"), (ran.type, ran.payload));
 		}
 
 		[Fact]

@@ -1,12 +1,14 @@
 // The host's part (no Unity API): boots the game on the engine stand-in, with stubs/Services in-process on
 // a free loopback port, and plays it from commands on standard input:
 //   tap NAME   a press and a release on the object NAME, fed as a touch through the game's camera input
-//   type TEXT  typed text (Input.inputString, the open on-screen keyboard)
+//   type TEXT  typed text (Input.inputString, the open on-screen keyboard); \b is Backspace, \n Enter
+//   answer B   presses the button B of the open device alert (Etcetera)
 //   wait S     runs S seconds of frames
 //   show       the open windows and the texts on screen
 //   quit       ends (so does the end of input or Application.Quit)
 // Frames run at a fixed 0.02 s step, paced in real time (the web requests are real), only while a command
-// asks for them. The game's log goes to standard output.
+// asks for them. The game's log goes to standard output. The services keep their data in the file GAME_SERVICES_FILE
+// (services.json beside the player when unset), as PlayerPrefs are kept in GAME_PLAYERPREFS.
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -22,9 +24,8 @@ static class Program
 	static void Main()
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		using Services.ServiceHost services = Services.ServiceHost.Start();
+		using Services.ServiceHost services = Services.ServiceHost.Start(Environment.GetEnvironmentVariable("GAME_SERVICES_FILE") ?? Path.Combine(AppContext.BaseDirectory, "services.json"));
 		Engine.ServicesUrl = services.BaseUrl;
-		Engine.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 		Engine.PlayerPrefsFile ??= Path.Combine(AppContext.BaseDirectory, "playerprefs.json");
 
 		// The first scene: the main menu window and, beside it, the start, the fuel clock and the camera.
@@ -47,7 +48,11 @@ static class Program
 			{
 				case "": break;
 				case "tap": running = Tap(argument); break;
-				case "type": Input.SimulateString(argument); running = Run(FrameTime); break;
+				case "type": Input.SimulateString(argument.Replace("\\b", "\b").Replace("\\n", "\n")); running = Run(FrameTime); break;
+				case "answer":
+					if (!EtceteraAndroidManager.SimulateAlertButton(argument)) Console.WriteLine("> answer: no open device alert with the button " + argument);
+					running = Run(FrameTime);
+					break;
 				case "wait":
 					float seconds;
 					if (float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) running = Run(seconds);
@@ -55,7 +60,7 @@ static class Program
 					break;
 				case "show": Show(); break;
 				case "quit": running = false; break;
-				default: Console.WriteLine("> unknown command: " + command + " (tap NAME, type TEXT, wait SECONDS, show, quit)"); break;
+				default: Console.WriteLine("> unknown command: " + command + " (tap NAME, type TEXT, answer BUTTON, wait SECONDS, show, quit)"); break;
 			}
 		}
 		Engine.SendToAll("OnApplicationQuit");

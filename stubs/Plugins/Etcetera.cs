@@ -1,5 +1,5 @@
 // Stand-in for Prime31's Etcetera plugin for Android (native alert dialogs and web view): prints what the device would show.
-// An alert's button is pressed only through the stand-in-only EtceteraAndroidManager.SimulateAlertButton (a test or the player).
+// An alert's button is pressed only through the stand-in-only EtceteraAndroidManager.SimulateAlertButton (a test, or the player's `answer BUTTON`).
 using System;
 using UnityEngine;
 

@@ -1,5 +1,6 @@
 // Stand-in of the push notification token endpoint (http://notification.example, Notifications.SendToken), for
-// running the game without it: a signed POST (as SettingsService checks) records the device's token.
+// running the game without it: a signed POST (as SettingsService checks) records and prints the device's token.
+using System;
 using System.Collections.Generic;
 
 namespace Services
@@ -15,6 +16,7 @@ namespace Services
 			if (!SettingsService.IsSigned(request, SettingsService.ProjectKey)) return new ServiceResponse { Status = 403, Body = "{\"error\":\"not signed\"}" };
 			if (string.IsNullOrEmpty(request["token"])) return new ServiceResponse { Status = 400, Body = "{\"error\":\"no token\"}" };
 			tokens[request["duid"] ?? ""] = request["token"];
+			Console.WriteLine("[push] token of device " + request["duid"] + ": " + request["token"]);
 			return ServiceResponse.Json("{\"success\":true}");
 		}
 	}

@@ -1,11 +1,13 @@
 // Stand-in of the online service API (https://api.gameservice.example, the ZenroRa client of
 // DallenexClientAPI), for running the game without it: users, sessions, progress, scores, ghosts and
-// PvP games kept in memory. A request is a form POST to the root path carrying cmd, requestID,
+// PvP games kept by the host (in memory or its data file); adverts from adverts.json beside the program, whose blank placeholder image
+// (blank.png) it serves at /adverts/blank.png. A request is a form POST to the root path carrying cmd, requestID,
 // session and the command's fields; the answer is JSON with time, apiVersion, the echoed requestID,
 // error {code, desc} where the command fails, and session {sessionKey, user} while signed in.
 // The request's auth key cannot be checked here (its secret is a placeholder) and is not.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -52,8 +54,13 @@ namespace Services
 		// Projects (games) and their editions, as the clients name them.
 		public readonly SortedDictionary<int, (string name, SortedSet<int> editions)> projects = new SortedDictionary<int, (string, SortedSet<int>)>();
 
+		// The adverts on offer, as the client reads them (imageURI, action {type, payload}).
+		public JsonArray adverts => seeded ??= JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "adverts.json"))).AsArray();
+		private JsonArray seeded;
+
 		public ServiceResponse Handle(ServiceRequest request)
 		{
+			if (request.Path == "/adverts/blank.png") return new ServiceResponse { ContentType = "image/png", Bytes = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "blank.png")) };
 			JsonObject answer = new JsonObject
 			{
 				["time"] = (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds,
@@ -246,7 +253,7 @@ namespace Services
 					return user;
 
 				case "advert":
-					answer["adverts"] = new JsonArray();
+					answer["adverts"] = adverts.DeepClone();
 					return user;
 
 				default:

@@ -4,6 +4,7 @@
 // (Engine.Route); the first path segment picks the service of that host.
 // A service is a class in this assembly marked [Service("host")] that implements IService: each
 // ServiceHost makes its own instance (so its state lives as long as the host), found by reflection.
+// A service's data is its public fields: in memory, or kept in a data file (read at start, written after each request).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,6 +13,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 
 namespace Services
@@ -49,6 +52,7 @@ namespace Services
 		public int Status = 200;
 		public string ContentType = "application/json";
 		public string Body = "";
+		public byte[] Bytes; // sent instead of Body when set
 
 		public static ServiceResponse Json(string json) => new ServiceResponse { Body = json };
 		public static ServiceResponse Text(string text) => new ServiceResponse { Body = text, ContentType = "text/plain" };
@@ -61,24 +65,31 @@ namespace Services
 		private readonly Dictionary<string, Func<ServiceRequest, ServiceResponse>> routes = new Dictionary<string, Func<ServiceRequest, ServiceResponse>>(StringComparer.OrdinalIgnoreCase);
 		private readonly List<IService> services = new List<IService>();
 		private readonly object gate = new object();
+		private readonly string dataFile;
+		private static readonly JsonSerializerOptions fields = new JsonSerializerOptions { IncludeFields = true };
 
 		public string BaseUrl { get; }
 
-		private ServiceHost(HttpListener listener, string baseUrl)
+		private ServiceHost(HttpListener listener, string baseUrl, string dataFile)
 		{
 			this.listener = listener;
 			BaseUrl = baseUrl;
+			this.dataFile = dataFile;
+			JsonNode kept = dataFile != null && File.Exists(dataFile) ? JsonNode.Parse(File.ReadAllText(dataFile)) : null;
 			foreach (Type type in typeof(ServiceHost).Assembly.GetTypes())
 			{
 				ServiceAttribute attribute = type.GetCustomAttribute<ServiceAttribute>();
 				if (attribute == null || !typeof(IService).IsAssignableFrom(type)) continue;
 				IService service = (IService)Activator.CreateInstance(type);
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+					if (kept?[type.Name]?[field.Name] is JsonNode value) field.SetValue(service, value.Deserialize(field.FieldType, fields));
 				services.Add(service);
 				Register(attribute.Host, service.Handle);
 			}
 		}
 
-		public static ServiceHost Start()
+		// dataFile: where the services' data is kept; null keeps it in memory only.
+		public static ServiceHost Start(string dataFile = null)
 		{
 			for (int attempt = 0; ; attempt++)
 			{
@@ -99,7 +110,7 @@ namespace Services
 					listener.Close();
 					continue;
 				}
-				ServiceHost host = new ServiceHost(listener, baseUrl);
+				ServiceHost host = new ServiceHost(listener, baseUrl, dataFile);
 				Task.Run(host.Loop);
 				return host;
 			}
@@ -141,6 +152,7 @@ namespace Services
 				{
 					routes.TryGetValue(request.Host, out handler);
 					response = handler == null ? ServiceResponse.NotFound() : handler(request) ?? ServiceResponse.NotFound();
+					if (dataFile != null) File.WriteAllText(dataFile, Data().ToJsonString());
 				}
 			}
 			catch (Exception e)
@@ -150,7 +162,7 @@ namespace Services
 			}
 			try
 			{
-				byte[] bytes = Encoding.UTF8.GetBytes(response.Body ?? "");
+				byte[] bytes = response.Bytes ?? Encoding.UTF8.GetBytes(response.Body ?? "");
 				context.Response.StatusCode = response.Status;
 				context.Response.ContentType = response.ContentType + "; charset=utf-8";
 				context.Response.ContentLength64 = bytes.Length;
@@ -159,6 +171,10 @@ namespace Services
 			}
 			catch (Exception) { }
 		}
+
+		// Each service's public fields, by service and field name.
+		private JsonObject Data() => new JsonObject(services.Select(s => KeyValuePair.Create(s.GetType().Name, (JsonNode)new JsonObject(
+			s.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => KeyValuePair.Create(f.Name, JsonSerializer.SerializeToNode(f.GetValue(s), f.FieldType, fields)))))));
 
 		private static ServiceRequest Read(HttpListenerRequest http)
 		{

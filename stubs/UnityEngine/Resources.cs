@@ -236,12 +236,11 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>What a scene would have given the field: a child named after it, the same-typed component in the object's own tree, the scene's script of that type, else a new child carrying it.</summary>
+		/// <summary>What a scene would have given the field: an object of its tree named after it, the same-typed component in the object's own tree, the scene's script of that type, else a new child carrying it.</summary>
 		static Object Find(Component c, string field, Type ft, Job job, List<Type> chain)
 		{
 			GameObject go = c.gameObject;
-			GameObject named = null;
-			foreach (Transform t in go.transform.children) if (t.gameObject.name == field && !t.gameObject.destroyed) { named = t.gameObject; break; }
+			GameObject named = Named(go.transform, field);
 			if (ft == typeof(GameObject) || ft == typeof(Transform))
 			{
 				if (named == null) named = Child(go, field);
@@ -260,6 +259,15 @@ namespace UnityEngine
 			if (ft.Name.EndsWith("Window") || ft.Name.EndsWith("Popup")) return null;
 			if (ft.IsAbstract || ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour) || depth >= MaxDepth || chain.Contains(ft)) return null;
 			return Populate(named ?? Child(go, field), ft, ft.Name, job, chain);
+		}
+
+		// The object of that name in the tree below t (a child before a deeper one).
+		static GameObject Named(Transform t, string name)
+		{
+			foreach (Transform child in t.children) if (child.gameObject.name == name && !child.gameObject.destroyed) return child.gameObject;
+			GameObject found = null;
+			foreach (Transform child in t.children) if (found == null) found = Named(child, name);
+			return found;
 		}
 
 		static Component Search(Transform t, Type type, Component exclude, HashSet<string> others)
