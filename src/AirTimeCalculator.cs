@@ -98,8 +98,11 @@ public class JumpCarRemoteActionHandler : StaticScript
                     {
                         PlayerPrefs.SetInt(PlayerPrefsStrings.OpenMultiplayerImmediate, 1);
                     }
-                    WindowManager.defaultManager.getWindowOfType<HudWindow>().Close();
-                    // The game-over window is not always open, so it is closed only when found.
+                    // Neither the HUD nor the game-over window is always open, so each is closed only when found.
+                    if (WindowManager.defaultManager.getWindowOfType<HudWindow>() != null)
+                    {
+                        WindowManager.defaultManager.getWindowOfType<HudWindow>().Close();
+                    }
                     if (WindowManager.defaultManager.getWindowOfType<GameOverWindow>() != null)
                     {
                         WindowManager.defaultManager.getWindowOfType<GameOverWindow>().Close();

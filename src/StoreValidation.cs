@@ -124,9 +124,11 @@ public class StoreValidation <T> : MonoBehaviour where T : StorePurchase, new() 
 
             } else {
 
-                // we have hit the maximum number of attempts (before that, it is tried again later)
+                // we have hit the maximum number of attempts
                 if (current.attempts > MAX_ATTEMPTS_BEFORE_SUCCESS) {
                     CompleteCurrent(response.json, true);
+                } else {
+                    CompleteCurrent(response.json, false);
                 }
 
             }

@@ -99,13 +99,14 @@ public class TimeAndDateFuelManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Runs every frame but acts only below maxFuel. A missing LastTimeFuelWasAdded defaults to
-	/// now, which gives a zero gap until a time is stored.
+	/// Runs every frame but acts only below maxFuel. A missing LastTimeFuelWasAdded is stored as
+	/// now, so the first refill comes one interval later.
 	/// </summary>
 	void Update () {
 		long longTimeLastFuelAdded = 0;
 		DateTime timeLastFuelAdded = new DateTime (100000);
 		if(FuelManager.instance.playersTotal < FuelManager.instance.maxFuel) {
+			if(!PlayerPrefs.HasKey(PlayerPrefsStrings.LastTimeFuelWasAdded)) PlayerPrefs.SetString (PlayerPrefsStrings.LastTimeFuelWasAdded, DateTime.Now.ToBinary().ToString());
 			longTimeLastFuelAdded = Convert.ToInt64 (PlayerPrefs.GetString(PlayerPrefsStrings.LastTimeFuelWasAdded, DateTime.Now.ToBinary().ToString()));
 			timeLastFuelAdded = DateTime.FromBinary (longTimeLastFuelAdded);
 			print ("a: "+((int)DateTime.Now.Subtract(timeLastFuelAdded).TotalSeconds + remainderOfSeconds) + " >=? b: "+secondsRequiredForSingleFuelAddition);

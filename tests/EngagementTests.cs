@@ -90,17 +90,17 @@ namespace Tests
 			Assert.True(MainLevelManager.gamePaused);
 			Assert.True(Time.timeScale < 0.001f);
 			Assert.Equal(0f, AudioListener.volume);
-			Tap(menu.close);
+			Touch(menu.close);
 			Assert.Null(Open<PauseMenuPopup>());
 			Assert.False(MainLevelManager.gamePaused);
 			Assert.Equal(1f, Time.timeScale);
 			Assert.Equal(1f, AudioListener.volume);
 
-			Tap(pause().restartBtn);
+			Touch(pause().restartBtn);
 			RunUntil(() => hud == null && Open<HudWindow>() != null);
 			Assert.Null(Open<PauseMenuPopup>());
 
-			Tap(pause().mainMenuBtn);
+			Touch(pause().mainMenuBtn);
 			RunUntil(() => Open<TrackSelectWindow>() != null);
 			Assert.Null(Open<HudWindow>());
 			Assert.Null(Open<PauseMenuPopup>());
@@ -116,7 +116,7 @@ namespace Tests
 			RunUntil(() => Open<HelperPopupWindow>() != null);
 			HelperPopupWindow helper = Open<HelperPopupWindow>();
 			Assert.Contains("buy your next car", helper.bodyText.text);
-			Tap(Find<HelperPopupButtonListener>().close);
+			Touch(Find<HelperPopupButtonListener>().close);
 			Assert.Null(Open<HelperPopupWindow>());
 
 			Application.LoadLevel("CarSelectWindow");
@@ -132,7 +132,7 @@ namespace Tests
 			TurnShadowsOffPopup advice = SlowTrack();
 			Assert.NotNull(advice);
 			Assert.True(MainLevelManager.gamePaused);
-			Tap(advice.turnOffShadows);
+			Touch(advice.turnOffShadows);
 			Assert.Null(Open<TurnShadowsOffPopup>());
 			Assert.False(shadow.projector.enabled);
 			Assert.Equal(1f, Time.timeScale);
@@ -151,7 +151,7 @@ namespace Tests
 			garage.CarSelected(UnitDefinition.UnitType.CAR2);
 			garage.ConfirmCarPurchaseBtnPressed(true); // no coins
 			RunUntil(() => Open<GoToShopPopupWindow>() != null);
-			Tap(Open<GoToShopPopupWindow>().yesBtn);
+			Touch(Open<GoToShopPopupWindow>().yesBtn);
 			RunUntil(() => Open<IapWindow>() != null);
 			Assert.Null(Open<GoToShopPopupWindow>());
 		}
@@ -197,7 +197,7 @@ namespace Tests
 			Assert.Equal("Take", popup.yesBtnText.text);
 			Assert.Equal("Later", popup.noBtnText.text);
 			int coins = CoinsManager.instance.playersTotal;
-			Tap(popup.yesBtn);
+			Touch(popup.yesBtn);
 			Assert.Null(Open<AlertPopup>());
 			Assert.Equal(coins + 300, CoinsManager.instance.playersTotal);
 
@@ -216,6 +216,8 @@ namespace Tests
 			Assert.Equal(coins + 1000000, CoinsManager.instance.playersTotal); // at most a million at once
 			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "internal", payload = "OptionsWindow" });
 			RunUntil(() => Open<OptionsWindow>() != null);
+			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "internal", payload = "TrackSelectWindow" }); // outside a race: no HUD to close
+			RunUntil(() => Open<TrackSelectWindow>() != null);
 			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "external", payload = "http://games.example/jumpcar" });
 			Assert.Contains("open URL http://games.example/jumpcar", device.ToString());
 		}
@@ -276,7 +278,7 @@ namespace Tests
 		public void ShadowsTurnedOffOnAdviceStayOffInTheNextRace()
 		{
 			Shadow();
-			Tap(SlowTrack().turnOffShadows);
+			Touch(SlowTrack().turnOffShadows);
 			UnityEngine.Object.Destroy(GameObject.Find("Blob Shadow Projector"));
 			Engine.Step();
 			CarShadowProjector next = Shadow();

@@ -41,6 +41,17 @@ namespace Tests
 		protected static T Open<T>() where T : Window { return WindowManager.defaultManager == null ? null : WindowManager.defaultManager.getWindowOfType<T>(); }
 		protected static T Find<T>() where T : UnityEngine.Object { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
 
+		// A press and a release on the button's collider, through the input camera that sees its layer, as a touch on a device.
+		protected static void Touch(Component button)
+		{
+			Camera cam = Camera.allCameras.First(c => c.GetComponent<CameraInputHandler>() != null && c.GetComponent<CameraInputHandler>().enabled && (c.cullingMask & (1 << button.gameObject.layer)) != 0);
+			Vector3 at = cam.WorldToScreenPoint(button.collider.bounds.center);
+			Input.SimulateMouse(at, true);
+			Engine.Step();
+			Input.SimulateMouse(at, false);
+			Engine.RunFrames(3);
+		}
+
 		static IEnumerable<FieldInfo> GameStatics()
 		{
 			foreach (Type type in typeof(Startup).Assembly.GetTypes())

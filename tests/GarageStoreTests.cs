@@ -195,25 +195,23 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AValidatorThatCannotBeReachedNeitherFailsAPaidPackNorHoldsUpTheNextOne()
+		public void APaidPackWhoseValidatorCannotBeReachedFailsAndDoesNotHoldUpTheNextOne()
 		{
 			StartGame();
 			Application.LoadLevelAdditive("IapWindow");
 			List<string> failures = new List<string>();
 			StoreManager.OnPurchaseFailed += (purchase, reason) => failures.Add(reason);
 			string small = IapManager.instance.coinsSmallIdString;
-			int asked = 0;
-			services.Register("receipts.example", r => { asked++; return new ServiceResponse { Status = 500, Body = "down" }; });
+			services.Register("receipts.example", r => new ServiceResponse { Status = 500, Body = "down" });
 			Paid("GPA.down.1", small);
-			RunUntil(() => asked > 0);
-			Engine.RunSeconds(1);
+			RunUntil(() => failures.Count == 1);
+			Assert.Equal("External validation failed", failures[0]);
 
 			services.Register("receipts.example", r => ServiceResponse.Json(r["receipt"].Contains("GPA.down.2") ? "{\"result\":{\"valid\":true}}" : "{\"result\":{\"valid\":false}}"));
 			Paid("GPA.down.2", small);
 			RunUntil(() => Coins > 0);
 			Assert.Equal((int)IapManager.instance.coinsRewardSmall, Coins);
-			Assert.Empty(failures);
-			Assert.Contains("GPA.down.1", PlayerPrefs.GetString("StoreValidationCache")); // kept for a later attempt
+			Assert.Single(failures);
 		}
 
 		[Fact]
@@ -221,6 +219,10 @@ namespace Tests
 		{
 			StartGame();
 			Console.SetOut(log); // the stand-ins print what a device would show
+			GameObject world = new GameObject("Main Camera"); // the world's camera, as the player has it
+			world.transform.position = new Vector3(0f, 0f, -10f);
+			world.AddComponent<Camera>().orthographic = true;
+			world.AddComponent<GlobalCameraInputHandler>();
 			Application.LoadLevelAdditive("IapWindow");
 			Engine.RunFrames(5);
 			IapWindow store = Open<IapWindow>();
@@ -229,8 +231,12 @@ namespace Tests
 			PluginManager.OpenFlurry(); // shows an ad and fetches the next
 			Tap(store.freeCoinsBtn); // an ad is ready: the choice of both
 			Engine.RunFrames(5);
-			Tap(Open<FreeCoinsPopup>().tapjoy);
+			Touch(Open<FreeCoinsPopup>().tapjoy);
 			Assert.Null(Open<FreeCoinsPopup>());
+			List<string> failures = new List<string>();
+			StoreManager.OnPurchaseFailed += (purchase, reason) => failures.Add(reason);
+			Touch(store.iapBtn1); // the world's camera, on again, does not see the store: one tap, one purchase
+			Assert.Single(failures);
 			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "vungle" });
 			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "chartboostinter" });
 			Engine.RunSeconds(0.5f);

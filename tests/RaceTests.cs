@@ -374,6 +374,8 @@ namespace Tests
 			Assert.False(fuel.RequestExpendableSpend(4));
 			Assert.True(fuel.RequestExpendableSpend(3));
 			Assert.Equal(0, fuel.playersTotal);
+			Engine.Step();
+			Assert.True(PlayerPrefs.HasKey(PlayerPrefsStrings.LastTimeFuelWasAdded)); // a first run stores when refilling starts
 			PlayerPrefs.SetString(PlayerPrefsStrings.LastTimeFuelWasAdded, DateTime.Now.AddSeconds(-25).ToBinary().ToString());
 			Engine.Step();
 			Assert.Equal(2, fuel.playersTotal); // one a 10 s, the 5 s left over kept

@@ -180,10 +180,9 @@ namespace Tests
 		[Fact]
 		public void FuelComesBackForAnHourAway()
 		{
-			Launch();
-			FuelManager.instance.RequestExpendableSpend(8);
+			PlayerPrefs.SetInt(PlayerPrefsStrings.Fuel, 2);
 			PlayerPrefs.SetString(PlayerPrefsStrings.LastTimeAppWasClosed, DateTime.Now.AddHours(-1).ToBinary().ToString());
-			Engine.SendToAll("OnApplicationFocus", true);
+			Launch(); // the game gets the focus once started
 			Assert.Equal(10, FuelManager.instance.playersTotal);
 		}
 	}

@@ -1,6 +1,6 @@
 // Stand-in of the remote settings service (https://settings.example/<gameName>, GameSettings.RefreshGameSettings),
 // for running the game without it: a signed POST gets that game's settings document from settings.json beside
-// the program (alerts, tracking items and the values the game's Default* settings read by name).
+// the program, or the file GAME_SETTINGS names (alerts, tracking items and the values the game's Default* settings read by name).
 // The signature is AuthWWWForm's: every field but "key", sorted by name, each name followed by its value, then
 // the project key, MD5 in lower-case hex, sent as "key".
 using System;
@@ -20,7 +20,7 @@ namespace Services
 		public const string ProjectKey = "DALLENEX_SECRET_PLACEHOLDER";
 
 		// The settings documents by game name.
-		public JsonObject games => loaded ??= JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "settings.json"))).AsObject();
+		public JsonObject games => loaded ??= JsonNode.Parse(File.ReadAllText(Environment.GetEnvironmentVariable("GAME_SETTINGS") ?? Path.Combine(AppContext.BaseDirectory, "settings.json"))).AsObject();
 		private JsonObject loaded;
 
 		public ServiceResponse Handle(ServiceRequest request)

@@ -39,12 +39,13 @@ namespace UnityEngine
 
 		/// <summary>True while Step runs a frame (a level load asked for then happens at the end of the frame).</summary>
 		public static bool InFrame { get; private set; }
+		static bool focused;
 
 		/// <summary>Destroys every object (but the kept ones, which become roots and live on, as an object the game made once a run does)
 		/// and clears scenes, PlayerPrefs (memory), Time, Input and the stand-in's registries.</summary>
 		public static void Reset(params GameObject[] keep)
 		{
-			InFrame = false;
+			InFrame = focused = false;
 			awaking.Clear();
 			Coroutine.StopAll();
 			foreach (GameObject go in keep) if (go != null) { go.dontDestroyOnLoad |= go.transform.root.gameObject.dontDestroyOnLoad; go.transform.AttachTo(null); }
@@ -79,6 +80,8 @@ namespace UnityEngine
 					finally { Time.inFixedUpdate = false; }
 				}
 				RunStarts();
+				// as on a device, the application gets the focus once the first scene has started
+				if (!focused) { focused = true; SendToAll("OnApplicationFocus", true); }
 				Call(Lifecycle.Update);
 				Coroutine.Resume(Coroutine.Phase.Update);
 				Call(Lifecycle.LateUpdate);

@@ -141,6 +141,15 @@ namespace UnityEngine
 						if (window != null) script.transform.AttachTo(window.transform);
 					}
 			Wire(job);
+			// a window or popup with an input camera of its own (a camera carrying a script) is on a layer of its own that only that camera sees, as on a device
+			Camera[] own = window == null ? new Camera[0] : Array.FindAll(window.GetComponentsInChildren<Camera>(true), c => c.GetComponent<MonoBehaviour>() != null);
+			if (own.Length > 0)
+			{
+				int layer = LayerMask.NameToLayer(name);
+				foreach (Transform t in window.GetComponentsInChildren<Transform>(true)) t.gameObject.layer = layer;
+				foreach (Camera c in Camera.allCameras) c.cullingMask &= ~(1 << layer);
+				foreach (Camera c in own) c.cullingMask = 1 << layer;
+			}
 			foreach (GameObject root in job.roots) if (root != null) root.SetActive(true);
 		}
 
