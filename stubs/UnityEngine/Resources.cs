@@ -237,11 +237,12 @@ namespace UnityEngine
 				if (c == null) continue;
 				foreach (System.Reflection.FieldInfo f in Serialization.SerializedFields(c.GetType()))
 				{
+					string[] named = Serialization.SceneRefs(c, f.Name);
+					if (named != null) { f.SetValue(c, Named(c, job, named, f.FieldType)); continue; }
 					Type ft = f.FieldType;
 					if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
 					if (f.IsDefined(typeof(HideInInspector), true) || (f.GetValue(c) as Object) != null || Serialization.SetToNull(c, f.Name)) continue;
-					string named = Serialization.SceneRef(c, f.Name);
-					Object found = named != null ? Named(job, named, ft) : Find(c, f.Name, ft, job, chain);
+					Object found = Find(c, f.Name, ft, job, chain);
 					if (found != null) f.SetValue(c, found);
 				}
 			}
@@ -273,14 +274,20 @@ namespace UnityEngine
 			return Populate(named ?? Child(go, field), ft, ft.Name, job, chain);
 		}
 
-		/// <summary>The object of that name in the scene being built (the field's GameObject, Transform or component of its type).</summary>
-		static Object Named(Job job, string name, Type ft)
+		/// <summary>The objects of those names in the scene being built, the nearest to the component first (each the GameObject or the component
+		/// of the field's type), as the field's array or one.</summary>
+		static object Named(Component c, Job job, string[] names, Type ft)
 		{
-			foreach (GameObject root in job.roots)
-				foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
-					if (t.gameObject.name == name) return ft == typeof(GameObject) ? (Object)t.gameObject : t.GetComponent(ft);
-			Debug.LogWarning("Resources: no object " + name + " in the scene");
-			return null;
+			Type element = ft.IsArray ? ft.GetElementType() : ft;
+			List<Transform> places = new List<Transform>();
+			for (Transform t = c.transform; t != null; t = t.parent) places.Add(t);
+			foreach (GameObject root in job.roots) if (root != null) places.Add(root.transform);
+			Array found = Array.CreateInstance(element, names.Length);
+			for (int i = 0; i < names.Length; i++)
+				foreach (Transform place in places)
+					foreach (Transform t in place.GetComponentsInChildren<Transform>(true))
+						if (t.gameObject.name == names[i] && found.GetValue(i) == null) found.SetValue(element == typeof(GameObject) ? (Object)t.gameObject : t.GetComponent(element), i);
+			return ft.IsArray ? found : found.GetValue(0);
 		}
 
 		static Component Search(Transform t, Type type, Component exclude, HashSet<string> others)

@@ -17,7 +17,7 @@ namespace UnityEngine
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 		static readonly Dictionary<string, JsonElement?> files = new Dictionary<string, JsonElement?>();
 		static readonly ConditionalWeakTable<object, HashSet<string>> nulls = new ConditionalWeakTable<object, HashSet<string>>();
-		static readonly ConditionalWeakTable<object, Dictionary<string, string>> sceneRefs = new ConditionalWeakTable<object, Dictionary<string, string>>();
+		static readonly ConditionalWeakTable<object, Dictionary<string, string[]>> sceneRefs = new ConditionalWeakTable<object, Dictionary<string, string[]>>();
 		static Dictionary<string, Type> typesByName;
 		static int assembliesSeen;
 
@@ -202,9 +202,10 @@ namespace UnityEngine
 				{
 					FieldInfo f = null;
 					for (Type t = target.GetType(); t != null && f == null; t = t.BaseType) f = t.GetField(p.Name, InstanceFields);
-					if (f != null && !f.IsInitOnly && p.Value.ValueKind == JsonValueKind.String && p.Value.GetString().StartsWith("#") && typeof(Object).IsAssignableFrom(f.FieldType))
+					string[] names = f == null || f.IsInitOnly ? null : SceneNames(p.Value, f.FieldType);
+					if (names != null)
 					{
-						sceneRefs.GetOrCreateValue(target)[p.Name] = p.Value.GetString().Substring(1); // "#name": that object of the scene, found by wiring
+						sceneRefs.GetOrCreateValue(target)[p.Name] = names;
 						continue;
 					}
 					if (f != null && !f.IsInitOnly)
@@ -228,12 +229,23 @@ namespace UnityEngine
 			return nulls.TryGetValue(target, out names) && names.Contains(field);
 		}
 
-		/// <summary>The name of the scene object the target's data gives that field ("#name"), or null.</summary>
-		internal static string SceneRef(object target, string field)
+		/// <summary>The names of the scene objects the target's data gives that field ("#name", or an array of them), found by wiring; or null.</summary>
+		internal static string[] SceneRefs(object target, string field)
 		{
-			Dictionary<string, string> names;
-			string name;
-			return sceneRefs.TryGetValue(target, out names) && names.TryGetValue(field, out name) ? name : null;
+			Dictionary<string, string[]> fields;
+			string[] names;
+			return sceneRefs.TryGetValue(target, out fields) && fields.TryGetValue(field, out names) ? names : null;
+		}
+
+		static string[] SceneNames(JsonElement v, Type t)
+		{
+			Type element = t.IsArray ? t.GetElementType() : t;
+			if (!typeof(Object).IsAssignableFrom(element)) return null;
+			List<string> names = new List<string>();
+			foreach (JsonElement item in t.IsArray && v.ValueKind == JsonValueKind.Array ? v.EnumerateArray() : (IEnumerable<JsonElement>)new[] { v })
+				if (item.ValueKind == JsonValueKind.String && item.GetString().StartsWith("#")) names.Add(item.GetString().Substring(1));
+				else return null;
+			return names.Count > 0 ? names.ToArray() : null;
 		}
 
 		static object Convert(JsonElement v, Type t, object existing)
