@@ -147,6 +147,7 @@ public class JumpCarExtension : DallenexExtension {
 			
 			Debug.LogWarning("ghostRequestResult.ghosts.Count = " + ghostRequestResult.ghosts.Count + "      ratingDifference = " + ratingDifference);
 			if(ghostRequestResult.ghosts.Count <= 0) {
+				challengeIsBeingLoaded = false;
 				LoadRandomGhost(trackToLoadEnum, ratingDifference+MPRange); 
 				return;
 			} else {

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using Services;
 using UnityEngine;
@@ -42,15 +41,12 @@ namespace Tests
 			RunUntil(() => DallenexClientAPI.instance.isLoggedIn);
 		}
 
-		// Track select as car select opens it (with the coins bar it keeps); the scene's lock and tick images.
+		// Track select as car select opens it (with the coins bar it keeps).
 		static TrackSelectOpponentHandler TrackSelect()
 		{
 			Application.LoadLevel("CoinsAndLevelWindow");
 			Engine.RunFrames(2);
 			Application.LoadLevel("TrackSelectWindow");
-			TrackSelectGuiManager gui = Find<TrackSelectGuiManager>();
-			gui.lockImages = new[] { new GameObject("lock1"), new GameObject("lock2"), new GameObject("lock3") };
-			gui.tickImages = new[] { new GameObject("tick1"), new GameObject("tick2"), new GameObject("tick3") };
 			Engine.RunSeconds(1f);
 			return Find<TrackSelectOpponentHandler>();
 		}
@@ -60,14 +56,7 @@ namespace Tests
 		static TrackWindow BuildTrack()
 		{
 			RunUntil(() => Find<HudWindow>() != null);
-			TrackWindow prefab = ((GameObject)Resources.Load("TrackWindow")).GetComponent<TrackWindow>();
-			// A script prefab holds its script alone (TrackWindow hands each its references): the stand-in's wiring gave
-			// their reference fields children carrying parts of cars and even a TrackWindow of their own.
-			foreach (FieldInfo f in typeof(TrackWindow).GetFields())
-				if (f.Name.EndsWith("_Prefab") && f.GetValue(prefab) is GameObject p)
-					foreach (Transform child in p.transform)
-						if (child.name != "TransformPositionsForCamera" && child.GetComponentsInChildren<MonoBehaviour>(true).Length > 0) UnityEngine.Object.DestroyImmediate(child.gameObject);
-			TrackWindow track = ((GameObject)UnityEngine.Object.Instantiate(prefab.gameObject)).GetComponent<TrackWindow>();
+			TrackWindow track = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("TrackWindow"))).GetComponent<TrackWindow>();
 			GameObject level = new GameObject("MainLevelManager");
 			level.SetActive(false);
 			level.AddComponent<MainLevelManager>().playingSavedLerpPositions = true;
@@ -124,7 +113,15 @@ namespace Tests
 			TrackSelect();
 			TrackSelectGuiManager gui = Find<TrackSelectGuiManager>();
 			Assert.False(gui.previousBtn.activeSelf);
-			gui.ChangeTrack(true);
+			// a touch on the next-track button, through the main camera as the player's
+			GameObject main = new GameObject("Main Camera");
+			main.transform.position = new Vector3(0f, 0f, -10f);
+			main.AddComponent<Camera>().orthographic = true;
+			main.AddComponent<GlobalCameraInputHandler>();
+			Vector3 at = main.camera.WorldToScreenPoint(Find<TrackSelectButtonListener>().nextTrack.collider.bounds.center);
+			Input.SimulateMouse(at, true);
+			Engine.Step();
+			Input.SimulateMouse(at, false);
 			Engine.RunSeconds(1f);
 			Assert.Equal(1, TrackSelectWindow.instance.trackNumber);
 			Assert.Equal("Rural Big Drop", gui.trackDescription.text);
@@ -171,10 +168,16 @@ namespace Tests
 			buttons.PressedMultiplayerBtn();
 			RunUntil(() => Open<DallenexPersuaderPopup>() != null);
 			Assert.Equal(-1f, OpponentGhostData.instance.trackNumber);
+			CorePopupCreator.HidePopup();
 			SignIn();
 			buttons.PressedMultiplayerBtn();
 			RunUntil(() => Open<MustHaveInternetConnection>() != null); // no ghost at any rating
 			CorePopupCreator.HidePopup();
+			Engine.Offline = true; // the failed answer comes back at once
+			buttons.PressedMultiplayerBtn();
+			RunUntil(() => Open<MustHaveInternetConnection>() != null);
+			CorePopupCreator.HidePopup();
+			Engine.Offline = false;
 			SeedRival(online, 12.5f);
 			buttons.PressedMultiplayerBtn();
 			RunUntil(() => OpponentGhostData.instance.usingDallenex);
@@ -260,6 +263,14 @@ namespace Tests
 			Assert.Equal(new[] { 0, 0, -1 }, new[] { CoinsManager.instance.playersTotal, PlayerPrefs.GetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[0]), PlayerPrefs.GetInt(PlayerPrefsStrings.UnlockedTrack[1], -1) });
 			Assert.False(PlayerPrefs.HasKey(PlayerPrefsStrings.BestTimeOnTrack[0]));
 			Assert.Equal("0", results.totalWon.text);
+			// Next tears the race down (its parts unsubscribe from the timer as it goes) and opens track select.
+			System.IO.TextWriter console = Console.Out;
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			Console.SetOut(log);
+			results.nextBtn.RaiseInputAction(InputElement.InputAction.UP, null);
+			RunUntil(() => Open<TrackSelectWindow>() != null && Find<Timer>() == null);
+			Console.SetOut(console);
+			Assert.DoesNotContain("[exception]", log.ToString());
 		}
 
 		[Fact]
@@ -348,7 +359,6 @@ namespace Tests
 			TrackSelect().LoadAiGhost(0);
 			BuildTrack();
 			HudWindow hud = Find<HudWindow>();
-			hud.tutorialManager.name = "TutorialManager"; // the HUD scene's tutorial manager, found by name
 			Trigger<TutorialTrigger>("BoostZoneTutorial").GetComponent<TutorialTrigger>().boostLandingTutorialTrigger = true;
 			RunUntil(() => Timer.instance != null && Timer.instance.racing);
 			Enter("BoostZoneTutorial");

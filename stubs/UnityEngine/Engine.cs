@@ -305,16 +305,27 @@ namespace UnityEngine
 			obj.destroyed = true;
 		}
 
+		// As in Unity, the whole tree hears OnDisable (children first), then OnDestroy (parents first), before any of it is gone.
 		static void DestroyTree(Transform t)
 		{
-			foreach (Transform child in t.children.ToArray()) DestroyTree(child);
-			GameObject go = t.gameObjectRef;
-			// every component hears OnDisable/OnDestroy while its siblings are still there, as in Unity
-			Component[] components = go.components.ToArray();
-			foreach (Component c in components) DestroyComponent(c, false);
-			foreach (Component c in components) c.destroyed = true;
-			go.destroyed = true;
-			gameObjects.Remove(go);
+			List<GameObject> tree = new List<GameObject>();
+			Collect(t, tree);
+			for (int i = tree.Count - 1; i >= 0; i--)
+				foreach (Component c in tree[i].components.ToArray())
+					if (c is MonoBehaviour && ((MonoBehaviour)c).enableSent) { ((MonoBehaviour)c).enableSent = false; Call((MonoBehaviour)c, Lifecycle.OnDisable); }
+			foreach (GameObject go in tree) foreach (Component c in go.components.ToArray()) DestroyComponent(c, false);
+			foreach (GameObject go in tree)
+			{
+				foreach (Component c in go.components) c.destroyed = true;
+				go.destroyed = true;
+				gameObjects.Remove(go);
+			}
+		}
+
+		static void Collect(Transform t, List<GameObject> tree)
+		{
+			tree.Add(t.gameObjectRef);
+			foreach (Transform child in t.children) Collect(child, tree);
 		}
 
 		static void DestroyComponent(Component c, bool mark = true)

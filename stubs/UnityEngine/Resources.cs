@@ -37,8 +37,8 @@ namespace UnityEngine
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
-		/// <summary>ResourcesPath/path.txt as a TextAsset; else the asset of that name: a ScriptableObject (of that type name, or of the one its
-		/// JSON names under "components", as GeekSprites does GeekSpriteIndex), a prefab (Builder), a blank placeholder for art; else null.</summary>
+		/// <summary>ResourcesPath/path.txt as a TextAsset; else the asset of that name: a ScriptableObject or other asset (of that type name, or of the one its
+		/// JSON names under "components", as GeekSprites does GeekSpriteIndex and GeekSpriteMaterial a Material), a prefab (Builder), a blank placeholder for art; else null.</summary>
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			Object asset = LoadAsset(path, systemTypeInstance ?? typeof(Object));
@@ -61,7 +61,7 @@ namespace UnityEngine
 				foreach (JsonProperty p in components.EnumerateObject())
 				{
 					Type named = Serialization.FindType(p.Name);
-					if (named != null && named.IsSubclassOf(typeof(ScriptableObject))) { type = named; inline = p.Value; }
+					if (named != null && !typeof(Component).IsAssignableFrom(named) && named != typeof(GameObject)) { type = named; inline = p.Value; }
 				}
 			if (type != null && type.IsSubclassOf(typeof(ScriptableObject)))
 			{
@@ -72,6 +72,13 @@ namespace UnityEngine
 				if (data != null) Serialization.ApplyData(so, data.Value);
 				if (inline != null) Serialization.ApplyData(so, inline.Value);
 				return so;
+			}
+			if (inline != null)
+			{
+				asset = (Object)Engine.Create(type);
+				asset.name = shortName;
+				Serialization.ApplyData(asset, inline.Value);
+				return cache[path] = asset;
 			}
 			if (type != null && !type.IsSubclassOf(typeof(Component))) type = null;
 			if (type != null || Serialization.IsPrefabSpec(spec, null)) return Builder.BuildPrefab(path, shortName, type, cache);
