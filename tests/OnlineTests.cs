@@ -167,11 +167,7 @@ namespace Tests
 			Type(register.age, "12");
 			Tap(register.submitButton);
 			Assert.Equal(new[] { "I'm sorry, you can't register\nif you are under 13." }, Alerts());
-			bool entered = false;
-			register.age.submit += () => entered = true;
-			Type(register.age, "\b\b25\n");
-			Assert.True(entered);
-			Tap(register.submitButton);
+			Type(register.age, "\b\b25\n"); // corrected, and Enter submits the form
 			RunUntil(() => Client.isLoggedIn);
 			OnlineApi.User created = Assert.Single(api.users);
 			Assert.Equal(("newbie", "secret1", "newbie@example.com", 25, true), (created.username, created.password, created.email, created.age, created.optIn));
