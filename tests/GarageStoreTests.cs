@@ -87,6 +87,8 @@ namespace Tests
 			Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsStrings.CarSelected));
 
 			Engine.RunSeconds(3);
+			Renderer[] ticks = Find<CarSelectGuiManager>().ticks;
+			Assert.True(ticks[1].enabled && !ticks[2].enabled); // car 2 shows its tick once bought
 			Tap(garage.selectCar3Btn);
 			Tap(garage.buyCarBtn);
 			Assert.Equal(costs[2] - 1, Coins);
