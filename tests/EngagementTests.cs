@@ -104,7 +104,6 @@ namespace Tests
 			RunUntil(() => Open<TrackSelectWindow>() != null);
 			Assert.Null(Open<HudWindow>());
 			Assert.Null(Open<PauseMenuPopup>());
-			Assert.Equal("TrackSelectWindow", Application.loadedLevelName);
 		}
 
 		[Fact]

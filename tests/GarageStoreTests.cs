@@ -171,7 +171,7 @@ namespace Tests
 			StartGame();
 			List<string> failures = new List<string>();
 			StoreManager.OnPurchaseFailed += (purchase, reason) => failures.Add(reason);
-			Application.LoadLevelAdditive("IapWindow");
+			Application.LoadLevelAdditiveAsync("IapWindow");
 			Engine.RunFrames(5);
 			string small = IapManager.instance.coinsSmallIdString;
 
@@ -198,7 +198,7 @@ namespace Tests
 		public void AValidatorThatCannotBeReachedNeitherFailsAPaidPackNorHoldsUpTheNextOne()
 		{
 			StartGame();
-			Application.LoadLevelAdditive("IapWindow");
+			Application.LoadLevelAdditiveAsync("IapWindow");
 			List<string> failures = new List<string>();
 			StoreManager.OnPurchaseFailed += (purchase, reason) => failures.Add(reason);
 			string small = IapManager.instance.coinsSmallIdString;
@@ -221,7 +221,7 @@ namespace Tests
 		{
 			StartGame();
 			Console.SetOut(log); // the stand-ins print what a device would show
-			Application.LoadLevelAdditive("IapWindow");
+			Application.LoadLevelAdditiveAsync("IapWindow");
 			Engine.RunFrames(5);
 			IapWindow store = Open<IapWindow>();
 

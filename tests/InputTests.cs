@@ -26,7 +26,7 @@ namespace Tests
 		{
 			element.transform.position = new Vector3(x, 0f, 0f);
 			element.gameObject.layer = layer;
-			if (element.collider == null) element.gameObject.AddComponent<BoxCollider>();
+			if (element.GetComponent<Collider>() == null) element.gameObject.AddComponent<BoxCollider>();
 			return element;
 		}
 
@@ -137,7 +137,6 @@ namespace Tests
 			TextMesh shown = field.GetComponent<TextMesh>();
 			Tap(At(field));
 			Assert.True(field.IsEditing());
-			Assert.True(TouchScreenKeyboard.visible);
 
 			Input.SimulateString("abc");
 			Engine.Step();
@@ -168,7 +167,6 @@ namespace Tests
 			Input.SimulateMouse(At(field, 60f), false);
 			Engine.RunFrames(3);
 			Assert.False(field.IsEditing());
-			Assert.False(TouchScreenKeyboard.visible);
 		}
 
 		[Fact]

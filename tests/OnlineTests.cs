@@ -261,7 +261,7 @@ namespace Tests
 			Seed("rival", exp: 100);
 			Launch();
 			SignUp("racer");
-			Application.LoadLevelAdditive("CoinsAndLevelWindow");
+			Application.LoadLevelAdditiveAsync("CoinsAndLevelWindow");
 			Engine.RunFrames(2);
 			JumpCarExtension.instance.opponentsRankSaved = 26;
 			JumpCarExtension.instance.GhostComplete(new Ghost { id = 1 }, true);

@@ -72,7 +72,7 @@ namespace Tests
 			level.SetActive(false);
 			level.AddComponent<MainLevelManager>().playingSavedLerpPositions = true;
 			level.SetActive(true);
-			Application.LoadLevelAdditive("CountdownOnText");
+			Application.LoadLevelAdditiveAsync("CountdownOnText");
 			GameObject.Find("CountdownOnText").AddComponent<Animation>();
 			new GameObject("PosPeugeot") { tag = "PlayerCarSpawn" };
 			new GameObject("OpponentCarSpawn") { tag = "OpponentCarSpawn" };

@@ -15,20 +15,12 @@ namespace UnityEngine
 
 		protected readonly Type type;
 		protected readonly string javaName;
-		readonly object instance;
 
 		protected AndroidJavaObject(string className, bool isClass)
 		{
 			javaName = className;
 			type = Find(className);
 			if (type == null) Debug.LogWarning("AndroidJavaClass: no class " + className);
-		}
-
-		public AndroidJavaObject(string className, params object[] args) : this(className, false)
-		{
-			if (type == null) return;
-			try { instance = Activator.CreateInstance(type, args ?? new object[0]); }
-			catch (Exception e) { Debug.LogWarning("AndroidJavaObject: cannot create " + className + ": " + e.Message); }
 		}
 
 		static Type Find(string name)
@@ -71,11 +63,11 @@ namespace UnityEngine
 			return System.Convert.ChangeType(value, to, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
-		object Invoke(string methodName, object[] args, bool isStatic)
+		object Invoke(string methodName, object[] args)
 		{
 			if (type == null) return null;
 			args = args ?? new object[0];
-			BindingFlags flags = BindingFlags.Public | (isStatic || instance == null ? BindingFlags.Static : BindingFlags.Instance);
+			BindingFlags flags = BindingFlags.Public | BindingFlags.Static;
 			foreach (MethodInfo m in type.GetMethods(flags))
 			{
 				ParameterInfo[] ps = m.GetParameters();
@@ -83,7 +75,7 @@ namespace UnityEngine
 				object[] converted = new object[args.Length];
 				try { for (int i = 0; i < args.Length; i++) converted[i] = Convert(args[i], ps[i].ParameterType); }
 				catch (Exception) { continue; }
-				try { return m.Invoke(m.IsStatic ? null : instance, converted); }
+				try { return m.Invoke(null, converted); }
 				catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
 			}
 			Debug.LogWarning("AndroidJavaObject: no method " + javaName + "." + methodName + " taking " + args.Length + " argument(s)");
@@ -96,24 +88,8 @@ namespace UnityEngine
 			return (T)Convert(value, typeof(T));
 		}
 
-		object Field(string fieldName, bool isStatic)
-		{
-			if (type == null) return null;
-			BindingFlags flags = BindingFlags.Public | (isStatic || instance == null ? BindingFlags.Static : BindingFlags.Instance);
-			object target = isStatic ? null : instance;
-			FieldInfo f = type.GetField(fieldName, flags);
-			if (f != null) return f.GetValue(target);
-			PropertyInfo p = type.GetProperty(fieldName, flags);
-			if (p != null) return p.GetValue(target, null);
-			Debug.LogWarning("AndroidJavaObject: no field " + javaName + "." + fieldName);
-			return null;
-		}
-
-		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args, true); }
-		public T CallStatic<T>(string methodName, params object[] args) { return As<T>(Invoke(methodName, args, true)); }
-		public void Call(string methodName, params object[] args) { Invoke(methodName, args, false); }
-		public T Call<T>(string methodName, params object[] args) { return As<T>(Invoke(methodName, args, false)); }
-		public T GetStatic<T>(string fieldName) { return As<T>(Field(fieldName, true)); }
+		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
+		public T CallStatic<T>(string methodName, params object[] args) { return As<T>(Invoke(methodName, args)); }
 
 		public void Dispose() { }
 	}

@@ -1,7 +1,7 @@
 // Stand-in of the Unity engine API (Animation, AnimationState, AnimationClip) for running the game
 // without Unity. Nothing moves: states keep their time, speed and wrap mode, and time runs on the
 // scaled game clock while a state plays. Clips are blank placeholders: a state asked for by name is
-// there with an empty clip (length 0) unless a clip was added under that name.
+// there with an empty clip (length 0).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -9,12 +9,10 @@ namespace UnityEngine
 {
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
 	public class AnimationClip : Object
 	{
 		public float length { get; internal set; }
-		public float frameRate = 60f;
 		public WrapMode wrapMode;
 		public AnimationClip() { }
 	}
@@ -43,8 +41,6 @@ namespace UnityEngine
 		}
 		public float speed { get { return speedValue; } set { timeAt = time; stamp = Now; speedValue = value; } }
 		public float length { get { return clip == null ? 0f : clip.length; } }
-		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
-		public float normalizedSpeed { get { return length > 0f ? speed / length : 0f; } set { speed = value * length; } }
 
 		WrapMode Wrap { get { return wrapMode != WrapMode.Default ? wrapMode : owner != null && owner.wrapMode != WrapMode.Default ? owner.wrapMode : clip != null ? clip.wrapMode : WrapMode.Default; } }
 		/// <summary>Enabled and, for a clip that plays once, not yet past its end.</summary>
@@ -61,7 +57,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		List<AnimationState> statesValue = new List<AnimationState>();
 		// A cloned component starts with copies of its original's states.
@@ -80,7 +76,6 @@ namespace UnityEngine
 			}
 		}
 		public AnimationClip clip;
-		public bool playAutomatically = true, animatePhysics;
 		public WrapMode wrapMode;
 
 		AnimationState State(string name, AnimationClip c)
@@ -94,7 +89,6 @@ namespace UnityEngine
 
 		public AnimationState this[string name] { get { return name == null ? null : State(name, null); } }
 		public bool isPlaying { get { foreach (AnimationState s in states) if (s.Running) return true; return false; } }
-		public bool IsPlaying(string name) { foreach (AnimationState s in states) if (s.name == name) return s.Running; return false; }
 
 		public bool Play() { return Play(PlayMode.StopSameLayer); }
 		public bool Play(PlayMode mode) { return clip != null && Play(clip.name, mode); }
@@ -109,20 +103,6 @@ namespace UnityEngine
 			state.enabled = true;
 			return true;
 		}
-		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-		public void Blend(string animation) { State(animation, null).enabled = true; }
-		public void Blend(string animation, float targetWeight) { AnimationState s = State(animation, null); s.weight = targetWeight; s.enabled = true; }
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string name) { foreach (AnimationState s in states) if (s.name == name) { s.enabled = false; s.time = 0f; } }
-		public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
-		public void Rewind(string name) { foreach (AnimationState s in states) if (s.name == name) s.time = 0f; }
-		public void Sample() { }
-		public void AddClip(AnimationClip c, string newName) { State(newName, c); }
-		public void RemoveClip(string name) { states.RemoveAll(s => s.name == name); }
-		public AnimationClip GetClip(string name) { foreach (AnimationState s in states) if (s.name == name) return s.clip; return null; }
-		public int GetClipCount() { return states.Count; }
-		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 	}
 }

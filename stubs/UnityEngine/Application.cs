@@ -16,7 +16,6 @@ namespace UnityEngine
 		static readonly List<string> levelNames = new List<string>();
 		static readonly List<PendingLoad> pending = new List<PendingLoad>();
 		static int level = -1;
-		static string levelName = "";
 		static bool loading;
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
@@ -39,7 +38,6 @@ namespace UnityEngine
 		}
 
 		public static int loadedLevel { get { return level; } }
-		public static string loadedLevelName { get { return levelName; } }
 
 		public static void LoadLevel(string name) { Request(name, false, null); }
 		public static void LoadLevel(int index)
@@ -47,7 +45,6 @@ namespace UnityEngine
 			if (index < 0 || index >= levelNames.Count) { Debug.LogError("Level " + index + " couldn't be loaded: no level of that index was loaded before"); return; }
 			LoadLevel(levelNames[index]);
 		}
-		public static void LoadLevelAdditive(string name) { Request(name, true, null); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name)
 		{
 			AsyncOperation operation = new AsyncOperation();
@@ -87,7 +84,6 @@ namespace UnityEngine
 				foreach (GameObject go in Engine.gameObjects.ToArray())
 					if (!go.destroyed && go.transform.parentRef == null && !go.isAsset && !go.dontDestroyOnLoad) Object.DestroyImmediate(go);
 				level = index;
-				levelName = load.name;
 				Time.LevelLoaded();
 			}
 			try { Builder.BuildScene(load.name); }
@@ -103,7 +99,6 @@ namespace UnityEngine
 			loading = false;
 			levelNames.Clear();
 			level = -1;
-			levelName = "";
 			targetFrameRate = -1;
 			quitRequested = false;
 			Resources.ResetState();

@@ -18,8 +18,6 @@ namespace UnityEngine
 		public float depth;
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-		public RenderTexture targetTexture;
 
 		[SerializeField] Rect viewRect = new Rect(0, 0, 1, 1);
 		float customAspect = -1f;
@@ -53,9 +51,6 @@ namespace UnityEngine
 				return sorted.ToArray();
 			}
 		}
-
-		/// <summary>Nothing is drawn; Camera.current is only set while a camera renders, so it stays null.</summary>
-		public void Render() { }
 
 		public Rect rect
 		{
@@ -92,7 +87,6 @@ namespace UnityEngine
 			}
 			set { customAspect = value; }
 		}
-		public void ResetAspect() { customAspect = -1f; }
 
 		public Matrix4x4 projectionMatrix
 		{
@@ -109,7 +103,6 @@ namespace UnityEngine
 				for (int i = 0; i < 16; i++) customProjection[i] = value[i / 4, i % 4];
 			}
 		}
-		public void ResetProjectionMatrix() { customProjection = null; }
 
 		// Row-major 4x4 projection, clip = P * (camera-space point), camera space looking down -z.
 		float[] Projection()

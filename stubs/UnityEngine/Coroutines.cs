@@ -23,8 +23,6 @@ namespace UnityEngine
 		internal AsyncOperation() { }
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 		internal void Finish() { progress = 1f; isDone = true; }
 	}
 

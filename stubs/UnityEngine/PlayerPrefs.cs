@@ -91,7 +91,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return Get(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static bool HasKey(string key) { lock (typeof(PlayerPrefs)) return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { lock (typeof(PlayerPrefs)) Values.Remove(key); }
 		public static void DeleteAll() { lock (typeof(PlayerPrefs)) Values.Clear(); }
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		byte[] data = new byte[0];
 		internal TextAsset(string name, byte[] bytes) { this.name = name; data = bytes; }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
-		public byte[] bytes { get { return data; } }
 		public override string ToString() { return text; }
 	}
 
@@ -28,7 +27,6 @@ namespace UnityEngine
 			Engine.CallMethod(so, "OnEnable", null, false);
 			return so;
 		}
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 	}
 
 	public sealed class Resources

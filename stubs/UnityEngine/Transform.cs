@@ -40,8 +40,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get { return localRotationValue.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value, Vector3.up); } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		/// <summary>Unity 4's setter keeps the world position, rotation and scale.</summary>
 		public Transform parent
@@ -99,10 +97,8 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void LookAt(Transform target) { LookAt(target.position, new Vector3(0f, 1f, 0f)); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, new Vector3(0f, 1f, 0f)); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
 			Vector3 d = worldPosition - position;
@@ -111,7 +107,6 @@ namespace UnityEngine
 
 		/// <summary>Rotates by angle degrees about axis given in local space.</summary>
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotationValue * Quaternion.AngleAxis(angle, axis); }
-		public void Rotate(Vector3 eulerAngles) { localRotation = localRotationValue * Quaternion.Euler(eulerAngles); }
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{

@@ -23,14 +23,12 @@ namespace UnityEngine
 		volatile bool done;
 		byte[] body = new byte[0];
 		string failure, decoded;
-		Dictionary<string, string> headersIn = new Dictionary<string, string>();
 		Texture2D tex;
 
 		public string url { get; private set; }
 
 		public WWW(string url) : this(url, (byte[])null, null) { }
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 
 		public WWW(string url, byte[] postData, Hashtable headers)
 		{
@@ -77,12 +75,7 @@ namespace UnityEngine
 			{
 				using (HttpResponseMessage response = await client.SendAsync(request, cancel.Token))
 				{
-					var received = new Dictionary<string, string>();
-					received["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
-					foreach (var h in response.Headers) received[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					foreach (var h in response.Content.Headers) received[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 					body = await response.Content.ReadAsByteArrayAsync();
-					headersIn = received;
 					if ((int)response.StatusCode >= 400) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
 				}
 			}
@@ -102,13 +95,8 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
-		public float uploadProgress { get { return done ? 1f : 0f; } }
 		/// <summary>null on success, else what went wrong ("404 Not Found", "Couldn't connect to host" ...).</summary>
 		public string error { get { return done ? failure : null; } }
-		public byte[] bytes { get { return done ? body : new byte[0]; } }
-		public int size { get { return bytes.Length; } }
-		public Dictionary<string, string> responseHeaders { get { return done ? headersIn : new Dictionary<string, string>(); } }
 
 		public string text
 		{
@@ -143,30 +131,13 @@ namespace UnityEngine
 			}
 			return sb.ToString();
 		}
-
-		public static string UnEscapeURL(string s) { return UnEscapeURL(s, Encoding.UTF8); }
-		public static string UnEscapeURL(string s, Encoding e)
-		{
-			if (s == null) return null;
-			var bytes = new List<byte>();
-			for (int i = 0; i < s.Length; i++)
-			{
-				char c = s[i];
-				if (c == '+') bytes.Add((byte)' ');
-				else if (c == '%' && i + 2 < s.Length && Uri.IsHexDigit(s[i + 1]) && Uri.IsHexDigit(s[i + 2])) { bytes.Add(Convert.ToByte(s.Substring(i + 1, 2), 16)); i += 2; }
-				else bytes.AddRange(e.GetBytes(c.ToString()));
-			}
-			return e.GetString(bytes.ToArray());
-		}
 	}
 
 	public class WWWForm
 	{
-		sealed class Field { public string name, fileName, mimeType; public byte[] value; }
+		sealed class Field { public string name; public byte[] value; }
 
 		readonly List<Field> fields = new List<Field>();
-		readonly string boundary = "stand-in-" + Guid.NewGuid().ToString("N");
-		bool multipart;
 
 		public void AddField(string fieldName, string value) { AddField(fieldName, value, Encoding.UTF8); }
 		public void AddField(string fieldName, string value, Encoding e)
@@ -175,50 +146,28 @@ namespace UnityEngine
 		}
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
-		{
-			multipart = true;
-			fields.Add(new Field { name = fieldName, value = contents ?? new byte[0], fileName = fileName ?? fieldName + ".dat", mimeType = mimeType ?? "application/octet-stream" });
-		}
-
 		public Hashtable headers
 		{
 			get
 			{
 				var h = new Hashtable();
-				h["Content-Type"] = multipart ? "multipart/form-data; boundary=" + boundary : "application/x-www-form-urlencoded";
+				h["Content-Type"] = "application/x-www-form-urlencoded";
 				return h;
 			}
 		}
 
-		/// <summary>The body: url-encoded fields, or multipart/form-data once binary data was added.</summary>
+		/// <summary>The body: url-encoded fields.</summary>
 		public byte[] data
 		{
 			get
 			{
 				var stream = new MemoryStream();
-				if (!multipart)
+				for (int i = 0; i < fields.Count; i++)
 				{
-					for (int i = 0; i < fields.Count; i++)
-					{
-						string pair = (i > 0 ? "&" : "") + WWW.EscapeURL(fields[i].name) + "=" + WWW.EscapeURL(Encoding.UTF8.GetString(fields[i].value));
-						byte[] b = Encoding.UTF8.GetBytes(pair);
-						stream.Write(b, 0, b.Length);
-					}
-					return stream.ToArray();
+					string pair = (i > 0 ? "&" : "") + WWW.EscapeURL(fields[i].name) + "=" + WWW.EscapeURL(Encoding.UTF8.GetString(fields[i].value));
+					byte[] b = Encoding.UTF8.GetBytes(pair);
+					stream.Write(b, 0, b.Length);
 				}
-				foreach (Field f in fields)
-				{
-					string head = "--" + boundary + "\r\n" + (f.fileName == null
-						? "Content-Type: text/plain; charset=\"utf-8\"\r\nContent-Disposition: form-data; name=\"" + f.name + "\"\r\n\r\n"
-						: "Content-Type: " + f.mimeType + "\r\nContent-Disposition: form-data; name=\"" + f.name + "\"; filename=\"" + f.fileName + "\"\r\n\r\n");
-					byte[] hb = Encoding.UTF8.GetBytes(head);
-					stream.Write(hb, 0, hb.Length);
-					stream.Write(f.value, 0, f.value.Length);
-					stream.Write(new byte[] { 13, 10 }, 0, 2);
-				}
-				byte[] end = Encoding.UTF8.GetBytes("--" + boundary + "--\r\n");
-				stream.Write(end, 0, end.Length);
 				return stream.ToArray();
 			}
 		}
