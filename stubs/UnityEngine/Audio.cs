@@ -15,8 +15,8 @@ namespace UnityEngine
 	{
 		bool playing;
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, time, minDistance = 1f, maxDistance = 500f, panLevel = 1f, dopplerLevel = 1f;
-		public bool loop, mute, playOnAwake = true, ignoreListenerVolume, bypassEffects;
+		public float volume = 1f, time;
+		public bool loop;
 
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = true; }

@@ -134,9 +134,9 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity, centerOfMass;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool isKinematic, useGravity = true, detectCollisions = true;
+		public Vector3 velocity;
+		public float mass = 1f, drag;
+		public bool isKinematic, useGravity = true;
 		public RigidbodyConstraints constraints;
 
 		// The velocity change of a force in the given mode over one physics step.

@@ -210,7 +210,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool enableEmission = true, loop = true, playOnAwake = true;
+		public bool enableEmission = true;
 	}
 
 	public class Projector : Behaviour
