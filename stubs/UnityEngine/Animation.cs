@@ -2,7 +2,6 @@
 // without Unity. Nothing moves: states keep their time, speed and wrap mode, and time runs on the
 // scaled game clock while a state plays. Clips are blank placeholders: a state asked for by name is
 // there with an empty clip (length 0).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine

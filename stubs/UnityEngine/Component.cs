@@ -1,5 +1,4 @@
 // Stand-in of the Unity engine API (Component, Behaviour, MonoBehaviour) for running the game without Unity.
-using System;
 using System.Collections;
 
 namespace UnityEngine

@@ -1,7 +1,6 @@
 // Stand-in of the Unity engine API (renderers, meshes, materials, textures, particles, render and
 // lighting settings, gizmos) for running the game without Unity. Plain holders of their values:
 // nothing is drawn; art is a blank placeholder. Mesh keeps its arrays and computes bounds for real.
-using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
