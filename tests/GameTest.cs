@@ -41,11 +41,20 @@ namespace Tests
 		protected static T Open<T>() where T : Window { return WindowManager.defaultManager == null ? null : WindowManager.defaultManager.getWindowOfType<T>(); }
 		protected static T Find<T>() where T : UnityEngine.Object { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
 
+		// The world's camera with its touch handling, as the player has it.
+		protected static void WorldCamera()
+		{
+			GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
+			cam.transform.position = new Vector3(0f, 0f, -10f);
+			cam.AddComponent<Camera>().orthographic = true;
+			cam.AddComponent<GlobalCameraInputHandler>();
+		}
+
 		// A press and a release on the button's collider, through the input camera that sees its layer, as a touch on a device.
 		protected static void Touch(Component button)
 		{
 			Camera cam = Camera.allCameras.First(c => c.GetComponent<CameraInputHandler>() != null && c.GetComponent<CameraInputHandler>().enabled && (c.cullingMask & (1 << button.gameObject.layer)) != 0);
-			Vector3 at = cam.WorldToScreenPoint(button.collider.bounds.center);
+			Vector3 at = cam.WorldToScreenPoint(button.GetComponent<Collider>().bounds.center);
 			Input.SimulateMouse(at, true);
 			Engine.Step();
 			Input.SimulateMouse(at, false);

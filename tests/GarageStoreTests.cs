@@ -186,7 +186,7 @@ namespace Tests
 			StartGame();
 			List<string> failures = new List<string>();
 			StoreManager.OnPurchaseFailed += (purchase, reason) => failures.Add(reason);
-			Application.LoadLevelAdditive("IapWindow");
+			Application.LoadLevelAdditiveAsync("IapWindow");
 			Engine.RunFrames(5);
 			string small = IapManager.instance.coinsSmallIdString;
 
@@ -213,7 +213,7 @@ namespace Tests
 		public void APaidPackWhoseValidatorCannotBeReachedFailsAndDoesNotHoldUpTheNextOne()
 		{
 			StartGame();
-			Application.LoadLevelAdditive("IapWindow");
+			Application.LoadLevelAdditiveAsync("IapWindow");
 			List<string> failures = new List<string>();
 			StoreManager.OnPurchaseFailed += (purchase, reason) => failures.Add(reason);
 			string small = IapManager.instance.coinsSmallIdString;
@@ -234,11 +234,8 @@ namespace Tests
 		{
 			StartGame();
 			Console.SetOut(log); // the stand-ins print what a device would show
-			GameObject world = new GameObject("Main Camera"); // the world's camera, as the player has it
-			world.transform.position = new Vector3(0f, 0f, -10f);
-			world.AddComponent<Camera>().orthographic = true;
-			world.AddComponent<GlobalCameraInputHandler>();
-			Application.LoadLevelAdditive("IapWindow");
+			WorldCamera();
+			Application.LoadLevelAdditiveAsync("IapWindow");
 			Engine.RunFrames(5);
 			IapWindow store = Open<IapWindow>();
 

@@ -48,10 +48,7 @@ namespace Tests
 		{
 			Application.LoadLevel("MainMenuWindow");
 			new GameObject("Startup").AddComponent<Startup>();
-			GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
-			cam.transform.position = new Vector3(0f, 0f, -10f);
-			cam.AddComponent<Camera>().orthographic = true;
-			cam.AddComponent<GlobalCameraInputHandler>();
+			WorldCamera();
 			bool ready = false;
 			DallenexClientAPI.OnClientInit += () => ready = true;
 			RunUntil(() => ready);
@@ -260,7 +257,7 @@ namespace Tests
 			Seed("rival", exp: 100);
 			Launch();
 			SignUp("racer");
-			Application.LoadLevelAdditive("CoinsAndLevelWindow");
+			Application.LoadLevelAdditiveAsync("CoinsAndLevelWindow");
 			Engine.RunFrames(2);
 			JumpCarExtension.instance.opponentsRankSaved = 26;
 			JumpCarExtension.instance.GhostComplete(new Ghost { id = 1 }, true);

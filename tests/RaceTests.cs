@@ -61,7 +61,7 @@ namespace Tests
 			level.SetActive(false);
 			level.AddComponent<MainLevelManager>().playingSavedLerpPositions = true;
 			level.SetActive(true);
-			Application.LoadLevelAdditive("CountdownOnText");
+			Application.LoadLevelAdditiveAsync("CountdownOnText");
 			GameObject.Find("CountdownOnText").AddComponent<Animation>();
 			new GameObject("PosPeugeot") { tag = "PlayerCarSpawn" };
 			new GameObject("OpponentCarSpawn") { tag = "OpponentCarSpawn" };
@@ -114,14 +114,8 @@ namespace Tests
 			TrackSelectGuiManager gui = Find<TrackSelectGuiManager>();
 			Assert.False(gui.previousBtn.activeSelf);
 			// a touch on the next-track button, through the main camera as the player's
-			GameObject main = new GameObject("Main Camera");
-			main.transform.position = new Vector3(0f, 0f, -10f);
-			main.AddComponent<Camera>().orthographic = true;
-			main.AddComponent<GlobalCameraInputHandler>();
-			Vector3 at = main.camera.WorldToScreenPoint(Find<TrackSelectButtonListener>().nextTrack.collider.bounds.center);
-			Input.SimulateMouse(at, true);
-			Engine.Step();
-			Input.SimulateMouse(at, false);
+			WorldCamera();
+			Touch(Find<TrackSelectButtonListener>().nextTrack);
 			Engine.RunSeconds(1f);
 			Assert.Equal(1, TrackSelectWindow.instance.trackNumber);
 			Assert.Equal("Rural Big Drop", gui.trackDescription.text);

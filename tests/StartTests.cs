@@ -39,10 +39,7 @@ namespace Tests
 			Application.LoadLevel("MainMenuWindow");
 			new GameObject("Startup").AddComponent<Startup>();
 			new GameObject("TimeAndDateFuelManager").AddComponent<TimeAndDateFuelManager>();
-			GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
-			cam.transform.position = new Vector3(0f, 0f, -10f);
-			cam.AddComponent<Camera>().orthographic = true;
-			cam.AddComponent<GlobalCameraInputHandler>();
+			WorldCamera();
 			Engine.RunFrames(5);
 			RunUntil(() => Engine.Offline || Count("settings") > 0 && PlayerPrefs.HasKey("GameSettings_RawSettingsJSON"));
 		}
