@@ -228,16 +228,23 @@ namespace Tests
 			Assert.Null(GameObject.Find("DallenexOverlayAccountViewButton"));
 		}
 
-		[Fact]
-		public void TheWorldLeaderboardShowsPagesOf25AndCachesThem()
+		// A signed-in racer's world leaderboard over that many seeded players, its first page of 25 shown.
+		DallenexOverlayLeaderboardView FirstPageOfBoard(int players)
 		{
-			for (int i = 1; i <= 29; i++) Seed("player" + i, score: 1000 - i);
+			for (int i = 1; i <= players; i++) Seed("player" + i, score: 1000 - i);
 			Launch();
 			SignUp("racer");
 			OpenOverlay();
 			MenuTap<DallenexOverlayLeaderboardView>();
 			DallenexOverlayLeaderboardView board = Shown<DallenexOverlayLeaderboardView>();
 			RunUntil(() => Texts<LeaderboardLabel>(l => l.usernameText).Length == 25);
+			return board;
+		}
+
+		[Fact]
+		public void TheWorldLeaderboardShowsPagesOf25AndCachesThem()
+		{
+			DallenexOverlayLeaderboardView board = FirstPageOfBoard(29);
 			Assert.Contains("player1", Texts<LeaderboardLabel>(l => l.usernameText));
 			Assert.Equal("Page: 001/002", board.pagination.pageText.text);
 			Tap(board.pagination.nextButton);
@@ -389,13 +396,7 @@ namespace Tests
 		[Fact]
 		public void AFailedLeaderboardPageIsNotCachedInPlaceOfTheFirst()
 		{
-			for (int i = 1; i <= 30; i++) Seed("player" + i, score: 1000 - i);
-			Launch();
-			SignUp("racer");
-			OpenOverlay();
-			MenuTap<DallenexOverlayLeaderboardView>();
-			DallenexOverlayLeaderboardView board = Shown<DallenexOverlayLeaderboardView>();
-			RunUntil(() => Texts<LeaderboardLabel>(l => l.usernameText).Length == 25);
+			DallenexOverlayLeaderboardView board = FirstPageOfBoard(30);
 			Engine.Offline = true;
 			Tap(board.pagination.nextButton);
 			RunUntil(() => !board.loadingText.gameObject.activeSelf || board.loadingText.text != "Loading....");
