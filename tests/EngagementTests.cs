@@ -253,17 +253,6 @@ namespace Tests
 			Assert.Equal(token, tokens.tokens[SessionHandler.GetDeviceIdenitfier()]);
 		}
 
-		[Fact]
-		public void TheTestBuildExpiryPopupIsShownForToday()
-		{
-			GameSettings.Init();
-			new GameObject("WindowManager").AddComponent<WindowManager>();
-			new GameObject("DateTimeChecker").AddComponent<DateTimeChecker>();
-			Engine.RunFrames(20);
-			Assert.NotNull(Open<TestflightVersionOutOfDate>());
-			Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(TestflightVersionOutOfDate)));
-		}
-
 		// Faults mended in place.
 
 		[Fact]

@@ -33,11 +33,13 @@ namespace Tests
 		void Note(string call) { lock (calls) calls.Add(call); }
 		int Count(string call) { lock (calls) return calls.Count(c => c == call); }
 
-		// The first scene as the player builds it, run until the start has settled.
-		void Launch()
+		// The first scene as the player builds it, less the test build's expiry check unless asked for, run until the start
+		// has settled.
+		void Launch(bool expiryCheck = false)
 		{
 			Application.LoadLevel("MainMenuWindow");
 			new GameObject("Startup").AddComponent<Startup>();
+			if (expiryCheck) new GameObject("DateTimeChecker").AddComponent<DateTimeChecker>();
 			new GameObject("TimeAndDateFuelManager").AddComponent<TimeAndDateFuelManager>();
 			WorldCamera();
 			Engine.RunFrames(5);
@@ -76,6 +78,17 @@ namespace Tests
 			Assert.Equal(3, DallenexOverlay.instance.GetComponentsInChildren<InputElement>(true).Count(e => e.name.EndsWith("ViewButton")));
 			Assert.Contains(1, services.Service<OnlineApi>().projects.Keys);
 			Assert.Equal(new[] { 1, 0, 1, 10 }, new[] { "UnlockedTrack0", "AiLevelUnlockedOnTrack0", "UnlockedCar0", "Fuel" }.Select(k => PlayerPrefs.GetInt(k, -1)));
+		}
+
+		// Job 37: today is outside the test build's window, so its popup stands over the main menu, which answers no tap.
+		[Fact]
+		public void TheTestBuildExpiryPopupStandsOverTheMainMenu()
+		{
+			Launch(expiryCheck: true);
+			RunUntil(() => Open<TestflightVersionOutOfDate>() != null);
+			Tap("playBtn");
+			Engine.RunFrames(50);
+			Assert.Equal(new[] { "MainMenuWindow", "TestflightVersionOutOfDate" }, WindowManager.defaultManager.windows.Where(w => w != null).Select(w => w.GetType().Name).OrderBy(n => n));
 		}
 
 		[Fact]

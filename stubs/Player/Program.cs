@@ -28,9 +28,11 @@ static class Program
 		Engine.ServicesUrl = services.BaseUrl;
 		Engine.PlayerPrefsFile ??= Path.Combine(AppContext.BaseDirectory, "playerprefs.json");
 
-		// The first scene: the main menu window and, beside it, the start, the fuel clock and the camera.
+		// The first scene: the main menu window and, beside it, the start, the test build's expiry check, the fuel clock
+		// and the camera.
 		Application.LoadLevel("MainMenuWindow");
 		new GameObject("Startup").AddComponent<Startup>();
+		new GameObject("DateTimeChecker").AddComponent<DateTimeChecker>();
 		new GameObject("TimeAndDateFuelManager").AddComponent<TimeAndDateFuelManager>();
 		GameObject cameraGo = new GameObject("Main Camera") { tag = "MainCamera" };
 		cameraGo.transform.position = new Vector3(0f, 0f, -10f);
