@@ -195,6 +195,7 @@ namespace Tests
 			Assert.Equal("A gift", popup.titleText.text);
 			Assert.Equal("Take", popup.yesBtnText.text);
 			Assert.Equal("Later", popup.noBtnText.text);
+			Assert.False(popup.closeBtn.gameObject.activeSelf); // two buttons: no close button
 			int coins = CoinsManager.instance.playersTotal;
 			Touch(popup.yesBtn);
 			Assert.Null(Open<AlertPopup>());
@@ -219,6 +220,9 @@ namespace Tests
 			RunUntil(() => Open<TrackSelectWindow>() != null);
 			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "external", payload = "http://games.example/jumpcar" });
 			Assert.Contains("open URL http://games.example/jumpcar", device.ToString());
+			PlayerPrefs.SetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[0], 1); // multiplayer is open once the first AI is beaten
+			RemoteActionManager.HandleRemoteAction(new RemoteAction { type = "internal", payload = "Multiplayer" });
+			RunUntil(() => Open<DallenexPersuaderPopup>() != null); // signed out: asked to sign in
 		}
 
 		[Fact]

@@ -48,6 +48,7 @@ namespace Tests
 			cam.transform.position = new Vector3(0f, 0f, -10f);
 			cam.AddComponent<Camera>().orthographic = true;
 			cam.AddComponent<GlobalCameraInputHandler>();
+			UnityEngine.Object.DontDestroyOnLoad(cam);
 		}
 
 		// A press and a release on the button's collider, through the input camera that sees its layer, as a touch on a device.

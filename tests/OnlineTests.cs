@@ -26,8 +26,9 @@ namespace Tests
 		{
 			Engine.ServicesUrl = host.BaseUrl;
 			api = host.Service<OnlineApi>();
-			// the board's cache lives in a static field across tests: start each test without it
+			// the board's and the ranks' caches live in static fields across tests: start each test without them
 			((TTLCollection<LeaderboardRequestResult>)typeof(DallenexOverlayLeaderboardView).GetField("cache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).RemoveAll();
+			((TTLCollection<DefaultedPlayerPrefInt>)typeof(DallenexRankDisplay).GetField("cache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).RemoveAll();
 			host.Register("api.gameservice.example", r =>
 			{
 				lock (commands) commands.Add(r["cmd"]);
@@ -272,9 +273,14 @@ namespace Tests
 			Assert.Equal(27, Client.userManager.localUser.progress.exp);
 			CoinsAndLevelGuiManager gui = CoinsAndLevelGuiManager.instance;
 			Assert.Equal(new[] { "XP: 27", "3", "4" }, new[] { gui.dallenexXpText.text, gui.dallenexCurrentLevelText.text, gui.dallenexNextLevelText.text });
-			DallenexRankDisplay rank = ((GameObject)Object.Instantiate(Resources.Load("DallenexRankDisplay"))).GetComponent<DallenexRankDisplay>();
-			DallenexUserProgressView progress = ((GameObject)Object.Instantiate(Resources.Load("DallenexUserProgressView"))).GetComponent<DallenexUserProgressView>();
-			RunUntil(() => rank.textMesh.text == "2");
+			// the account view shows the level, the XP to the next one and both ranks
+			OpenOverlay();
+			MenuTap<DallenexOverlayAccountView>();
+			DallenexOverlayAccountView account = Shown<DallenexOverlayAccountView>();
+			DallenexUserProgressView progress = account.GetComponentInChildren<DallenexUserProgressView>();
+			DallenexRankDisplay[] ranks = account.GetComponentsInChildren<DallenexRankDisplay>();
+			RunUntil(() => ranks.All(r => !r.textMesh.text.StartsWith(".")));
+			Assert.Equal(new[] { "2", "1" }, ranks.Select(r => r.textMesh.text));
 			Assert.Equal(new[] { "racer", "Level 3", "need 37 xp " }, new[] { progress.username.text, progress.currentLevel.text, progress.expProgress.text });
 			Assert.Equal(1, Sent("user.progress.rank"));
 		}

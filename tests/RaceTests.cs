@@ -247,6 +247,7 @@ namespace Tests
 		[Fact]
 		public void ACrashEndsTheRaceLostWithoutRewards()
 		{
+			WorldCamera();
 			StartAiRace(0);
 			Engine.RunSeconds(1f);
 			Enter("DeathTrigger");
@@ -265,6 +266,8 @@ namespace Tests
 			RunUntil(() => Open<TrackSelectWindow>() != null && Find<Timer>() == null);
 			Console.SetOut(console);
 			Assert.DoesNotContain("[exception]", log.ToString());
+			Touch(Find<TrackSelectButtonListener>().nextTrack); // the windows' camera outlives the race
+			Assert.Equal(1, TrackSelectWindow.instance.trackNumber);
 		}
 
 		[Fact]
@@ -355,8 +358,9 @@ namespace Tests
 			HudWindow hud = Find<HudWindow>();
 			Trigger<TutorialTrigger>("BoostZoneTutorial").GetComponent<TutorialTrigger>().boostLandingTutorialTrigger = true;
 			RunUntil(() => Timer.instance != null && Timer.instance.racing);
-			Enter("BoostZoneTutorial");
 			TutorialManager tutorial = hud.tutorialManager;
+			Assert.False(tutorial.boostLandingsTutorialGos.activeSelf || tutorial.okbtn.activeSelf || tutorial.brakesBtnTutorialGos.activeSelf); // hidden until a trigger shows them
+			Enter("BoostZoneTutorial");
 			Assert.True(tutorial.boostLandingsTutorialActive && tutorial.boostLandingsTutorialGos.activeSelf && tutorial.okbtn.activeSelf);
 			Engine.RunSeconds(0.5f);
 			Assert.True(Time.timeScale < 0.1f);

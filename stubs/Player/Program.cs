@@ -38,6 +38,7 @@ static class Program
 		cameraGo.transform.position = new Vector3(0f, 0f, -10f);
 		cameraGo.AddComponent<Camera>().orthographic = true;
 		cameraGo.AddComponent<GlobalCameraInputHandler>();
+		UnityEngine.Object.DontDestroyOnLoad(cameraGo); // the windows' camera, there after every full level load
 
 		string line;
 		bool running = Run(1f);
@@ -94,6 +95,7 @@ static class Program
 		Collider collider = target.GetComponent<Collider>() ?? target.GetComponentInChildren<Collider>();
 		if (collider == null) Console.WriteLine("> tap: " + name + " has no collider: a touch cannot hit it");
 		Camera camera = Camera.allCameras.FirstOrDefault(c => c.GetComponent<CameraInputHandler>() != null && c.GetComponent<CameraInputHandler>().enabled && (c.cullingMask & (1 << target.layer)) != 0) ?? Camera.main;
+		if (camera == null) { Console.WriteLine("> tap: no camera sees " + name); return true; }
 		Vector3 point = camera.WorldToScreenPoint(collider != null ? collider.bounds.center : target.transform.position);
 		Console.WriteLine("> tap " + name + " at (" + point.x.ToString("0") + ", " + point.y.ToString("0") + ")");
 		Input.SimulateMouse(point, true);

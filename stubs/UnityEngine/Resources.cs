@@ -200,6 +200,8 @@ namespace UnityEngine
 		{
 			JsonElement part;
 			if (spec.TryGetProperty("tag", out part)) go.tag = part.GetString();
+			// an object the game shows by code starts hidden where its data says so
+			if (spec.TryGetProperty("active", out part)) go.SetActive(part.GetBoolean());
 			if (spec.TryGetProperty("components", out part) && part.ValueKind == JsonValueKind.Object)
 				foreach (JsonProperty p in part.EnumerateObject())
 				{
