@@ -378,7 +378,7 @@ namespace Tests
 			OpenOverlay();
 			Assert.Equal("Version out of date.\nPlease download the latest version.", Shown<DallenexOverlayErrorView>().errorText.text);
 		}
-			// Rules the online jobs rest on.
+		// Rules the online jobs rest on.
 
 		[Fact]
 		public void AnAnswerFromBeforeALogOutNeitherSignsBackInNorCounts()
@@ -403,7 +403,7 @@ namespace Tests
 			Engine.Offline = false;
 			MenuTap<DallenexOverlayLeaderboardView>(); // back online, the board opened again shows its first page
 			Shown<DallenexOverlayLeaderboardView>();
-			Assert.Equal(25, Texts<LeaderboardLabel>(l => l.usernameText).Length);
+			RunUntil(() => Texts<LeaderboardLabel>(l => l.usernameText).Length == 25);
 		}
 	}
 }
