@@ -70,7 +70,7 @@ public class CarSelectColourPickerChanger : MonoBehaviour
             tempColourArray[i] = newColour;
         }
         
-        spriteToUpdate.config.colors = (Color[])tempColourArray.Clone();
+        spriteToUpdate.config.colors = tempColourArray;
         
         spriteToUpdate.UpdateColors();
 

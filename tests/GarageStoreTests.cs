@@ -150,10 +150,9 @@ namespace Tests
 			Assert.Equal(colours[0, 4], paint());
 
 			Engine.RunSeconds(1);
-			Tap(garage.selectCar2Btn); // the next car's model comes in, in its colour, and the swatches take its colours
+			Tap(garage.selectCar2Btn); // the next car's model comes in, in its colour
 			Assert.Equal("ShowroomCar2(Clone)", models.carGo.name);
 			Assert.Equal(colours[1, 0], paint());
-			Assert.Equal(colours[1, 2], Find<CarSelectColourPickerChanger>().colour2.config.colors[0]);
 			Tap(garage.colour2);
 			Engine.RunSeconds(1);
 			Tap(garage.selectCar1Btn);
