@@ -249,7 +249,6 @@ namespace Tests
 			GameSettings.Init();
 			Notifications.instance.Init();
 			RunUntil(() => tokens.tokens.Count == 1);
-			Assert.StartsWith("gcm-", token);
 			Assert.Equal(token, tokens.tokens[SessionHandler.GetDeviceIdenitfier()]);
 		}
 

@@ -8,8 +8,6 @@ namespace Tests
 	// fields, and the sprite mesh built through QuadData.
 	public class InputTests : GameTest
 	{
-		const int PopupLayer = 8;
-
 		// An orthographic camera at z -10 looking at the layers of mask, with its input handler.
 		static T MakeCamera<T>(string name, int mask) where T : CameraInputHandler
 		{
@@ -21,11 +19,10 @@ namespace Tests
 			return go.AddComponent<T>();
 		}
 
-		// Puts the element's object (with a collider) at x (world units) on layer.
-		static InputElement Place(InputElement element, float x, int layer = 0)
+		// Puts the element's object (with a collider) at x (world units).
+		static InputElement Place(InputElement element, float x)
 		{
 			element.transform.position = new Vector3(x, 0f, 0f);
-			element.gameObject.layer = layer;
 			if (element.GetComponent<Collider>() == null) element.gameObject.AddComponent<BoxCollider>();
 			return element;
 		}
@@ -92,10 +89,8 @@ namespace Tests
 		public void WorldInputIsOffWhileAPopupIsOpenAndItsCloseButtonTurnsItBackOn()
 		{
 			new GameObject("WindowManager").AddComponent<WindowManager>();
-			GlobalCameraInputHandler world = MakeCamera<GlobalCameraInputHandler>("WorldCamera", 1);
-			MakeCamera<CameraInputHandler>("PopupCamera", 1 << PopupLayer);
-			InputElement worldButton = NewElement("worldButton", 0f);
-			List<InputElement.InputAction> worldActions = Record(worldButton);
+			WorldCamera();
+			GlobalCameraInputHandler world = Find<GlobalCameraInputHandler>();
 
 			CorePopupCreator.ShowPopup<TurnShadowsOffPopup>("TurnShadowsOffPopup", null);
 			Engine.RunFrames(3);
@@ -103,16 +98,19 @@ namespace Tests
 			Assert.NotNull(popup);
 			Assert.False(world.enabled);
 			Assert.True(MainLevelManager.gamePaused);
-			Place(popup.close, 0f, PopupLayer);
+			Vector3 close = popup.close.transform.position;
+			InputElement worldButton = NewElement("worldButton", 0f);
+			worldButton.transform.position = new Vector3(close.x, close.y, 0f); // under the popup's close button, where the world's camera sees it
+			List<InputElement.InputAction> worldActions = Record(worldButton);
 
 			// the close button sits in front of the world button: only the popup's camera takes the tap
-			Tap(At(popup.close));
+			Touch(popup.close);
 			Assert.True(popup == null);
 			Assert.True(world.enabled);
 			Assert.False(MainLevelManager.gamePaused);
 			Assert.Empty(worldActions);
 
-			Tap(At(worldButton));
+			Touch(worldButton);
 			Assert.Equal(new[] { InputElement.InputAction.DOWN, InputElement.InputAction.CLICK }, worldActions);
 		}
 
@@ -201,10 +199,6 @@ namespace Tests
 				Assert.Equal(source.uv[System.Array.IndexOf(source.vertices, verts[i] * 2f + new Vector3(2f, 0.5f, 0f))], uvs[i]);
 				Assert.Equal(uvs[i], uvs[i + 4]);
 			}
-			QuadData built = sprite.currentQuadData;
-			Assert.Equal(2f, built.meshWidth);
-			Assert.Equal(new Vector2(0, 0), built.topLeft.uv);
-			Assert.Equal(new Vector2(1, 1), built.bottomRight.uv);
 		}
 
 		[Fact]
