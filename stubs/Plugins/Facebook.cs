@@ -15,13 +15,11 @@ public class FBResult {
 }
 
 public static class FB {
-	public static bool IsInitialized { get; private set; }
 	public static bool IsLoggedIn { get { return false; } }
 	public static string UserId { get { return string.Empty; } }
 	public static string AccessToken { get { return string.Empty; } }
 
 	public static void Init(string appId, Action onInitComplete) {
-		IsInitialized = true;
 		if (onInitComplete != null) onInitComplete();
 	}
 

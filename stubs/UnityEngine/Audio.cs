@@ -6,9 +6,7 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length { get; internal set; }
-		public int channels { get; internal set; }
-		public int frequency { get; internal set; }
-		AudioClip() { channels = 1; frequency = 44100; }
+		AudioClip() { }
 	}
 
 	public class AudioSource : Behaviour

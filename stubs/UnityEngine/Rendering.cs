@@ -27,12 +27,11 @@ namespace UnityEngine
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		public int renderQueue = 2000;
 
 		public Material(Shader shader) { shaderValue = shader; colors["_Color"] = Color.white; }
 		public Material(Material source)
 		{
-			name = source.name; shaderValue = source.shaderValue; renderQueue = source.renderQueue;
+			name = source.name; shaderValue = source.shaderValue;
 			colors = new Dictionary<string, Color>(source.colors); floats = new Dictionary<string, float>(source.floats);
 			textures = new Dictionary<string, Texture>(source.textures);
 		}
