@@ -106,7 +106,9 @@ public class TimeAndDateFuelManager : MonoBehaviour {
 		long longTimeLastFuelAdded = 0;
 		DateTime timeLastFuelAdded = new DateTime (100000);
 		if(FuelManager.instance.playersTotal < FuelManager.instance.maxFuel) {
-			if(!PlayerPrefs.HasKey(PlayerPrefsStrings.LastTimeFuelWasAdded)) PlayerPrefs.SetString (PlayerPrefsStrings.LastTimeFuelWasAdded, DateTime.Now.ToBinary().ToString());
+			if(!PlayerPrefs.HasKey(PlayerPrefsStrings.LastTimeFuelWasAdded)) {
+				PlayerPrefs.SetString (PlayerPrefsStrings.LastTimeFuelWasAdded, DateTime.Now.ToBinary().ToString());
+			}
 			longTimeLastFuelAdded = Convert.ToInt64 (PlayerPrefs.GetString(PlayerPrefsStrings.LastTimeFuelWasAdded, DateTime.Now.ToBinary().ToString()));
 			timeLastFuelAdded = DateTime.FromBinary (longTimeLastFuelAdded);
 			print ("a: "+((int)DateTime.Now.Subtract(timeLastFuelAdded).TotalSeconds + remainderOfSeconds) + " >=? b: "+secondsRequiredForSingleFuelAddition);
