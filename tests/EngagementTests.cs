@@ -9,8 +9,8 @@ using Xunit;
 
 namespace Tests
 {
-	// Jobs 6, 7 and 32-37: pause menu, helper popups, low-FPS advice, 24-hour top times, server alerts, remote
-	// actions, analytics, push notifications and the test-build expiry.
+	// Jobs 6, 7 and 32-36: pause menu, helper popups, low-FPS advice, 24-hour top times, server alerts, remote
+	// actions, analytics and push notifications.
 	public class EngagementTests : GameTest
 	{
 		readonly TextWriter console = Console.Out;

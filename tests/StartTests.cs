@@ -12,7 +12,8 @@ using ZenroRa;
 
 namespace Tests
 {
-	// Jobs 1-5: the start, remote settings, sessions, the main menu and the options, played as the player does.
+	// Jobs 1-5 and 37: the start, remote settings, sessions, the main menu, the options and the test-build expiry, played
+	// as the player does.
 	public class StartTests : GameTest
 	{
 		readonly ServiceHost services = ServiceHost.Start();
