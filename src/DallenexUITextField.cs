@@ -74,6 +74,7 @@ public class DallenexUITextField : MonoBehaviour {
                     if (submit != null) {
                         submit();
                     }
+                    return;
                 }
                 else if (c == "\t"[0]) {
                     continue;
@@ -139,7 +140,8 @@ public class DallenexUITextField : MonoBehaviour {
 
     public void Restrict() {
         if (inputText.Length > maxLength) {
-            textMesh.text = inputText = inputText.Substring(0, maxLength);
+            inputText = inputText.Substring(0, maxLength);
+            UpdateToInputText();
         }
         textMesh.Commit();
     }

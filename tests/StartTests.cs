@@ -187,5 +187,28 @@ namespace Tests
 			Assert.False(DallenexClientAPI.instance.isLoggedIn);
 			Assert.Equal("Logged out!", GameObject.Find("logoutBtnText").GetComponent<tk2dTextMesh>().text);
 		}
+
+		// A tap on the overlay's field opens its keyboard; the text is typed on the next frame.
+		static void Type(DallenexUITextField field, string text)
+		{
+			Touch(field);
+			Input.SimulateString(text);
+			Engine.Step();
+		}
+
+		[Fact]
+		public void OverlayFieldsMaskAPasswordPastItsLimitAndStopAtEnter()
+		{
+			Launch();
+			OpenDallenexLoginPage.ChangeDallenexOverlayState(true);
+			Engine.RunSeconds(1);
+			Touch(Find<DallenexOverlayWelcomeView>().loginButton);
+			Engine.RunSeconds(1);
+			DallenexOverlayLoginView login = Find<DallenexOverlayLoginView>();
+			Type(login.password, new string('x', login.password.maxLength + 1));
+			Assert.Equal(new string('*', login.password.maxLength), login.password.textMesh.text);
+			Type(login.username, "racer\nx"); // what follows Enter on its frame is not typed into the field
+			Assert.Equal(new[] { "racer", "racer" }, new[] { login.username.GetText(), login.username.textMesh.text });
+		}
 	}
 }
