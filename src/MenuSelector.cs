@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 public class MenuSelector : MonoBehaviour
 {
@@ -53,6 +54,9 @@ public class MenuSelector : MonoBehaviour
 		if (this.rightPointerArrow != null) {
 			this.rightPointerArrow.layer = 0;
 		}
+	}
+
+	private void OnEnable() {
 		foreach (MenuSelector currentMenu in currentMenus) {
 			currentMenu.Pause();
 		}
@@ -60,6 +64,10 @@ public class MenuSelector : MonoBehaviour
 	}
 
 	private void OnDisable() {
+		if (currentMenus.Peek() != this) {
+			currentMenus = new Stack<MenuSelector>(currentMenus.Where(menu => menu != this).Reverse());
+			return;
+		}
 		currentMenus.Pop();
 		if (currentMenus.Count > 0) {
 			currentMenus.Peek().Resume();
@@ -82,12 +90,12 @@ public class MenuSelector : MonoBehaviour
 
 	public void Resume() {
 		isEnabled = true;
-		if (this.leftPointerArrow != null) {
+		if (this.leftPointerArrow != null && this.currentPoint != null) {
 			if (this.currentPoint.type == MenuSelectorPointType.LEFT || this.currentPoint.type == MenuSelectorPointType.BOTH) {
 				this.leftPointerArrow.layer = this.activeLayer;
 			}
 		}
-		if (this.rightPointerArrow != null) {
+		if (this.rightPointerArrow != null && this.currentPoint != null) {
 			if (this.currentPoint.type == MenuSelectorPointType.RIGHT || this.currentPoint.type == MenuSelectorPointType.BOTH) {
 				this.rightPointerArrow.layer = this.activeLayer;
 			}

@@ -210,5 +210,28 @@ namespace Tests
 			Type(login.username, "racer\nx"); // what follows Enter on its frame is not typed into the field
 			Assert.Equal(new[] { "racer", "racer" }, new[] { login.username.GetText(), login.username.textMesh.text });
 		}
+
+		[Fact]
+		public void AMenuSelectorPausesTheMenusBeneathAndResumesTheNextWhenTheTopOneLeaves()
+		{
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			try
+			{
+				MenuSelector under = new GameObject("under").AddComponent<MenuSelector>();
+				under.leftPointerArrow = new GameObject("arrow");
+				MenuSelector top = new GameObject("top").AddComponent<MenuSelector>();
+				top.enabled = false; // the menu beneath resumes though it has chosen no point yet
+				Assert.True(under.isEnabled);
+				top.enabled = true;
+				Assert.False(under.isEnabled);
+				under.enabled = false; // a menu beneath leaves first: it is not resumed, the top one stays
+				Assert.False(under.isEnabled);
+				top.enabled = false;
+			}
+			finally { Console.SetOut(console); }
+			Assert.DoesNotContain("[exception]", log.ToString());
+		}
 	}
 }
