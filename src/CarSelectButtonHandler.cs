@@ -60,7 +60,9 @@ public class CarSelectButtonHandler : MonoBehaviour {
 	public void CarSelected(UnitDefinition.UnitType carToChangeTo){
 		if(timeLastCarSelected + TweenTimeReferences.timeForCarSelectButtonsToChangePosition < Time.time){
 			timeLastCarSelected = Time.time;
-			previousPurchasedCarSelected = currentCarSelectedInt;
+			if(PlayerOwnsTheCarSelected()){
+				previousPurchasedCarSelected = currentCarSelectedInt;
+			}
 			
 			int carBeforeSelectionWasMade = currentCarSelectedInt;
 			
