@@ -22,6 +22,7 @@ public class LoadCarModels : MonoBehaviour {
 			InstantiateNewCar(carToLoad);
 		}
 		else {
+			StopAllCoroutines();
 			StartCoroutine(AnimateCars (carToLoad, carGo));
 		}
 	}

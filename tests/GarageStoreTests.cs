@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Services;
 using UnityEngine;
@@ -146,6 +147,17 @@ namespace Tests
 			Tap(garage.noPurchaseBtn);
 			Engine.RunSeconds(3);
 			Assert.Equal(StaticCarStats.instance.carName(0), Find<CarSelectGuiManager>().carInfoText.text);
+		}
+
+		[Fact]
+		public void ACarAskedForDuringTheSwapOfAnotherLeavesOneModelOnShow()
+		{
+			Garage(0);
+			LoadCarModels models = Find<LoadCarModels>();
+			models.LoadNewCar(1);
+			models.LoadNewCar(2);
+			Engine.RunSeconds(1);
+			Assert.Equal(new[] { "ShowroomCar3(Clone)" }, UnityEngine.Object.FindObjectsOfType(typeof(Animation)).Select(a => a.name).Where(n => n.StartsWith("ShowroomCar")));
 		}
 
 		[Fact]
