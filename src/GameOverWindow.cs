@@ -470,8 +470,8 @@ public class GameOverWindow : WindowJH
     {
         if (action == InputElement.InputAction.UP)
         {
-            StopCoroutine("guiAnimationController.StartAnimationSequence");
-            StartCoroutine(guiAnimationController.StartAnimationSequence(0.001f));
+            guiAnimationController.StopCoroutine("StartAnimationSequence");
+            guiAnimationController.StartCoroutine("StartAnimationSequence", 0.001f);
         }
     }
 
