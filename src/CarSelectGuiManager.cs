@@ -354,6 +354,11 @@ public class CarSelectGuiManager : MonoBehaviour
     
     public void OpenUpgradeSidePanel(UpgradesPurchaseManager.UpgradeType upgradeType)
     {
+	   if(upgradeType == UpgradesPurchaseManager.UpgradeType.BRAKES && !StaticCarStats.instance.airBrakeUpgradeAvailableOnCar(carSelectButtonHandler.currentCarSelectedInt))
+	   {
+	   		return;
+	   }
+
         if(upgradeType == UpgradesPurchaseManager.UpgradeType.ENGINE)
 		{
 			currentUpgradeSelected = 1;
@@ -372,11 +377,6 @@ public class CarSelectGuiManager : MonoBehaviour
 		}
        
         currentUpgradeSelectedStatic = currentUpgradeSelected;
-		 
-	   if(currentUpgradeSelected == 4 && !StaticCarStats.instance.airBrakeUpgradeAvailableOnCar(carSelectButtonHandler.currentCarSelectedInt))
-	   {
-	   		return;
-	   }
 	   
 	   upgradeTypeToLoadAfterYield = upgradeType;
 	   

@@ -238,6 +238,9 @@ public class CoinsAndLevelGuiManager : MonoBehaviour
         {
             dallenexXpText.text = string.Empty;
             dallenexXpText.Commit();
+
+            dallenexGosLoggedInTrue.SetActiveRecursively(false);
+            dallenexGosLoggedInFalse.SetActiveRecursively(true);
         }
     }
 

@@ -145,6 +145,7 @@ public class UpgradesPopupWindow : CorePopupCreator
 		else
 		{
 			Debug.LogWarning("No more upgrades available");
+			priceForUpgrade = 0;
 			titleStr = titleText + PlayerPrefs.GetInt(playerPrefsStr);
 			
 			window.upgradeBtn.SetActiveRecursively(false);
