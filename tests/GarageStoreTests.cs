@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Services;
 using UnityEngine;
@@ -134,6 +135,29 @@ namespace Tests
 			Assert.Equal(definition.topSpeed * 1.14f * 1.214286f, stats.topSpeedAfterTakingUpgradesIntoAccount(car, 4, 4), 3);
 			Assert.Equal(definition.startingBoostLength + 8, stats.boostTimeAllowedStat(car, stats.boostUpgradeNumberPP()));
 			Assert.Equal(definition.startingAirBrakeStrength + 8, stats.airBrakeStrengthStat(car, stats.airbrakesUpgradeNumberPP()));
+		}
+
+		[Fact]
+		public void DecliningASecondUnownedCarGoesBackToTheOwnedOne()
+		{
+			CarSelectButtonListener garage = Garage(0);
+			Tap(garage.selectCar2Btn);
+			Engine.RunSeconds(1);
+			Tap(garage.selectCar3Btn);
+			Tap(garage.noPurchaseBtn);
+			Engine.RunSeconds(3);
+			Assert.Equal(StaticCarStats.instance.carName(0), Find<CarSelectGuiManager>().carInfoText.text);
+		}
+
+		[Fact]
+		public void ACarAskedForDuringTheSwapOfAnotherLeavesOneModelOnShow()
+		{
+			Garage(0);
+			LoadCarModels models = Find<LoadCarModels>();
+			models.LoadNewCar(1);
+			models.LoadNewCar(2);
+			Engine.RunSeconds(1);
+			Assert.Equal(new[] { "ShowroomCar3(Clone)" }, UnityEngine.Object.FindObjectsOfType(typeof(Animation)).Select(a => a.name).Where(n => n.StartsWith("ShowroomCar")));
 		}
 
 		[Fact]
