@@ -26,7 +26,7 @@ public abstract class AbstractTTLCollection<T, U> where T : class where U : TTLD
 			if (autoExpire && item.expired) {
 				Remove(key);
 				item = null;
-			} else {
+			} else if (data.ContainsKey(key)) {
 				Set(key, item);
 			}
 		}

@@ -321,11 +321,14 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity{
 			List<JSONWrapper> list = new List<JSONWrapper>();
 			if(Get(name, ref list)){
 				
-				for(int i = 0; i < list.Count; i++){ 
-					T t = target[i];
-					t.PopulateFromJSON(list[i]);
+				if(list.Count == target.Length){
+					for(int i = 0; i < list.Count; i++){ 
+						T t = target[i];
+						if(t == null) target[i] = t = new T();
+						t.PopulateFromJSON(list[i]);
+					}
+					return true;
 				}
-				return true;
 			}
 		}
 		return false;

@@ -27,7 +27,7 @@ public class MongoDate : IJSONEncodable, IJSONEntity
 		get
 		{
 			DateTime play = new DateTime(1970,1,1,0,0,0,0);
-			return new MongoDate{ sec = (int)(DateTime.Now - play).TotalSeconds };
+			return new MongoDate{ sec = (int)(DateTime.UtcNow - play).TotalSeconds };
 		}
 	}
 	public static bool operator >( MongoDate a, MongoDate b )
@@ -48,10 +48,10 @@ public class MongoDate : IJSONEncodable, IJSONEntity
 	}
 	public static bool operator <( MongoDate a, MongoDate b )
 	{
-		return !( a >= b );
+		return b > a;
 	}
 	public static bool operator <=( MongoDate a, MongoDate b )
 	{
-		return !( a > b );
+		return b >= a;
 	}
 }

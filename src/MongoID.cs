@@ -16,12 +16,12 @@ public class MongoID : IJSONEntity
 	
 	public override bool Equals(object obj)
 	{
-		return base.Equals(obj);
+		return this == (obj as MongoID);
 	}
 	
 	public override int GetHashCode()
 	{
-		return base.GetHashCode();
+		return _id == null ? 0 : _id.GetHashCode();
 	}
 	
 	public void PopulateFromJSON( JSONWrapper json )

@@ -51,5 +51,33 @@ namespace Tests
 			Assert.False(malformed.IsValid());
 			Assert.Equal(10, malformed.GetInt("maxFuel", 10));
 		}
+
+		[Fact]
+		public void JSONWrapperFillsAnArrayOfEntitiesOnlyWhenItsLengthMatchesTheList()
+		{
+			JSONWrapper json = "{\"dates\":[{\"sec\":5},{\"sec\":6}]}";
+			MongoDate[] dates = new MongoDate[2];
+			Assert.True(json.Get("dates", ref dates));
+			Assert.Equal(new[] { 5, 6 }, new[] { dates[0].sec, dates[1].sec });
+			MongoDate[] one = { new MongoDate() };
+			Assert.False(json.Get("dates", ref one));
+		}
+
+		[Fact]
+		public void MongoDateNowCountsSecondsSinceTheEpochInAnyTimeZone()
+		{
+			string zone = System.Environment.GetEnvironmentVariable("TZ");
+			try
+			{
+				System.Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo"); // a device nine hours ahead of UTC
+				System.TimeZoneInfo.ClearCachedData();
+				Assert.InRange(MongoDate.Now.sec - System.DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -2, 2);
+			}
+			finally
+			{
+				System.Environment.SetEnvironmentVariable("TZ", zone);
+				System.TimeZoneInfo.ClearCachedData();
+			}
+		}
 	}
 }
