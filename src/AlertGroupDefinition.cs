@@ -12,7 +12,7 @@ public class AlertGroupDefinition : IJSONEntity
 	{
 		foreach(var d in alertDefinitions)
 		{
-			d.criteria.Call();
+			if(d.criteria != null) d.criteria.Call();
 		}
 	}
 	public List<AlertDefinition> GetValidAlerts()
@@ -21,7 +21,7 @@ public class AlertGroupDefinition : IJSONEntity
 		
 		foreach(var d in alertDefinitions)
 		{
-			if(d.criteria.IsMet())
+			if(d.IsValid() && d.criteria.IsMet())
 				results.Add(d);
 		}
 		
@@ -30,7 +30,7 @@ public class AlertGroupDefinition : IJSONEntity
 		{
 			results.Sort( (AlertDefinition x, AlertDefinition y) =>
 							{
-								return x.priority >= y.priority ? 1 : -1;
+								return x.priority.CompareTo(y.priority);
 							}
 						);
 		}

@@ -5,11 +5,12 @@ public class ExpendablesManager
 	public delegate void _ExpendablesChanged( int newExpendableAmount, float delayBeforeAnimation );
 	
 	#region virtual properties and methods
+	private int _playersTotal;
 	public virtual int playersTotal
 	{
 		// default set and get so as can override...
-		get { return playersTotal; }
-		set { playersTotal = value; }
+		get { return _playersTotal; }
+		set { _playersTotal = value; }
 	}
 	
 	public void AddExpendables( int expendablesToAdd )

@@ -24,7 +24,7 @@ public class PositionedAlert : MonoBehaviour {
 	}
 
 	void Start(){
-		OnSettingsUpdated();
+		if(useJSON) OnSettingsUpdated();
 	}
 
 	void Update(){

@@ -112,8 +112,10 @@ public class Rawplot
                                                                             +"&h="
                 ;
 
-        WWW www = new WWW(url);
-        // The response is awaited but never read, so the request's outcome has no effect.
-        yield return www;
+        using (WWW www = new WWW(url))
+        {
+            // The response is awaited but never read, so the request's outcome has no effect.
+            yield return www;
+        }
     }
 }

@@ -64,7 +64,8 @@ public class TimeAndDateFuelManager : MonoBehaviour {
 	/// <summary>
 	/// Reads the saved close time, or uses now when none is saved, so a first run gets zero fuel.
 	/// It then divides the whole elapsed span in seconds: with 25 and a 10-second interval, 2
-	/// fuel are added and 5 seconds go into remainderOfSeconds.
+	/// fuel are added and 5 seconds go into remainderOfSeconds. The refill time is stamped too, so
+	/// Update does not count the time away again.
 	/// </summary>
 	void OnNewSessionAction () {
 		Debug.LogWarning ("@@@ - OnNewSession");
@@ -84,6 +85,7 @@ public class TimeAndDateFuelManager : MonoBehaviour {
 		);
 		AddFuel ((int)difference.TotalSeconds / secondsRequiredForSingleFuelAddition);
 		remainderOfSeconds = (int)difference.TotalSeconds % secondsRequiredForSingleFuelAddition;
+		PlayerPrefs.SetString (PlayerPrefsStrings.LastTimeFuelWasAdded, currentDateTime.ToBinary().ToString());
 	}
 	
 	/// <summary>
@@ -99,8 +101,9 @@ public class TimeAndDateFuelManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Runs every frame but acts only below maxFuel. A missing LastTimeFuelWasAdded is stored as
-	/// now, so the first refill comes one interval later.
+	/// Runs every frame but refills only below maxFuel; at maxFuel it keeps LastTimeFuelWasAdded at
+	/// now, so time spent full earns nothing. A missing LastTimeFuelWasAdded is stored as now, so the
+	/// first refill comes one interval later.
 	/// </summary>
 	void Update () {
 		long longTimeLastFuelAdded = 0;
@@ -123,6 +126,9 @@ public class TimeAndDateFuelManager : MonoBehaviour {
 				PlayerPrefs.SetString (PlayerPrefsStrings.LastTimeFuelWasAdded, DateTime.Now.ToBinary().ToString());
 				Debug.LogWarning ("@@@ - After - PlayerPrefsStrings.LastTimeFuelWasAdded = " + PlayerPrefsStrings.LastTimeFuelWasAdded);
 			}
+		}
+		else {
+			PlayerPrefs.SetString (PlayerPrefsStrings.LastTimeFuelWasAdded, DateTime.Now.ToBinary().ToString());
 		}
 		Debug.Log ("fuel="+FuelManager.instance.playersTotal+" maxFuel="+FuelManager.instance.maxFuel+
 			" DateTime.Now="+DateTime.Now+" -timeLastFuelAdded="+timeLastFuelAdded+" +remainder="+remainderOfSeconds+" === ("+((int)DateTime.Now.Subtract(timeLastFuelAdded).TotalSeconds + remainderOfSeconds)+

@@ -232,13 +232,17 @@ namespace Tests
 			GameSettings.Init();
 			RunUntil(() => PlayerPrefs.HasKey("GameSettings_RawSettingsJSON")); // the served settings first, then the test's
 			GameSettings.instance.definition.UpdateJSON(@"{""rawplotEnabled"": true, ""tracking"": [
-				{""name"": ""BuyUpgrade"", ""campaignID"": 1, ""interactionID"": 8}, {""name"": ""GameOverSp"", ""campaignID"": 1, ""interactionID"": 14}]}");
+				{""name"": ""BuyUpgrade"", ""campaignID"": 1, ""interactionID"": 8}, {""name"": ""GameOverSp"", ""campaignID"": 1, ""interactionID"": 14},
+				{""name"": ""RaceMultiplayer"", ""campaignID"": 1, ""interactionID"": 20}]}");
 			Tracking.TrackThisWithStringInt("BuyUpgrade", "Eng", 2);
 			RunUntil(() => rawplot.Hits().Count == 1);
 			Tracking.TrackThisWithTwoStringsAndInt("GameOverSp", "Win", "Track 2 AI 1", 41250);
 			RunUntil(() => rawplot.Hits().Count == 2);
+			Tracking.TrackThisWithTwoStrings("RaceMultiplayer", "Track 1", "Racer");
+			RunUntil(() => rawplot.Hits().Count == 3);
 			var upgrade = rawplot.Hits()[0];
 			var gameOver = rawplot.Hits()[1];
+			Assert.Equal(new[] { "Track 1", "Racer" }, new[] { rawplot.Hits()[2]["px1"], rawplot.Hits()[2]["px2"] });
 			Assert.Equal(new[] { "1", "8", "Eng", "", "2", "0" }, new[] { upgrade["ca"], upgrade["in"], upgrade["px1"], upgrade["px2"], upgrade["px6"], upgrade["px10"] });
 			Assert.Equal(new[] { "14", "Win", "Track 2 AI 1", "41250", "1" }, new[] { gameOver["in"], gameOver["px1"], gameOver["px2"], gameOver["px6"], gameOver["px10"] });
 			Assert.Equal(SessionHandler.clientId, gameOver["us"]);
@@ -257,6 +261,68 @@ namespace Tests
 		}
 
 		// Faults mended in place.
+
+		[Fact]
+		public void AlertsLackingCriteriaOrButtonsAreSkippedAndAPositionedAlertKeepsItsOwnDefinition()
+		{
+			Launch(AlertSettings.Replace(@"""timeBetweenAlerts"": 60", @"""timeBetweenAlerts"": 0").Replace(@"""alertDefinitions"": [", @"""alertDefinitions"": [
+				{""name"": ""noCriteria"", ""type"": ""internal"", ""priority"": 0, ""buttons"": [{""text"": ""OK""}]},
+				{""name"": ""noButtons"", ""type"": ""BlueBox"", ""priority"": 0, ""criteria"": {""type"": ""AiProgressCriteria"", ""AIProgress"": 1, ""operator"": "">=""}},"));
+			PlayerPrefs.SetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[0], 1);
+			AlertsJH.TryTriggerAlert("CarSelectScreenOpened");
+			RunUntil(() => Open<AlertPopup>() != null && Open<AlertPopup>().gameObject.activeSelf);
+			Assert.Equal("A gift", Open<AlertPopup>().titleText.text);
+			Touch(Open<AlertPopup>().noBtn);
+			Assert.Null(Open<AlertPopup>());
+
+			AlertGroupDefinition gift = new AlertGroupDefinition();
+			GameSettings.instance.definition.GetAlert(ref gift, "CarSelectScreenOpened");
+			GameObject placed = new GameObject("PositionedAlert");
+			placed.SetActive(false);
+			PositionedAlert alert = placed.AddComponent<PositionedAlert>();
+			alert.useJSON = false; // the definition is set on the component, as in a scene
+			alert.definition = gift;
+			placed.SetActive(true);
+			RunUntil(() => Open<AlertPopup>() != null && Open<AlertPopup>().gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void FuelRefillsOnceForTheTimeSinceTheLastRefillAndNotForTimeSpentFull()
+		{
+			GameSettings.Init();
+			TimeAndDateFuelManager refill = new GameObject("TimeAndDateFuelManager").AddComponent<TimeAndDateFuelManager>();
+			FuelManager fuel = FuelManager.instance;
+			Func<int, string> ago = s => DateTime.Now.AddSeconds(-s).ToBinary().ToString();
+			Engine.Step();
+			PlayerPrefs.SetString(PlayerPrefsStrings.LastTimeFuelWasAdded, ago(75));
+			Engine.Step();
+			Assert.Equal(7, fuel.playersTotal); // not one for the 15 s past the minute
+
+			fuel.RequestExpendableSpend(7);
+			refill.SendMessage("OnApplicationFocus", false);
+			PlayerPrefs.SetString(PlayerPrefsStrings.LastTimeAppWasClosed, ago(30)); // 30 s away
+			PlayerPrefs.SetString(PlayerPrefsStrings.LastTimeFuelWasAdded, ago(30));
+			refill.SendMessage("OnApplicationFocus", true);
+			Engine.Step();
+			Assert.Equal(3, fuel.playersTotal); // the time away counted once
+
+			fuel.AddExpendables(10);
+			PlayerPrefs.SetString(PlayerPrefsStrings.LastTimeFuelWasAdded, ago(60)); // full for a minute
+			Engine.Step();
+			fuel.RequestExpendableSpend(1);
+			Engine.Step();
+			Assert.Equal(9, fuel.playersTotal);
+		}
+
+		[Fact]
+		public void APlainExpendablesWalletAddsAndSpends()
+		{
+			ExpendablesManager wallet = new ExpendablesManager();
+			wallet.AddExpendables(5);
+			Assert.False(wallet.RequestExpendableSpend(6));
+			Assert.True(wallet.RequestExpendableSpend(5));
+			Assert.Equal(0, wallet.playersTotal);
+		}
 
 		[Fact]
 		public void ShadowsTurnedOffOnAdviceStayOffInTheNextRace()
