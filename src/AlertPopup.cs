@@ -128,7 +128,7 @@ public class AlertPopup : CorePopupCreator
         if (action == InputElement.InputAction.UP)
         {
             print("CloseBtn pressed");
-            Alerts.CloseAlert(definition, string.Empty);
+            Alerts.CloseAlert(definition, noBtnText.text);
             HidePopup();
         }
     }

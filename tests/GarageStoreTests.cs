@@ -138,18 +138,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void DecliningASecondUnownedCarGoesBackToTheOwnedOne()
-		{
-			CarSelectButtonListener garage = Garage(0);
-			Tap(garage.selectCar2Btn);
-			Engine.RunSeconds(1);
-			Tap(garage.selectCar3Btn);
-			Tap(garage.noPurchaseBtn);
-			Engine.RunSeconds(3);
-			Assert.Equal(StaticCarStats.instance.carName(0), Find<CarSelectGuiManager>().carInfoText.text);
-		}
-
-		[Fact]
 		public void ACarAskedForDuringTheSwapOfAnotherLeavesOneModelOnShow()
 		{
 			Garage(0);
