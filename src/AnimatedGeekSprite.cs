@@ -30,7 +30,7 @@ public class AnimatedGeekSprite : MonoBehaviour
 		position = 0;
 		isPlaying = false;
 
-		if(currentAnimation != null)
+		if(currentAnimation != null && currentAnimation.sprites.Count > 0)
 		{
 			isPlaying = true;
 		}
@@ -60,7 +60,7 @@ public class AnimatedGeekSprite : MonoBehaviour
 		
 		foreach(GeekSpriteAnimation anim in geekSpriteAnimations)
 		{
-			if(anim.name == name && (currentAnimation == null || currentAnimation.name != anim.name))
+			if(anim.name == name && (currentAnimation == null || currentAnimation.name != anim.name || !isPlaying))
 			{
 				currentAnimation = anim;
 				this.isPlaying = true;

@@ -76,7 +76,7 @@ public class GeekSprite : MonoBehaviour {
 	}
 	
 	public void SwapSprite(GeekSpriteReference newSprite, SpriteConfigData newConfig){
-		if(sprite==null||!newSprite.IsValid()) return;
+		if(newSprite==null||!newSprite.IsValid()) return;
 		
 		config = newConfig;
 		sprite = newSprite;

@@ -202,6 +202,39 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ASpriteWithNoneYetTakesOneAndAStoppedAnimationPlaysAgain()
+		{
+			Mesh quad = new Mesh();
+			quad.vertices = new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(1, 1, 0), new Vector3(0, 1, 0) };
+			quad.uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(1, 1), new Vector2(0, 1) };
+			GeekSpriteCollection collection = new GeekSpriteCollection();
+			collection.managerGUID = "ui";
+			collection.defaultMaterialPrefabName = "UiMaterial";
+			collection.sprites.Add(new GeekSpriteData(new QuadData(quad), "frame1", "tex1", 32, 32));
+			collection.sprites.Add(new GeekSpriteData(new QuadData(quad), "frame2", "tex2", 32, 32));
+			GeekSpriteAnimation run = new GeekSpriteAnimation { name = "run", frameRate = 1f };
+			run.sprites.Add(new AnimatedGeekSpriteReference("ui", "tex1"));
+			run.sprites.Add(new AnimatedGeekSpriteReference("ui", "tex2"));
+			collection.animations.Add(run);
+			GeekSpriteIndex.GetInstance().collections.Add(collection);
+			((Material)Resources.Load("UiMaterial", typeof(Material))).mainTexture = new Texture2D(32, 32);
+
+			GeekSprite sprite = new GameObject("sprite").AddComponent<GeekSprite>();
+			sprite.sprite = null; // none set yet
+			sprite.SwapSprite(new GeekSpriteReference("ui", "tex1"));
+			Assert.Equal("tex1", sprite.sprite.textureGUID);
+			Assert.Equal(4, sprite.meshFilter.sharedMesh.vertices.Length);
+
+			AnimatedGeekSprite animated = sprite.gameObject.AddComponent<AnimatedGeekSprite>();
+			Engine.Step();
+			animated.Play("run");
+			animated.Stop();
+			animated.Play("run");
+			Engine.RunSeconds(1.5f); // the second frame at 1 frame a second
+			Assert.Equal("tex2", sprite.sprite.textureGUID);
+		}
+
+		[Fact]
 		public void SlidingOffLetsGoUnlessTheElementKeepsTrackingAndReleaseElsewhereIsNoClick()
 		{
 			MakeCamera<CameraInputHandler>("UiCamera", -1);
