@@ -82,8 +82,8 @@ using UnityEngine;
 					}
 					
 					// top edge
-					if (targetLocalPosition.y + contentExtents.yMax < boundExtents.yMax) {
-						target.transform.localPosition -= ((target.transform.localPosition - new Vector3(targetLocalPosition.x, boundExtents.yMax - contentExtents.yMax, targetLocalPosition.z)) * smoothing);
+					if (targetLocalPosition.y + (contentExtents.yMax / transform.lossyScale.y) < (boundExtents.yMax / transform.lossyScale.y)) {
+						target.transform.localPosition -= ((target.transform.localPosition - new Vector3(targetLocalPosition.x, ((boundExtents.yMax / transform.lossyScale.y) - (contentExtents.yMax / transform.lossyScale.y)), targetLocalPosition.z)) * smoothing);
 					}
 					
 				}
@@ -106,7 +106,7 @@ using UnityEngine;
 				if (paginateY) {
 					
 					int currentPage = Mathf.FloorToInt((targetLocalPosition.y + boundExtents.height * 0.5f) / boundExtents.height);
-					int maxPage = Mathf.FloorToInt(contentExtents.height / boundExtents.height);
+					int maxPage = Mathf.FloorToInt(contentExtents.height / boundExtents.height) - 1;
 
 					currentPage = Mathf.Clamp(currentPage, 0, maxPage);
 

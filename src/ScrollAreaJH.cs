@@ -81,8 +81,8 @@ public class ScrollAreaJH : MonoBehaviour {
 					if(targetLocalPosition.y + (contentExtents.yMin / transform.lossyScale.y) > boundExtents.yMin / transform.lossyScale.y)
 						target.transform.localPosition -= (target.transform.localPosition - new Vector3(targetLocalPosition.x, boundExtents.yMin / transform.lossyScale.y - contentExtents.yMin / transform.lossyScale.y, targetLocalPosition.z)) * smoothing;
 						
-					if(targetLocalPosition.y + (contentExtents.yMax) < boundExtents.yMax)
-						target.transform.localPosition -= (target.transform.localPosition - new Vector3(targetLocalPosition.x, boundExtents.yMax - contentExtents.yMax, targetLocalPosition.z)) * smoothing;
+					if(targetLocalPosition.y + (contentExtents.yMax / transform.lossyScale.y) < boundExtents.yMax / transform.lossyScale.y)
+						target.transform.localPosition -= (target.transform.localPosition - new Vector3(targetLocalPosition.x, boundExtents.yMax / transform.lossyScale.y - contentExtents.yMax / transform.lossyScale.y, targetLocalPosition.z)) * smoothing;
 				}
 				
 				if(softX)
@@ -97,7 +97,7 @@ public class ScrollAreaJH : MonoBehaviour {
 				if(paginateY)
 				{
 					int page = Mathf.FloorToInt((targetLocalPosition.y + boundExtents.height * 0.5f) / boundExtents.height);
-					int max = Mathf.FloorToInt(contentExtents.height / boundExtents.height);
+					int max = Mathf.FloorToInt(contentExtents.height / boundExtents.height) - 1;
 					
 					page = Mathf.Clamp(page, 0, max);
 					

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[RequireComponent(typeof(ScrollArea))]
+[RequireComponent(typeof(ScrollAreaJH))]
 [RequireComponent(typeof(InputElement))]
 public class ScrollTouchAreaJH : MonoBehaviour {
 	

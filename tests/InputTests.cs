@@ -234,6 +234,37 @@ namespace Tests
 			Assert.Equal("tex2", sprite.sprite.textureGUID);
 		}
 
+		[Theory]
+		[InlineData(typeof(ScrollTouchArea), typeof(ScrollArea))]
+		[InlineData(typeof(ScrollTouchAreaJH), typeof(ScrollAreaJH))]
+		public void ScrollAreaSpringsToItsTopEdgeInLocalUnitsAndPagesNoFurtherThanItsLastPage(System.Type touchArea, System.Type scrollArea)
+		{
+			GameObject go = new GameObject("scroll");
+			go.AddComponent(touchArea);
+			dynamic area = go.GetComponent(scrollArea);
+			foreach (System.Reflection.FieldInfo f in scrollArea.GetFields())
+				if (f.Name.StartsWith("test")) f.SetValue(area, true); // the JH area's parts all on
+			Transform content = new GameObject("content").transform;
+			content.parent = go.transform;
+			area.target = content;
+
+			// at scale 2 the 4-unit view's top sits 2 above the content's top: 1 unit in the content's own space
+			go.transform.localScale = new Vector3(2f, 2f, 1f);
+			area.boundExtents = new Rect(0f, -2f, 0f, 4f);
+			area.contentExtents = new Rect(0f, -8f, 0f, 8f);
+			Engine.RunFrames(200);
+			Assert.Equal(1f, content.localPosition.y, 2);
+
+			// content three views tall, let go past its end: it springs back onto the third page, not on toward a fourth
+			go.transform.localScale = new Vector3(1f, 1f, 1f);
+			area.paginateY = true;
+			area.boundExtents = new Rect(0f, -1f, 0f, 2f);
+			area.contentExtents = new Rect(0f, -5f, 0f, 6f);
+			content.localPosition = new Vector3(0f, 5.5f, 0f);
+			Engine.RunFrames(10);
+			Assert.InRange(content.localPosition.y, 4f, 4.5f);
+		}
+
 		[Fact]
 		public void SlidingOffLetsGoUnlessTheElementKeepsTrackingAndReleaseElsewhereIsNoClick()
 		{
