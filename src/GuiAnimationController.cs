@@ -35,7 +35,7 @@ public class GuiAnimationController : MonoBehaviour {
 			                                                          animTimes[i] * multi ) );
 			
 			Debug.Log(Time.timeScale);
-			while(Time.timeScale > 0)
+			if(Time.timeScale > 0)
 			{
 				if(multi != 0)
 				{

@@ -266,6 +266,24 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheResultsTapSendsEveryAnimatedObjectToItsPlace()
+		{
+			GuiAnimationController controller = new GameObject("guiAnimationController").AddComponent<GuiAnimationController>();
+			controller.enabled = false; // its own start-up, which sets the results window's layer, is not needed here
+			controller.gosToAnimate = new[] { new GameObject("title"), new GameObject("coins") };
+			controller.positionsToMoveTo = new[] { new GameObject("titleTo").transform, new GameObject("coinsTo").transform };
+			controller.positionsToMoveTo[0].position = new Vector3(1f, 0f, 0f);
+			controller.positionsToMoveTo[1].position = new Vector3(2f, 0f, 0f);
+			controller.animTimes = new[] { 1f, 1f };
+			controller.animTimeDelay = new[] { 1f, 1f };
+
+			controller.StartCoroutine(controller.StartAnimationSequence(0.001f)); // as the results window's tap starts it
+			Engine.RunFrames(10);
+			Assert.Equal(new Vector3(1f, 0f, 0f), controller.gosToAnimate[0].transform.position);
+			Assert.Equal(new Vector3(2f, 0f, 0f), controller.gosToAnimate[1].transform.position);
+		}
+
+		[Fact]
 		public void SlidingOffLetsGoUnlessTheElementKeepsTrackingAndReleaseElsewhereIsNoClick()
 		{
 			MakeCamera<CameraInputHandler>("UiCamera", -1);
