@@ -32,7 +32,7 @@ public class DragRotateOld : MonoBehaviour
 	
 	void Update()
 	{
-		if(target.localEulerAngles.x > 0f)
+		if(target.localEulerAngles.x > 0f && target.localEulerAngles.x < 180f)
 		{
 			target.localEulerAngles = new Vector3(0f, target.localEulerAngles.y, target.localEulerAngles.z);
 			rotation.x = 0;
@@ -43,7 +43,7 @@ public class DragRotateOld : MonoBehaviour
 			rotation.x = 0;
 		}
 		
-		if(target.localEulerAngles.y > 0f)
+		if(target.localEulerAngles.y > 0f && target.localEulerAngles.y < 180f)
 		{
 			target.localEulerAngles = new Vector3(target.localEulerAngles.x, 0f, target.localEulerAngles.z);
 			rotation.y = 0;

@@ -284,6 +284,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void DragRotateKeepsATiltWithinItsRange()
+		{
+			DragRotateOld drag = new GameObject("drag").AddComponent<DragRotateOld>();
+			drag.target = new GameObject("model").transform;
+			drag.target.localEulerAngles = new Vector3(-30f, 0f, 0f);
+			Engine.Step();
+			Assert.Equal(330f, drag.target.localEulerAngles.x, 2);
+			drag.target.localEulerAngles = new Vector3(30f, 0f, 0f);
+			Engine.Step();
+			Assert.Equal(0f, drag.target.localEulerAngles.x, 2);
+		}
+
+		[Fact]
 		public void SlidingOffLetsGoUnlessTheElementKeepsTrackingAndReleaseElsewhereIsNoClick()
 		{
 			MakeCamera<CameraInputHandler>("UiCamera", -1);
