@@ -21,7 +21,8 @@ public class ScreenRelativePosition : MonoBehaviour
 
 	public void Start()
 	{
-		ScreenRelativeCamera.RepositionNow(this);
+		if(Application.isPlaying)
+			ScreenRelativeCamera.RepositionNow(this);
 	}
 	
 	// Camera without LayerMask //

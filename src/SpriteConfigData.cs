@@ -45,9 +45,9 @@ public class SpriteConfigData{
 	public float alpha{set{
 		colors = new Color[]{
 			new Color(colors[0].r,colors[0].g,colors[0].b,value),
-			new Color(colors[0].r,colors[0].g,colors[0].b,value),
-			new Color(colors[0].r,colors[0].g,colors[0].b,value),
-			new Color(colors[0].r,colors[0].g,colors[0].b,value)
+			new Color(colors[1].r,colors[1].g,colors[1].b,value),
+			new Color(colors[2].r,colors[2].g,colors[2].b,value),
+			new Color(colors[3].r,colors[3].g,colors[3].b,value)
 		};
 	}}
 }
