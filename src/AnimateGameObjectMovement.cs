@@ -5,6 +5,8 @@ public static class AnimateGameObjectMovement{
 	
 	public static IEnumerator AnimateGosInThenOut(GameObject newGameObjectToShow, GameObject oldGameObjectToRemove, Transform activePos, Transform inactivePos, float delayStartTime, float animationTime)
 	{
+		yield return new WaitForSeconds(delayStartTime);
+		
 		if(oldGameObjectToRemove != null)
 		{
 			iTween.MoveTo(oldGameObjectToRemove, iTween.Hash(

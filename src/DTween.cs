@@ -16,7 +16,7 @@ public class DTween : MonoBehaviour {
 	void Update () {
 		if(delay > 0) delay -= Time.deltaTime;
 		if(delay < 0) {
-			time += -delay;
+			time += -delay - Time.deltaTime;
 			delay = 0;
 		}
 		if(delay != 0) return;

@@ -15,15 +15,15 @@ public class DallenexButton : MonoBehaviour
         get { return GetComponent<InputElement>(); }
     }
 
-    private Color[] defaultColors;
+    private Color[][] defaultColors;
     private Color[] activeColors;
 
     private void Start()
     {
-        defaultColors = sprites[0].config.colors;
+        defaultColors = System.Array.ConvertAll(sprites, sprite => sprite.config.colors);
         activeColors = new[]
                        {
-                           defaultColors[0]*0.5f, defaultColors[1]*0.5f, defaultColors[2]*0.5f, defaultColors[3]*0.5f
+                           defaultColors[0][0]*0.5f, defaultColors[0][1]*0.5f, defaultColors[0][2]*0.5f, defaultColors[0][3]*0.5f
                        };
     }
 
@@ -52,7 +52,7 @@ public class DallenexButton : MonoBehaviour
         {
             foreach (GeekSprite sprite in sprites)
             {
-                sprite.config.colors = defaultColors;
+                sprite.config.colors = defaultColors[System.Array.IndexOf(sprites, sprite)];
                 sprite.UpdateColors();
 
                 GeekSprite9Slice s = GetComponent<GeekSprite9Slice>();

@@ -21,7 +21,10 @@ public class GuiAnimationPositioning : MonoBehaviour {
 				// Then set the "startPos" views to be the current positions of specified Guis
 				for(int i = 0; i < guiAnimationController.gosToAnimate.Length; i++)
 				{
-					guiAnimationController.positionsToMoveFrom[i].position = guiAnimationController.gosToAnimate[i].transform.position;
+					if(guiAnimationController.gosToAnimate[i] != null)
+					{
+						guiAnimationController.positionsToMoveFrom[i].position = guiAnimationController.gosToAnimate[i].transform.position;
+					}
 				}
 			}
 			
@@ -30,7 +33,10 @@ public class GuiAnimationPositioning : MonoBehaviour {
 				// Then set the "FinishPos" views to be the current positions of specified Guis
 				for(int i = 0; i < guiAnimationController.gosToAnimate.Length; i++)
 				{
-					guiAnimationController.positionsToMoveTo[i].position = guiAnimationController.gosToAnimate[i].transform.position;
+					if(guiAnimationController.gosToAnimate[i] != null)
+					{
+						guiAnimationController.positionsToMoveTo[i].position = guiAnimationController.gosToAnimate[i].transform.position;
+					}
 				}
 			}
 		}
