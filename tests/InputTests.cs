@@ -5,7 +5,8 @@ using Xunit;
 namespace Tests
 {
 	// Issue 4: touch input through the cameras' input handlers, popups switching world input off, text
-	// fields, and the sprite mesh built through QuadData.
+	// fields, and the sprite mesh built through QuadData. Issue 28: sprites and their animation, scroll
+	// areas, the results screen's animation sequence and drag rotation.
 	public class InputTests : GameTest
 	{
 		// An orthographic camera at z -10 looking at the layers of mask, with its input handler.
@@ -199,6 +200,101 @@ namespace Tests
 				Assert.Equal(source.uv[System.Array.IndexOf(source.vertices, verts[i] * 2f + new Vector3(2f, 0.5f, 0f))], uvs[i]);
 				Assert.Equal(uvs[i], uvs[i + 4]);
 			}
+		}
+
+		[Fact]
+		public void ASpriteWithNoneYetTakesOneAndAStoppedAnimationPlaysAgain()
+		{
+			Mesh quad = new Mesh();
+			quad.vertices = new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(1, 1, 0), new Vector3(0, 1, 0) };
+			quad.uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(1, 1), new Vector2(0, 1) };
+			GeekSpriteCollection collection = new GeekSpriteCollection();
+			collection.managerGUID = "ui";
+			collection.defaultMaterialPrefabName = "UiMaterial";
+			collection.sprites.Add(new GeekSpriteData(new QuadData(quad), "frame1", "tex1", 32, 32));
+			collection.sprites.Add(new GeekSpriteData(new QuadData(quad), "frame2", "tex2", 32, 32));
+			GeekSpriteAnimation run = new GeekSpriteAnimation { name = "run", frameRate = 1f };
+			run.sprites.Add(new AnimatedGeekSpriteReference("ui", "tex1"));
+			run.sprites.Add(new AnimatedGeekSpriteReference("ui", "tex2"));
+			collection.animations.Add(run);
+			GeekSpriteIndex.GetInstance().collections.Add(collection);
+			((Material)Resources.Load("UiMaterial", typeof(Material))).mainTexture = new Texture2D(32, 32);
+
+			GeekSprite sprite = new GameObject("sprite").AddComponent<GeekSprite>();
+			sprite.sprite = null; // none set yet
+			sprite.SwapSprite(new GeekSpriteReference("ui", "tex1"));
+			Assert.Equal("tex1", sprite.sprite.textureGUID);
+			Assert.Equal(4, sprite.meshFilter.sharedMesh.vertices.Length);
+
+			AnimatedGeekSprite animated = sprite.gameObject.AddComponent<AnimatedGeekSprite>();
+			Engine.Step();
+			animated.Play("run");
+			animated.Stop();
+			animated.Play("run");
+			Engine.RunSeconds(1.5f); // the second frame at 1 frame a second
+			Assert.Equal("tex2", sprite.sprite.textureGUID);
+		}
+
+		[Theory]
+		[InlineData(typeof(ScrollTouchArea), typeof(ScrollArea))]
+		[InlineData(typeof(ScrollTouchAreaJH), typeof(ScrollAreaJH))]
+		public void ScrollAreaSpringsToItsTopEdgeInLocalUnitsAndPagesNoFurtherThanItsLastPage(System.Type touchArea, System.Type scrollArea)
+		{
+			GameObject go = new GameObject("scroll");
+			go.AddComponent(touchArea);
+			dynamic area = go.GetComponent(scrollArea);
+			foreach (System.Reflection.FieldInfo f in scrollArea.GetFields())
+				if (f.Name.StartsWith("test")) f.SetValue(area, true); // the JH area's parts all on
+			Transform content = new GameObject("content").transform;
+			content.parent = go.transform;
+			area.target = content;
+
+			// at scale 2 the 4-unit view's top sits 2 above the content's top: 1 unit in the content's own space
+			go.transform.localScale = new Vector3(2f, 2f, 1f);
+			area.boundExtents = new Rect(0f, -2f, 0f, 4f);
+			area.contentExtents = new Rect(0f, -8f, 0f, 8f);
+			Engine.RunFrames(200);
+			Assert.Equal(1f, content.localPosition.y, 2);
+
+			// content three views tall, let go past its end: it springs back onto the third page, not on toward a fourth
+			go.transform.localScale = new Vector3(1f, 1f, 1f);
+			area.paginateY = true;
+			area.boundExtents = new Rect(0f, -1f, 0f, 2f);
+			area.contentExtents = new Rect(0f, -5f, 0f, 6f);
+			content.localPosition = new Vector3(0f, 5.5f, 0f);
+			Engine.RunFrames(10);
+			Assert.InRange(content.localPosition.y, 4f, 4.5f);
+		}
+
+		[Fact]
+		public void TheResultsTapSendsEveryAnimatedObjectToItsPlace()
+		{
+			GuiAnimationController controller = new GameObject("guiAnimationController").AddComponent<GuiAnimationController>();
+			controller.enabled = false; // its own start-up, which sets the results window's layer, is not needed here
+			controller.gosToAnimate = new[] { new GameObject("title"), new GameObject("coins") };
+			controller.positionsToMoveTo = new[] { new GameObject("titleTo").transform, new GameObject("coinsTo").transform };
+			controller.positionsToMoveTo[0].position = new Vector3(1f, 0f, 0f);
+			controller.positionsToMoveTo[1].position = new Vector3(2f, 0f, 0f);
+			controller.animTimes = new[] { 1f, 1f };
+			controller.animTimeDelay = new[] { 1f, 1f };
+
+			controller.StartCoroutine(controller.StartAnimationSequence(0.001f)); // as the results window's tap starts it
+			Engine.RunFrames(10);
+			Assert.Equal(new Vector3(1f, 0f, 0f), controller.gosToAnimate[0].transform.position);
+			Assert.Equal(new Vector3(2f, 0f, 0f), controller.gosToAnimate[1].transform.position);
+		}
+
+		[Fact]
+		public void DragRotateKeepsATiltWithinItsRange()
+		{
+			DragRotateOld drag = new GameObject("drag").AddComponent<DragRotateOld>();
+			drag.target = new GameObject("model").transform;
+			drag.target.localEulerAngles = new Vector3(-30f, 0f, 0f);
+			Engine.Step();
+			Assert.Equal(330f, drag.target.localEulerAngles.x, 2);
+			drag.target.localEulerAngles = new Vector3(30f, 0f, 0f);
+			Engine.Step();
+			Assert.Equal(0f, drag.target.localEulerAngles.x, 2);
 		}
 
 		[Fact]
