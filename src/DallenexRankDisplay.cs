@@ -116,6 +116,10 @@ public class DallenexRankDisplay : MonoBehaviour {
 						textMesh.Commit();
 					}
 				);
+			} else {
+				StopCoroutine("UpdateText");
+				textMesh.text = "--";
+				textMesh.Commit();
 			}
 		}
 	}

@@ -113,7 +113,7 @@ public class ScrollingText : MonoBehaviour {
 		if (_trackInt == TrackSelectWindow.instance.trackNumber) 
 		{
 			SetScrollingText (topTimesDataItem.outputString);
-			StaticGlobalManager.timeNeededToSubmit24HourScore = float.Parse(topTimesDataItem.minTime);
+			StaticGlobalManager.timeNeededToSubmit24HourScore = float.Parse(topTimesDataItem.minTime, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		else
 		{

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -26,9 +27,10 @@ namespace Tests
 		{
 			Engine.ServicesUrl = host.BaseUrl;
 			api = host.Service<OnlineApi>();
-			// the board's and the ranks' caches live in static fields across tests: start each test without them
+			// the board's, the ranks' and the top times' caches live in static fields across tests: start each test without them
 			((TTLCollection<LeaderboardRequestResult>)typeof(DallenexOverlayLeaderboardView).GetField("cache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).RemoveAll();
 			((TTLCollection<DefaultedPlayerPrefInt>)typeof(DallenexRankDisplay).GetField("cache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).RemoveAll();
+			((TTLCollection<TopTimesDataItem>)typeof(Top24HourTimesManager).GetField("dataCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).RemoveAll();
 			host.Register("api.gameservice.example", r =>
 			{
 				lock (commands) commands.Add(r["cmd"]);
@@ -397,6 +399,31 @@ namespace Tests
 			RunUntil(() => state != null);
 			Assert.Equal(RequestState.Result.ERROR, state.Value.result);
 			Assert.False(Client.isLoggedIn);
+		}
+
+		[Fact]
+		public void AFriendsRankWithNoFacebookSessionShowsThePlaceholderNotLoadingDots()
+		{
+			Launch();
+			DallenexRankDisplay rank = new GameObject().AddComponent<DallenexRankDisplay>();
+			rank.rankType = DallenexRankDisplay.RankType.LeaderBoardFriends;
+			Engine.RunSeconds(2);
+			Assert.Equal("--", rank.textMesh.text);
+		}
+
+		[Fact]
+		public void TheTopTimesTickerReadsTheServersDotDecimalTimeUnderACommaLocale()
+		{
+			TrackType track = TrackReferences.trackTypeList[0];
+			string key = track.TrackKey() + "-" + StartingCarValues.instance.definitions[0].nameOfCar;
+			host.Service<TopTimesService>().boards[key] = Enumerable.Range(0, 5).Select(i => new TopTimesService.Entry { name = "r" + i, time = (40 + i) + ".500", at = DateTime.UtcNow }).ToList();
+			GameSettings.Init();
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			Application.LoadLevel("TrackSelectWindow");
+			RunUntil(() => Open<TrackSelectWindow>() != null);
+			ScrollingText ticker = Find<ScrollingText>();
+			RunUntil(() => ticker.textMesh.text.Contains("r4 44.500"));
+			Assert.Equal(44.5f, StaticGlobalManager.timeNeededToSubmit24HourScore);
 		}
 
 		[Fact]
