@@ -33,7 +33,7 @@ public class DallenexOverlayFacebookView : DallenexOverlayFacebookListView {
         ClearList();
 
         // add ghost friends
-        for(int i = 0; i < FacebookWrapper.friends.Count; i++) {
+        for(int i = 0; i < result.ghosts.Count + FacebookWrapper.friends.Count; i++) {
         
 		    // stop if limit reached
 		    if(i == 100) {
@@ -41,7 +41,7 @@ public class DallenexOverlayFacebookView : DallenexOverlayFacebookListView {
 		    }
 
 		    // make sure user isnt already added
-            if(i >= result.ghosts.Count && displaying.Find(delegate(User obj) { return obj.facebookID == FacebookWrapper.friends[i].id; }) != null) {
+            if(i >= result.ghosts.Count && displaying.Find(delegate(User obj) { return obj.facebookID == FacebookWrapper.friends[i - result.ghosts.Count].id; }) != null) {
                 continue;
             }
 
@@ -54,20 +54,21 @@ public class DallenexOverlayFacebookView : DallenexOverlayFacebookListView {
                 // friend with score
                 Ghost ghost = result.ghosts[i];
                 label.SetDetails(ghost, ghost.user.id == client.userManager.localUser.id ? "You" : overlay.extension.GhostReward(ghost));
+                displaying.Add(ghost.user);
 
             } else {
 
                 // create a fake user
                 User user = new User();
                 user.id = -1;
-                user.facebookID = FacebookWrapper.friends[i].id;
+                user.facebookID = FacebookWrapper.friends[i - result.ghosts.Count].id;
 
                 // create fake ghost
                 Ghost ghost = new Ghost();
                 ghost.user = user;
                 label.SetDetails(ghost, "Invite");
 
-                label.facebookId = FacebookWrapper.friends[i].id;
+                label.facebookId = FacebookWrapper.friends[i - result.ghosts.Count].id;
             }
 
 
