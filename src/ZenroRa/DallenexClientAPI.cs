@@ -137,7 +137,7 @@ namespace ZenroRa
 				
 			HandleRequest<LoginRequest, LoginRequestResult> (new LoginRequest (username, auth), (request, result, state) => {
 			
-				if (OnUserLoginEvent != null) {
+				if (state.result == RequestState.Result.SUCCESS && OnUserLoginEvent != null) {
 					OnUserLoginEvent (LoginType.LOGIN, userManager.localUser);
 				}
 				
@@ -160,7 +160,7 @@ namespace ZenroRa
 			
 			HandleRequest<RegisterRequest, RegisterRequestResult> (new RegisterRequest (username, password, email, optIn, age), (request, result, state) => {
 			
-				if (OnUserLoginEvent != null) {
+				if (state.result == RequestState.Result.SUCCESS && OnUserLoginEvent != null) {
 					OnUserLoginEvent (LoginType.REGISTER, userManager.localUser);
 				}
 				
