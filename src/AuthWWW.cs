@@ -103,6 +103,7 @@ public class AuthWWW
     {
         // Fields added through form before Send are posted along with the key.
         form.AddAuthKey (key);
+        result = null;
         SendThreaded ();
         io.StartCoroutine (WaitForThreadResult (onComplete));
     }
