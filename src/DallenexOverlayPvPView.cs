@@ -154,7 +154,7 @@ public class DallenexOverlayPvPView : DallenexOverlayFacebookListView
             }
         }
 
-        paginationDisplay.SetPage(1, Mathf.FloorToInt(cache.Count/ITEMS_PER_PAGE) + 1);
+        paginationDisplay.SetPage(1, Mathf.Max(1, Mathf.CeilToInt(cache.Count/(float)ITEMS_PER_PAGE)));
 
         ShowPage(1);
 
