@@ -6,7 +6,7 @@ namespace ZenroRa {
 	[Serializable]
 	public class User : IJSONEncodable, IJSONEntity {
 		public int id = -1;
-		private string _username;
+		internal string _username;
 		public string username {
 			get { return _username; }
 		}
@@ -77,7 +77,10 @@ namespace ZenroRa {
 
 		public void ClearUser() {
 			localUser.id = -1;
+			localUser._username = null;
+			localUser.email = null;
 			localUser.facebookID = null;
+			localUser.progress = new Progress();
 		}
 
 		public User GetUser(int id) {
