@@ -56,7 +56,8 @@ public class ButtonListener : MonoBehaviour
             inputReceiver.AirBrakesInputReceived(true);
             recordButtonPresses.RecordInput(RecordButtonPresses.Action.BRAKES);
         }
-        else if (action == InputElement.InputAction.UP)
+        else if (action == InputElement.InputAction.UP || action == InputElement.InputAction.OUT ||
+                 action == InputElement.InputAction.CANCELLED)
         {
             inputReceiver.AirBrakesInputReceived(false);
             recordButtonPresses.RecordInput(RecordButtonPresses.Action.BRAKES);

@@ -137,7 +137,7 @@ public class HudWindow : WindowJH {
 			
 			recordButtonPresses.RecordInput(RecordButtonPresses.Action.BRAKES);
 			
-		} else if(action == InputElement.InputAction.UP) {
+		} else if(action == InputElement.InputAction.UP || action == InputElement.InputAction.OUT || action == InputElement.InputAction.CANCELLED) {
 
 			inputReceiver.AirBrakesInputReceived(false);
 			
