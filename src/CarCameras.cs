@@ -46,6 +46,7 @@ public class CarCameras : MonoBehaviour
     private float shakeValue = 0; //how much the camera should shake (modified by car speed)
     public float shakeModifier = 1; //the value modifier - useful for different camera distance setups to get the desired effect per mode
     private Vector3 shakeAmount;
+    private Vector3 shakeApplied; //the local offset the last shaking frame added, taken off again before the next one
 
 
     /// <summary>
@@ -378,6 +379,8 @@ public class CarCameras : MonoBehaviour
             {
                 if (carScriptReferences.car != null)
                 {
+                    transform.localPosition = transform.localPosition - shakeApplied;
+                    shakeAmount = Vector3.zero;
                     if (carScriptReferences.car.mphOfCar >= 50)
                     {
                         // Shake grows linearly above 50 mph. For example, 100 mph with modifier 1
@@ -409,8 +412,11 @@ public class CarCameras : MonoBehaviour
                             shakeAmount = new Vector3(shakeAmount.x, -(shakeValue * 10) + shakeValue, 0);
                         }
                     }//if (carScriptReferences.car.mphOfCar >= 50)
-                    // The offset is added to the world position in every shaking frame.
+                    // The offset is added to the world position in every shaking frame, the last
+                    // frame's having been taken off, so the camera shakes about its spot.
+                    Vector3 unshaken = transform.localPosition;
                     transform.position = transform.position + shakeAmount;
+                    shakeApplied = transform.localPosition - unshaken;
                 } //if (carScriptReferences.car != null)
 
                 // Re-aiming after the offset keeps the look direction on the target, so the shake
