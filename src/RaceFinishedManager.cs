@@ -71,19 +71,19 @@ public class RaceFinishedManager : MonoBehaviour {
 			if(userWonRace) {
 				AlertsJH.instance.StartCoroutine("TryTriggerAlertIenum", "UserWonAgainstAI");
 
-				// When the stored AI level on this track is already 2, the next track is unlocked,
-				// its AI level is set to 0 and JustUnlockedNewTrack is flagged. The track index
-				// plus one must exist in both arrays.
+				// When the final AI (index 2) is beaten while the stored AI level on this track is 2,
+				// the next track is unlocked, its AI level is set to 0 and JustUnlockedNewTrack is
+				// flagged. The track index plus one must exist in both arrays.
 				int aiLevelUnlockedOnPreviousTrack = PlayerPrefs.GetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[StaticGlobalManager.trackNumber]);
-				if(aiLevelUnlockedOnPreviousTrack == 2) { //beat final ai
+				if(aiLevelUnlockedOnPreviousTrack == 2 && StaticGlobalManager.aiOpponentBeingChallenged == 2) { //beat final ai
 					PlayerPrefs.SetInt(PlayerPrefsStrings.UnlockedTrack[StaticGlobalManager.trackNumber+1], 1);
 					PlayerPrefs.SetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[StaticGlobalManager.trackNumber+1], 0);
 					PlayerPrefs.SetInt(PlayerPrefsStrings.JustUnlockedNewTrack, 1);
 				}
 				
 				// Stores the beaten opponent's index plus one, so beating opponent 1 sets the
-				// level to 2.
-				PlayerPrefs.SetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[StaticGlobalManager.trackNumber], StaticGlobalManager.aiOpponentBeingChallenged+1);
+				// level to 2; a level already higher is kept.
+				PlayerPrefs.SetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[StaticGlobalManager.trackNumber], Mathf.Max(aiLevelUnlockedOnPreviousTrack, StaticGlobalManager.aiOpponentBeingChallenged+1));
 				Debug.Log ("Previous ai character unlocked = "+ aiLevelUnlockedOnPreviousTrack+"     New ai character unlocked = "+
 					PlayerPrefs.GetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[StaticGlobalManager.trackNumber]));
 				// The rewards array is refreshed before it is indexed by track and opponent.
