@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class RecordPositionAndRotationForDallenex : MonoBehaviour
 {
@@ -51,7 +52,7 @@ public class RecordPositionAndRotationForDallenex : MonoBehaviour
 				recordThisFrame = numberOfFramesBetweenRecording;
 				AppendRecording(transformToRecord.position, transformToRecord.rotation.eulerAngles);
 					if (printEachRecording) print(recordingString);
-					if (printOneRecording) printOneRecording = false;
+					if (printOneRecording) { print(recordingString); printOneRecording = false; }
 			}
 			
 			
@@ -59,7 +60,7 @@ public class RecordPositionAndRotationForDallenex : MonoBehaviour
 	}
 	
 	void AppendRecording(Vector3 pos, Vector3 rot){
-			recordingString += "" + pos.y.ToString("f2") + "," + pos.z.ToString("f2") + "," + rot.x.ToString("f2") + ";";
+			recordingString += "" + pos.y.ToString("f2", CultureInfo.InvariantCulture) + "," + pos.z.ToString("f2", CultureInfo.InvariantCulture) + "," + rot.x.ToString("f2", CultureInfo.InvariantCulture) + ";";
 	}
 	
 	void SavePosAndRotUponRaceFinish(float time, bool gotToFinishLine) {

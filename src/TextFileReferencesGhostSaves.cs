@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class TextFileReferencesGhostSaves : MonoBehaviour {
 
@@ -166,7 +167,7 @@ public class OpponentGhostData {
 		}
 		else if(_trackNumber.Length > 0)
 		{
-			trackNumber = float.Parse(_trackNumber);
+			trackNumber = float.Parse(_trackNumber, CultureInfo.InvariantCulture);
 		}
 	}
 
@@ -186,7 +187,7 @@ public class OpponentGhostData {
 	{
 		if(_timeFinishedRace.Length > 0)
 		{
-			timeFinishedRace = float.Parse(_timeFinishedRace);
+			timeFinishedRace = float.Parse(_timeFinishedRace, CultureInfo.InvariantCulture);
 			StaticGlobalManager.opponentTimeFinishedRace = timeFinishedRace;
 		}
 	}
@@ -207,7 +208,7 @@ public class OpponentGhostData {
 	void DecodeColour(string _colour)
 	{
 		// for legacy code sake
-		if(_colour == null)
+		if(_colour == null || _colour.Length == 0)
 		{
 			colour = 0;
 		}
@@ -228,11 +229,11 @@ public class OpponentGhostData {
 				{
 					if(_posString[0] == '1')
 					{
-						timesBoostChanged.Add( float.Parse(_posString.Remove(0,1)) );
+						timesBoostChanged.Add( float.Parse(_posString.Remove(0,1), CultureInfo.InvariantCulture) );
 					}
 					else if(_posString[0] == '2')
 					{
-						timesBrakesChanged.Add( float.Parse(_posString.Remove(0,1)) );
+						timesBrakesChanged.Add( float.Parse(_posString.Remove(0,1), CultureInfo.InvariantCulture) );
 					}
 					else
 					{
@@ -253,9 +254,9 @@ public class OpponentGhostData {
 				if( _posString.Length > 0)
 				{
 					string[] _values = _posString.Split(',');
-					positionsY.Add( float.Parse(_values[0] ) );
-					positionsZ.Add( float.Parse(_values[1] ) );
-					rotationsX.Add( float.Parse(_values[2] ) );
+					positionsY.Add( float.Parse(_values[0], CultureInfo.InvariantCulture) );
+					positionsZ.Add( float.Parse(_values[1], CultureInfo.InvariantCulture) );
+					rotationsX.Add( float.Parse(_values[2], CultureInfo.InvariantCulture) );
 				}
 			}
 		}
