@@ -324,7 +324,7 @@ namespace ZenroRa
 			const string msg = ", \"data\":";
 			const string suffix = "}";
 			
-			return prefix + time + msg + data.ConvertToJSON() + suffix;
+			return prefix + time.ToString(System.Globalization.CultureInfo.InvariantCulture) + msg + data.ConvertToJSON() + suffix;
 		}
 		
 		public void PopulateFromJSON(JSONWrapper json) {
@@ -467,7 +467,7 @@ namespace ZenroRa
 			
 			foreach(GhostEvent<T> e in events) {
 				
-				if(e.time > currentTime  && (e.time <= currentTime + time)) {
+				if(e.time >= currentTime  && (e.time < currentTime + time)) {
 					
 					if(OnEvent != null)
 						OnEvent(e.data);
