@@ -166,8 +166,6 @@ public class JumpCarExtension : DallenexExtension {
 				
 			}
 		});
-		
-		challengeIsBeingLoaded = false;
 	}
 	
 	private IEnumerator YieldThenSetTexts(AlertPopup window) {
@@ -190,6 +188,7 @@ public class JumpCarExtension : DallenexExtension {
 	
 	void OnGhostLoaded(ZenroRa.GhostDataRequest request, ZenroRa.GhostDataRequestResult result, ZenroRa.RequestState state){
 
+		challengeIsBeingLoaded = false;
 		GlobalCameraInputHandler.SetEnabled(false); //temporarily stop global cam
 		
 		Debug.Log("OnGhostLoaded running now,     state.result = " + state.result);
@@ -204,10 +203,14 @@ public class JumpCarExtension : DallenexExtension {
 			}
 			else
 			{
+				CorePopupCreator.ShowPopup<MustHaveInternetConnection>("MustHaveInternetConnection", window => {
+				});
 			}
 		}
 		else
 		{
+			CorePopupCreator.ShowPopup<MustHaveInternetConnection>("MustHaveInternetConnection", window => {
+			});
 		}
 	}
 
