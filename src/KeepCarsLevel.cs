@@ -10,12 +10,12 @@ public class KeepCarsLevel : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		posX = transform.position.x;
-		rotY = transform.rotation.y;
-		rotZ = transform.rotation.z;
+		rotY = transform.eulerAngles.y;
+		rotZ = transform.eulerAngles.z;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		transform.eulerAngles = new Vector3(transform.rotation.x, rotY, rotZ);
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x, rotY, rotZ);
 	}
 }
