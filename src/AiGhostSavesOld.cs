@@ -9,6 +9,7 @@ public class AiGhostSavesOld : MonoBehaviour {
 
 	void Start () 
 	{
+		GhostSavesTrack1.Clear();
 		AiSavedGhostData newSave = 
 			new AiSavedGhostData("2", 
 			                     "2_0_0_0_0",

@@ -39,7 +39,7 @@ public class CarPositionsOnBar : MonoBehaviour
 	// Initial positions set in Editor
 	private void PositionDotsAtStart()
 	{
-		playersCarDot.localPosition = new Vector3(-0.5f, playersCarDot.localPosition.y, opponentsDotZ);
+		playersCarDot.localPosition = new Vector3(-0.5f, playersCarDot.localPosition.y, playersDotZ);
 		opponentsCarDot.localPosition = new Vector3(-0.5f, opponentsCarDot.localPosition.y, opponentsDotZ);
 	}
 

@@ -116,7 +116,7 @@ public class RocketBoost : MonoBehaviour {
 				if (!rocketBoost.isPlaying){
 					
 				if (transform.name == "OpponentsCar"){
-					rocketBoost.volume *= PlayerPrefs.GetFloat(PlayerPrefsStrings.OpponentVolumeMultiplier ,1);
+					rocketBoost.volume = PlayerPrefs.GetFloat(PlayerPrefsStrings.OpponentVolumeMultiplier ,1);
 				}
 					if (StaticGlobalManager.soundOn){
 					rocketBoost.Play();}
@@ -151,6 +151,6 @@ public class RocketBoost : MonoBehaviour {
 			audioSource.volume = Mathf.Lerp(start, end, i); 
 			yield return null;
 		} 
-		audioSource.Stop();
+		if (isFadingOut) audioSource.Stop();
 	}
 }

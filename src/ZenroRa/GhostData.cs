@@ -36,8 +36,8 @@ namespace ZenroRa
 
         public virtual string ConvertToJSON()
         {		
-			string myString ="{\"message\":\"" + message + "\", ";
-			myString += "\"content\":\"" + content + "\"}";
+			string myString ="{\"message\":" + JSONWrapper.JSONEncode(message) + ", ";
+			myString += "\"content\":" + JSONWrapper.JSONEncode(content) + "}";
 			
 			return myString;
         }
