@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
@@ -167,6 +169,9 @@ namespace Tests
 			buttons.PressedMultiplayerBtn();
 			RunUntil(() => Open<MustHaveInternetConnection>() != null); // no ghost at any rating
 			CorePopupCreator.HidePopup();
+			JumpCarExtension.instance.PlayGhost(new Ghost { id = 42 }); // a ghost whose data is not there
+			RunUntil(() => Open<MustHaveInternetConnection>() != null);
+			CorePopupCreator.HidePopup();
 			Engine.Offline = true; // the failed answer comes back at once
 			buttons.PressedMultiplayerBtn();
 			RunUntil(() => Open<MustHaveInternetConnection>() != null);
@@ -227,6 +232,12 @@ namespace Tests
 			Assert.True(settings.airBrakesResistance > 0.3f);
 			Assert.Equal(settings.airBrakesResistance, car.GetComponent<AerodynamicResistance>().Cx);
 			hud.brakesBtn.RaiseInputAction(InputElement.InputAction.UP, null);
+			foreach (InputElement.InputAction off in new[] { InputElement.InputAction.OUT, InputElement.InputAction.CANCELLED })
+			{ // the finger slides off the button, or the touch is cancelled
+				hud.brakesBtn.RaiseInputAction(InputElement.InputAction.DOWN, null);
+				hud.brakesBtn.RaiseInputAction(off, null);
+				Assert.Equal(0.3f, car.GetComponent<AerodynamicResistance>().Cx);
+			}
 			Ground(false);
 			Engine.RunSeconds(1f);
 			Enter("BoostLanding"); // coming down onto the boost zone
@@ -242,6 +253,34 @@ namespace Tests
 			Assert.Equal("Won", results.youWonOrLost.text);
 			Assert.Equal(StringFormatting.FormatTimeInSecondsLong(Timer.instance.timeRaceFinished), results.yourTime.text);
 			Assert.InRange(Timer.instance.timeRaceFinished, 1f, 3f);
+		}
+
+		[Fact]
+		public void TheCameraShakesAboutItsSpotAndSettlesThereBelow50Mph()
+		{
+			StartAiRace(0);
+			CarCameras cameras = Find<CarCameras>();
+			Vector3 spot = cameras.transform.localPosition;
+			cameras.cameraShake = true;
+			cameras.shakeModifier = 50f; // a shake of up to a unit, to see
+			Car car = PlayersCar.GetComponent<Car>();
+			RunUntil(() => car.mphOfCar > 50f);
+			Engine.RunSeconds(1f);
+			Assert.True(Vector3.Distance(spot, cameras.transform.localPosition) < 2f);
+			car.throttleToAccessFromOtherScripts = 0f;
+			car.rigidbody.velocity = Vector3.zero;
+			Engine.RunSeconds(1f);
+			Assert.True(Vector3.Distance(spot, cameras.transform.localPosition) < 0.01f);
+		}
+
+		[Fact]
+		public void ACarKeptLevelKeepsItsHeadingAndRoll()
+		{
+			GameObject car = new GameObject("PlayersCar");
+			car.transform.eulerAngles = new Vector3(10f, 90f, 0f);
+			car.AddComponent<KeepCarsLevel>();
+			Engine.RunFrames(3);
+			Assert.Equal(new[] { 10f, 90f, 0f }, new[] { car.transform.eulerAngles.x, car.transform.eulerAngles.y, car.transform.eulerAngles.z }.Select(a => (float)Math.Round(a, 2)));
 		}
 
 		[Fact]
@@ -289,6 +328,21 @@ namespace Tests
 				PlayerPrefsStrings.AiLevelUnlockedOnTrack[1], PlayerPrefsStrings.JustUnlockedNewTrack }.Select(k => PlayerPrefs.GetInt(k, -1)));
 			Assert.Equal(time, PlayerPrefs.GetFloat(PlayerPrefsStrings.BestTimeOnTrack[0]));
 			Assert.True(Find<RaceFinishedManager>().personalBestAchieved);
+		}
+
+		[Fact]
+		public void BeatingAnEarlierAiKeepsTheLevelReachedAndUnlocksNoTrack()
+		{
+			PlayerPrefs.SetInt(PlayerPrefsStrings.AiLevelUnlockedOnTrack[0], 2);
+			TrackSelectOpponentHandler handler = TrackSelect();
+			handler.testAllowAllAi = true; // any AI raced again, as a restart races one already beaten
+			handler.LoadAiGhost(0);
+			BuildTrack();
+			RunUntil(() => Timer.instance != null && Timer.instance.racing);
+			Enter("FinishLineTrigger");
+			Assert.Equal("Won", Results().youWonOrLost.text);
+			Assert.Equal(new[] { 2, -1, -1 }, new[] { PlayerPrefsStrings.AiLevelUnlockedOnTrack[0], PlayerPrefsStrings.UnlockedTrack[1],
+				PlayerPrefsStrings.AiLevelUnlockedOnTrack[1] }.Select(k => PlayerPrefs.GetInt(k, -1)));
 		}
 
 		[Fact]
@@ -348,6 +402,38 @@ namespace Tests
 			// Played back, the upload is the same car and upgrades again.
 			JumpCarExtension.instance.DecodeJsonFromAiOrDallenex(data, true);
 			Assert.Equal(new[] { 0, 2, 1 }, new[] { OpponentGhostData.instance.carNumber, OpponentGhostData.instance.engineUpgradeNumber, OpponentGhostData.instance.bodyKitUpgradeNumber });
+		}
+
+		[Fact]
+		public void AGhostDecodesUnderACommaLocaleAndWithAnEmptyColour()
+		{
+			TrackSelectOpponentHandler handler = TrackSelect();
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a device whose decimals are commas
+			string ghost = ((TextAsset)Resources.Load("AiGhostRecord1")).text;
+			handler.SendAiJsonToJumpCarExtensionString(ghost.Replace("\"colour\":\"1\"", "\"colour\":\"\""));
+			OpponentGhostData data = OpponentGhostData.instance;
+			Assert.Equal(new[] { 0f, 15.9f, 2f, 5f, 0.5f }, new[] { data.colour, data.timeFinishedRace, data.timesBoostChanged[0], data.timesBoostChanged[1], data.positionsY[0] });
+			RunUntil(() => Find<HudWindow>() != null);
+		}
+
+		[Fact]
+		public void ATimedGhostRecordedUnderACommaLocalePlaysBackFromItsStart()
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // recorded on a device whose decimals are commas
+			TimedGhostRecorder<JumpCarGhostData, JumpCarGhostHeader> recorder = new TimedGhostRecorder<JumpCarGhostData, JumpCarGhostHeader>();
+			recorder.Start();
+			recorder.Record(new JumpCarGhostData("boost", "on")); // in the frame it starts: time 0
+			Engine.RunSeconds(0.5f);
+			recorder.Record(new JumpCarGhostData("boost", "off"));
+			string json = "{" + recorder.ConvertToJSON() + "}";
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; // played back on another
+			TimedGhostPlayer<JumpCarGhostData, JumpCarGhostHeader> player = new TimedGhostPlayer<JumpCarGhostData, JumpCarGhostHeader>();
+			List<string> played = new List<string>();
+			player.OnEvent += e => played.Add(e.content);
+			player.Load(new JSONWrapper(json));
+			player.Update(0.25f);
+			player.Update(0.5f);
+			Assert.Equal(new[] { "on", "off" }, played);
 		}
 
 		[Fact]
