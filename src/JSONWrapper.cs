@@ -251,7 +251,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity{
 			}
 		}else if(IsValid() && data.Contains(name) && data[name] != null){
 			try{
-				target = (T)Convert.ChangeType(data[name].ToString(), typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+				target = (T)Convert.ChangeType(Convert.ToString(data[name], System.Globalization.CultureInfo.InvariantCulture), typeof(T), System.Globalization.CultureInfo.InvariantCulture);
 				return true;
 			}catch(FormatException){}
 		}

@@ -32,9 +32,9 @@ public class RecordButtonPresses : UnityEngine.MonoBehaviour {
 			}
 
 			if (beforeTimerStarted) {
-				recordedString += 0f.ToString("f2") + ";";
+				recordedString += 0f.ToString("f2", System.Globalization.CultureInfo.InvariantCulture) + ";";
 			} else {
-				recordedString += (UnityEngine.Time.timeSinceLevelLoad - Timer.instance.timeRaceStarted).ToString("f2") + ";";
+				recordedString += (UnityEngine.Time.timeSinceLevelLoad - Timer.instance.timeRaceStarted).ToString("f2", System.Globalization.CultureInfo.InvariantCulture) + ";";
 			}
 	}
 	

@@ -155,7 +155,7 @@ public class Timer : MonoBehaviour
 		{
 			Debug.Log("Attempting to record ghost as time is greater than minimum required");
 			DallenexSaveEverything.instance.RecordTrackNumber(StaticGlobalManager.trackNumber.ToString());
-			DallenexSaveEverything.instance.RecordFinishTime(time.ToString("f3"));
+			DallenexSaveEverything.instance.RecordFinishTime(time.ToString("f3", System.Globalization.CultureInfo.InvariantCulture));
 			DallenexSaveEverything.instance.RecordWhetherTheyCompletedTrack(gotToFinishLine);
 		}
 		else

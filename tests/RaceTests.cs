@@ -376,6 +376,7 @@ namespace Tests
 			PlayerPrefs.SetInt(PlayerPrefsStrings.EngineUpgradeOnCar[0], 2);
 			PlayerPrefs.SetInt(PlayerPrefsStrings.BodyKitUpgradeOnCar[0], 1);
 			SignIn();
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // raced on a device whose decimals are commas
 			StartAiRace(0);
 			HudWindow hud = Find<HudWindow>();
 			hud.boostBtn.RaiseInputAction(InputElement.InputAction.DOWN, null);
@@ -397,7 +398,7 @@ namespace Tests
 			data.Get("posAndRots", ref positions);
 			Assert.Matches(@"^1\d+\.\d\d;1\d+\.\d\d;$", input); // boost pressed and let go
 			Assert.Equal("0_2_1_0_0", details);
-			Assert.Equal(Timer.instance.timeRaceFinished.ToString("f3"), time);
+			Assert.Equal(Timer.instance.timeRaceFinished.ToString("f3", CultureInfo.InvariantCulture), time);
 			Assert.True(positions.Split(';').Length > 10);
 			// Played back, the upload is the same car and upgrades again.
 			JumpCarExtension.instance.DecodeJsonFromAiOrDallenex(data, true);
@@ -419,14 +420,13 @@ namespace Tests
 		[Fact]
 		public void ATimedGhostRecordedUnderACommaLocalePlaysBackFromItsStart()
 		{
-			CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // recorded on a device whose decimals are commas
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // recorded and played back on a device whose decimals are commas
 			TimedGhostRecorder<JumpCarGhostData, JumpCarGhostHeader> recorder = new TimedGhostRecorder<JumpCarGhostData, JumpCarGhostHeader>();
 			recorder.Start();
 			recorder.Record(new JumpCarGhostData("boost", "on")); // in the frame it starts: time 0
 			Engine.RunSeconds(0.5f);
 			recorder.Record(new JumpCarGhostData("boost", "off"));
 			string json = "{" + recorder.ConvertToJSON() + "}";
-			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; // played back on another
 			TimedGhostPlayer<JumpCarGhostData, JumpCarGhostHeader> player = new TimedGhostPlayer<JumpCarGhostData, JumpCarGhostHeader>();
 			List<string> played = new List<string>();
 			player.OnEvent += e => played.Add(e.content);
