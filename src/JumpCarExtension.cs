@@ -111,10 +111,10 @@ public class JumpCarExtension : DallenexExtension {
 	}
 	
 	public void LoadRandomGhost(TrackReferences.TrackEnum trackToLoadEnum, float ratingDifference) {
-		OpponentGhostData.instance.ResetAllValues();	
 		Debug.Log("challengeIsBeingLoaded = " + challengeIsBeingLoaded);
 		if (challengeIsBeingLoaded) return;
 		challengeIsBeingLoaded = true;
+		OpponentGhostData.instance.ResetAllValues();	
 		
 		string trackString = TrackReferences.trackTypeList.Find( x => x.trackEnum == trackToLoadEnum).TrackKey();
 		Debug.Log(trackString);
