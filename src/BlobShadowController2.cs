@@ -6,19 +6,19 @@ using UnityEngine;
 
 public class BlobShadowController2 : MonoBehaviour
 {
-	private Transform mTranform;
+	private Transform mTransform;
 	
 	// Use this for initialization
 	void Start ()
 	{
-		mTranform = transform;
+		mTransform = transform;
 	}
 	
 	// Update is called once per frame
 	void Update ()
 	{		
-		mTranform.position = mTranform.parent.position + Vector3.up * 8.246965f;
+		mTransform.position = mTransform.parent.position + Vector3.up * 8.246965f;
 		
-		mTranform.rotation = Quaternion.LookRotation(-Vector3.up, mTranform.parent.forward);		
+		mTransform.rotation = Quaternion.LookRotation(-Vector3.up, mTransform.parent.forward);		
 	}
 }

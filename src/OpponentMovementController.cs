@@ -9,7 +9,7 @@ public class OpponentMovementController : MonoBehaviour {
 	public string posAndRotString;
 	
 	int listsIndex;
-	int temp;
+	int framesUntilNextPosition;
 	public bool increaseTimestep;
 	
 	public bool gameHasBeenPaused;
@@ -42,13 +42,13 @@ public class OpponentMovementController : MonoBehaviour {
 				
 				if (gameHasBeenPaused){
 					gameHasBeenPaused = false;
-					if (temp == 1) {temp = 4; listsIndex++;}
-					else {temp--;}
+					if (framesUntilNextPosition == 1) {framesUntilNextPosition = 4; listsIndex++;}
+					else {framesUntilNextPosition--;}
 					
 				}
 				
 				
-				temp--;
+				framesUntilNextPosition--;
 				if (positionsZ.Count > listsIndex +1){
 					//Lerp between the stored position and the next one.
 					float lerpPosZTo;
@@ -59,10 +59,10 @@ public class OpponentMovementController : MonoBehaviour {
 					}
 					else{
 					lerpPosZTo = ((positionsZ[listsIndex] - positionsZ[listsIndex -1])/numberOfFramesBetweenRecording)*
-							(numberOfFramesBetweenRecording - temp)+ positionsZ[listsIndex -1];
+							(numberOfFramesBetweenRecording - framesUntilNextPosition)+ positionsZ[listsIndex -1];
 						
 					lerpPosYTo = ((positionsY[listsIndex] - positionsY[listsIndex -1])/numberOfFramesBetweenRecording)*
-							(numberOfFramesBetweenRecording - temp)+ positionsY[listsIndex -1];
+							(numberOfFramesBetweenRecording - framesUntilNextPosition)+ positionsY[listsIndex -1];
 						
 					}
 						
@@ -72,7 +72,7 @@ public class OpponentMovementController : MonoBehaviour {
 						carScriptReferences.carTransform.position = (new Vector3(carScriptReferences.carTransform.position.x, lerpPosYTo, 
 							lerpPosZTo));
 						
-						if (temp <= 0){
+						if (framesUntilNextPosition <= 0){
 							
 							iTween.RotateTo(carScriptReferences.carTransform.gameObject, 
 								iTween.Hash("rotation", 
@@ -81,7 +81,7 @@ public class OpponentMovementController : MonoBehaviour {
 									"easetype", iTween.EaseType.linear));
 							
 							listsIndex ++;
-							temp = numberOfFramesBetweenRecording;
+							framesUntilNextPosition = numberOfFramesBetweenRecording;
 							
 						}
 					}

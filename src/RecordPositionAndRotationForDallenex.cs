@@ -9,7 +9,7 @@ public class RecordPositionAndRotationForDallenex : MonoBehaviour
 	public bool printEachRecording;
 	public int numberOfFramesBetweenRecording = 4;
 
-	private int recordThisFrame;
+	private int framesUntilNextRecording;
 	private Transform transformToRecord;
 	
 	public string recordingString;
@@ -46,10 +46,10 @@ public class RecordPositionAndRotationForDallenex : MonoBehaviour
 		if (performRecording && transformToRecord != null)
 		{
 		
-			recordThisFrame--;
-			if (recordThisFrame <= 0)
+			framesUntilNextRecording--;
+			if (framesUntilNextRecording <= 0)
 			{
-				recordThisFrame = numberOfFramesBetweenRecording;
+				framesUntilNextRecording = numberOfFramesBetweenRecording;
 				AppendRecording(transformToRecord.position, transformToRecord.rotation.eulerAngles);
 					if (printEachRecording) print(recordingString);
 					if (printOneRecording) { print(recordingString); printOneRecording = false; }
