@@ -139,7 +139,7 @@ public class CarCameras : MonoBehaviour
     /// Both arguments are ignored. A finish detaches the camera like a crash, but without physics
     /// or time slowdown.
     /// </summary>
-    void OnCarCrossedFinishLine(float f, bool gotToFinishLine)
+    void OnCarCrossedFinishLine(float time, bool gotToFinishLine)
     {
         StopFollowingCar();
     }

@@ -36,13 +36,13 @@ public class TextFileReferencesGhostSaves : MonoBehaviour {
 		print(allTracksAllGhosts[0][2].name);
 	}
 
-	void AddTrackSavesToArrayOfArrays(TextAsset[] trackToAdd, int _i)
+	void AddTrackSavesToArrayOfArrays(TextAsset[] trackToAdd, int trackIndex)
 	{
 		int ghostNum = 0;
-		allTracksAllGhosts[_i] = new TextAsset[trackToAdd.Length];
+		allTracksAllGhosts[trackIndex] = new TextAsset[trackToAdd.Length];
 		foreach (TextAsset ghostSave in trackToAdd)
 		{
-			allTracksAllGhosts[_i][ghostNum++] = ghostSave;
+			allTracksAllGhosts[trackIndex][ghostNum++] = ghostSave;
 		}
 
 	}
@@ -196,12 +196,12 @@ public class OpponentGhostData {
 	{
 		if(_carDetails.Length > 0)
 		{
-			string[] _cars = _carDetails.Split('_');
-			carNumber = int.Parse(_cars[0]);
-			bodyKitUpgradeNumber = int.Parse(_cars[2]);
-			engineUpgradeNumber = int.Parse(_cars[1]);
-			boostNumber = int.Parse(_cars[3]);
-			brakesNumber = int.Parse(_cars[4]);
+			string[] _carValues = _carDetails.Split('_');
+			carNumber = int.Parse(_carValues[0]);
+			bodyKitUpgradeNumber = int.Parse(_carValues[2]);
+			engineUpgradeNumber = int.Parse(_carValues[1]);
+			boostNumber = int.Parse(_carValues[3]);
+			brakesNumber = int.Parse(_carValues[4]);
 		}
 	}
 
@@ -223,21 +223,21 @@ public class OpponentGhostData {
 		if(_buttonInput.Length > 0)
 		{
 			string[] _strings = _buttonInput.Split(';');
-			foreach(string _posString in _strings)
+			foreach(string _inputString in _strings)
 			{
-				if(_posString.Length > 0)
+				if(_inputString.Length > 0)
 				{
-					if(_posString[0] == '1')
+					if(_inputString[0] == '1')
 					{
-						timesBoostChanged.Add( float.Parse(_posString.Remove(0,1), CultureInfo.InvariantCulture) );
+						timesBoostChanged.Add( float.Parse(_inputString.Remove(0,1), CultureInfo.InvariantCulture) );
 					}
-					else if(_posString[0] == '2')
+					else if(_inputString[0] == '2')
 					{
-						timesBrakesChanged.Add( float.Parse(_posString.Remove(0,1), CultureInfo.InvariantCulture) );
+						timesBrakesChanged.Add( float.Parse(_inputString.Remove(0,1), CultureInfo.InvariantCulture) );
 					}
 					else
 					{
-						Debug.LogError("incorrect starting int - needs 1 or 2 but has = " +_posString[0]);
+						Debug.LogError("incorrect starting int - needs 1 or 2 but has = " +_inputString[0]);
 					}
 				}
 			}
