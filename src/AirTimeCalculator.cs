@@ -304,7 +304,7 @@ public class RewardsForBeatingOpponents : MonoBehaviour
         get
         {
             // Fetched through ResourceScriptManager on every access; nothing is cached here.
-            return (RewardsForBeatingOpponents)ResourceScriptManager.GetInstance<RewardsForBeatingOpponents>();
+            return ResourceScriptManager.GetInstance<RewardsForBeatingOpponents>();
         }
     }
 
@@ -1019,7 +1019,7 @@ public class SetCameraViewTrigger : MonoBehaviour
 
 			if ( cameraSetup == CameraSetup.CAM_FAR_OUT_LOOKING_WIDE)
 			{
-				gizmoColouredBox.color = new Color(0.88f,(float)0.34,(float)0.34);
+				gizmoColouredBox.color = new Color(0.88f,0.34f,0.34f);
 			}
 		}
 	}
@@ -1169,7 +1169,7 @@ public class AirTimeCalculator : MonoBehaviour
 		{
 			if ( _instance == null )
 			{
-				_instance = (AirTimeCalculator) GameObject.Find ("AirTimeCalculator(Clone)").GetComponent<AirTimeCalculator>();
+				_instance = GameObject.Find ("AirTimeCalculator(Clone)").GetComponent<AirTimeCalculator>();
 			}
 			return _instance;
 		}

@@ -78,13 +78,13 @@ public class CarSettings_OldSavedUnityCarVersion : MonoBehaviour {
 		drivetrain.maxRPM = maxRPM * powerMultiplier; 
 		drivetrain.maxPowerRPM = maxRPM * 0.9f * powerMultiplier; 
 		
-		if ((int)carType.transmissionRFA == 0){
+		if (carType.transmissionRFA == 0){
 			drivetrain.transmission = Drivetrain.Transmissions.RWD;
 		}
-		if ((int)carType.transmissionRFA == 1){
+		if (carType.transmissionRFA == 1){
 			drivetrain.transmission = Drivetrain.Transmissions.FWD;
 		}
-		if ((int)carType.transmissionRFA == 2){
+		if (carType.transmissionRFA == 2){
 			drivetrain.transmission = Drivetrain.Transmissions.AWD;
 		}
 		drivetrain.SetTransmission();
@@ -95,19 +95,19 @@ public class CarSettings_OldSavedUnityCarVersion : MonoBehaviour {
 		rigidbody.mass = mass;
 
 		
-		if ((int)carType.numberOfCar == 1 || (int)carType.numberOfCar == 2 || (int)carType.numberOfCar == 3 ){
-			airBrakesResistance = (float)carType.startingAirBrakeStrength + ((int)PlayerPrefs.GetInt(PlayerPrefsStrings.BrakesUpgradeOnCar[carNumber],0) * 2);
-			boostTimeAllowed = carType.startingBoostLength + ((int)PlayerPrefs.GetInt(PlayerPrefsStrings.BoostUpgradeOnCar[carNumber],0) * 1.5f);
+		if (carType.numberOfCar == 1 || carType.numberOfCar == 2 || carType.numberOfCar == 3 ){
+			airBrakesResistance = carType.startingAirBrakeStrength + (PlayerPrefs.GetInt(PlayerPrefsStrings.BrakesUpgradeOnCar[carNumber],0) * 2);
+			boostTimeAllowed = carType.startingBoostLength + (PlayerPrefs.GetInt(PlayerPrefsStrings.BoostUpgradeOnCar[carNumber],0) * 1.5f);
 		}
-		if ((int)carType.numberOfCar == 4 || (int)carType.numberOfCar == 5 || (int)carType.numberOfCar == 6 ){
-			airBrakesResistance = (float)carType.startingAirBrakeStrength + ((int)PlayerPrefs.GetInt(PlayerPrefsStrings.BrakesUpgradeOnCar[carNumber],0) * 2);
-			boostTimeAllowed = carType.startingBoostLength + ((int)PlayerPrefs.GetInt(PlayerPrefsStrings.BoostUpgradeOnCar[carNumber],0) * 2f);
+		if (carType.numberOfCar == 4 || carType.numberOfCar == 5 || carType.numberOfCar == 6 ){
+			airBrakesResistance = carType.startingAirBrakeStrength + (PlayerPrefs.GetInt(PlayerPrefsStrings.BrakesUpgradeOnCar[carNumber],0) * 2);
+			boostTimeAllowed = carType.startingBoostLength + (PlayerPrefs.GetInt(PlayerPrefsStrings.BoostUpgradeOnCar[carNumber],0) * 2f);
 		}
-		if ((int)carType.numberOfCar == 7 || (int)carType.numberOfCar == 8 || (int)carType.numberOfCar == 9 ){
-			airBrakesResistance = (float)carType.startingAirBrakeStrength + ((int)PlayerPrefs.GetInt(PlayerPrefsStrings.BrakesUpgradeOnCar[carNumber],0) * 2);
-			boostTimeAllowed = carType.startingBoostLength + ((int)PlayerPrefs.GetInt(PlayerPrefsStrings.BoostUpgradeOnCar[carNumber],0) * 2.5f);
+		if (carType.numberOfCar == 7 || carType.numberOfCar == 8 || carType.numberOfCar == 9 ){
+			airBrakesResistance = carType.startingAirBrakeStrength + (PlayerPrefs.GetInt(PlayerPrefsStrings.BrakesUpgradeOnCar[carNumber],0) * 2);
+			boostTimeAllowed = carType.startingBoostLength + (PlayerPrefs.GetInt(PlayerPrefsStrings.BoostUpgradeOnCar[carNumber],0) * 2.5f);
 		}
-		rocketBoost.force = (float)carType.startingBoostPower *1.35f;
+		rocketBoost.force = carType.startingBoostPower *1.35f;
 		
 		aerodynamicResistance.Cx = airResistance;
 		aerodynamicResistance.Area = airResistanceArea;

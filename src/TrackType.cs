@@ -18,8 +18,7 @@ public class TrackType {
 
 	public string TrackKey()
 	{
-		string _trackKey = trackEnum.ToString() + "-" + versionNumber.ToString().ZeroPadLeft(2);
-		return _trackKey;
+		return trackEnum.ToString() + "-" + versionNumber.ToString().ZeroPadLeft(2);
 	}
 
 }
