@@ -81,12 +81,12 @@ public class Rawplot
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
             if(GameSettings.instance.definition.rawplotEnabled){
-                io.StartCoroutine(AysncTrack(item));
+                io.StartCoroutine(AsyncTrack(item));
             }
         }
     }
     
-    private static IEnumerator AysncTrack(RawplotItem item)
+    private static IEnumerator AsyncTrack(RawplotItem item)
     {
         // An empty item url uses the built-in endpoint. Each parameter passes through
         // ReflectiveStrings for token substitution and then EscapeURL, whose + for spaces is
