@@ -1,7 +1,7 @@
 /*
  * Base for components that act on a named tracking definition from game settings. With useJSON
  * set, Awake starts from an empty definition. The first Start and every settings update then look
- * up the entry matching name and call OnGotValidDefintion only when one is found. With useJSON
+ * up the entry matching name and call OnGotValidDefinition only when one is found. With useJSON
  * cleared, the hook fires every time and uses the Inspector definition.
  */
 using UnityEngine;
@@ -37,7 +37,7 @@ public abstract class RawPlotBehaviour : MonoBehaviour
         GameSettings.gameSettingsUpdated -= OnSettingsUpdated;
     }
 
-    protected virtual void OnGotValidDefintion()
+    protected virtual void OnGotValidDefinition()
     {
 
     }
@@ -46,13 +46,13 @@ public abstract class RawPlotBehaviour : MonoBehaviour
     {
         if (!useJSON)
         {
-            OnGotValidDefintion();
+            OnGotValidDefinition();
             return;
         }
         definition = new RawplotItem();
         if (GameSettings.instance.definition.GetRawplotItem(ref definition, name))
         {
-            OnGotValidDefintion();
+            OnGotValidDefinition();
         }
     }
 }

@@ -5,9 +5,9 @@ using UnityEngine;
 
 public class RawplotImpression : RawPlotBehaviour
 {
-    protected override void OnGotValidDefintion()
+    protected override void OnGotValidDefinition()
     {
-        base.OnGotValidDefintion();
+        base.OnGotValidDefinition();
         Rawplot.Track(definition);
         Destroy(this);
     }
