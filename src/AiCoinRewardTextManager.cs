@@ -9,7 +9,7 @@ public class AiCoinRewardTextManager : MonoBehaviour {
 	
 	public TrackSelectWindow trackSelectWindow;
 	
-	public void SetAiGhostNames()
+	public void SetAiCoinRewards()
 	{	
 		RewardsForBeatingOpponents.instance.SetRewardsArray();
 

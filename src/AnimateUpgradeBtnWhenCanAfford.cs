@@ -40,12 +40,12 @@ public class AnimateUpgradeBtnWhenCanAfford : MonoBehaviour {
 	
 	bool CheckIfUserCanAffordUpgrade(){
 		int coinsUserHas = CoinsManager.instance.playersTotal;
-		int costOfNextUpgrade = FindCostOfNextUpgradeOnThisCar_int(myUpgradeType, StaticCarStats.instance.carSelectedPP());
+		int costOfNextUpgrade = FindCostOfNextUpgradeOnThisCar(myUpgradeType, StaticCarStats.instance.carSelectedPP());
 		
 		return (upgradesRemaining && (coinsUserHas >= costOfNextUpgrade));
 	}
 		
-	int FindCostOfNextUpgradeOnThisCar_int(UpgradeType type ,int carSelected){
+	int FindCostOfNextUpgradeOnThisCar(UpgradeType type ,int carSelected){
 		upgradesRemaining = true;
 		int nextUpgradeCost = 0;
 		string currentLvl = string.Empty;

@@ -35,22 +35,22 @@ public class CarSelectUpgradePanel : MonoBehaviour
 		if(_upgradeType == UpgradesPurchaseManager.UpgradeType.ENGINE)
 		{
 			playerPrefsStr = PlayerPrefsStrings.EngineUpgradeOnCar[carSelected];
-			SetMoreStuff("ENGINE ", "MAJOR SPEED\nINCREASE", playerPrefsStr, upgradeCosts.engineCosts, false);
+			ShowUpgradeDetails("ENGINE ", "MAJOR SPEED\nINCREASE", playerPrefsStr, upgradeCosts.engineCosts, false);
 		}
 		else if(_upgradeType == UpgradesPurchaseManager.UpgradeType.BOOST)
 		{
 			playerPrefsStr = PlayerPrefsStrings.BoostUpgradeOnCar[carSelected];
-			SetMoreStuff("BOOST ", "INCREASES\nBOOST TIME", playerPrefsStr, upgradeCosts.boostCosts, false);
+			ShowUpgradeDetails("BOOST ", "INCREASES\nBOOST TIME", playerPrefsStr, upgradeCosts.boostCosts, false);
 		}
 		else if(_upgradeType == UpgradesPurchaseManager.UpgradeType.BRAKES)
 		{
 			playerPrefsStr = PlayerPrefsStrings.BrakesUpgradeOnCar[carSelected];
-			SetMoreStuff("AIR BRAKES ", "STRONGER AIR\nBRAKES", playerPrefsStr, upgradeCosts.brakesCosts, true);
+			ShowUpgradeDetails("AIR BRAKES ", "STRONGER AIR\nBRAKES", playerPrefsStr, upgradeCosts.brakesCosts, true);
 		}
 		else if(_upgradeType == UpgradesPurchaseManager.UpgradeType.BODYKIT)
 		{
 			playerPrefsStr = PlayerPrefsStrings.BodyKitUpgradeOnCar[carSelected];
-			SetMoreStuff("BODY ", "MINOR SPEED\nINCREASE", playerPrefsStr, upgradeCosts.bodykitCosts, false);
+			ShowUpgradeDetails("BODY ", "MINOR SPEED\nINCREASE", playerPrefsStr, upgradeCosts.bodykitCosts, false);
 		}
 		else
 		{
@@ -58,7 +58,7 @@ public class CarSelectUpgradePanel : MonoBehaviour
 		}
 	}
 	
-	private void SetMoreStuff(string textForTitle, string textForDesc, string playerPrefsStr, int[,] priceArray, bool smallerText)
+	private void ShowUpgradeDetails(string textForTitle, string textForDesc, string playerPrefsStr, int[,] priceArray, bool smallerText)
 	{
 		string titleTextStr;
 		if(PlayerPrefs.GetInt(playerPrefsStr) < 4)

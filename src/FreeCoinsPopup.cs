@@ -39,7 +39,7 @@ public class FreeCoinsPopup : CorePopupCreator
     {
         base.OnClose();
         
-        WindowManager.defaultManager.getWindowOfType<IapWindow>().DelarePopupStatus(false);
+        WindowManager.defaultManager.getWindowOfType<IapWindow>().DeclarePopupStatus(false);
     }
 
     void TapjoyBtn(InputElement element, InputElement.InputAction action, IInput input)

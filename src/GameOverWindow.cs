@@ -99,10 +99,10 @@ public class GameOverWindow : WindowJH
     public void SetWhetherWeGotToTheFinish(bool _gotToFinishLine)
     {
         gotToFinishLine = _gotToFinishLine;
-    DoStuff();
+    ShowRaceResults();
     }
 
-    void DoStuff()
+    void ShowRaceResults()
     {
         DontDestroyOnLoad(gameObject);
         if (!gameOverScreen.active)

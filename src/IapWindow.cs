@@ -76,7 +76,7 @@ public class IapWindow : WindowJH {
 		
 		Tracking.TrackThis("ViewStore");
 		
-		DelarePopupStatus(false);
+		DeclarePopupStatus(false);
 	}
 	
 	public void RemoveStoreText() {
@@ -86,7 +86,7 @@ public class IapWindow : WindowJH {
 		if(GameSettings.instance.definition.flurryEnabled) FlurryHandler.FetchAd("Free Coins");
 	}
 	
-	public void DelarePopupStatus(bool open) {
+	public void DeclarePopupStatus(bool open) {
 	
 		popupOpen = open;
 		
@@ -142,7 +142,7 @@ public class IapWindow : WindowJH {
 			if(GameSettings.instance.definition.tapJoyEnabled && GameSettings.instance.definition.flurryEnabled && adAvailable) {
 				if(WindowManager.defaultManager != null && WindowManager.defaultManager.getWindowOfType<FreeCoinsPopup>() == null) {
 					WindowManager.defaultManager.LoadWindow<FreeCoinsPopup>("FreeCoinsPopup", delegate(FreeCoinsPopup window) {
-						DelarePopupStatus(true);
+						DeclarePopupStatus(true);
 					});
 				}
 			} else if(GameSettings.instance.definition.tapJoyEnabled) {

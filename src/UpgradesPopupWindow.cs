@@ -4,7 +4,7 @@
  * helper can read them. A caller either fills an already loaded popup through
  * SetUpgradeTypeAndCarSelected, or has WindowManager load one through DeclarePopupVariables. Both
  * routes map the part to its per-car PlayerPrefs key and its cost table, then pass these to
- * SetMoreStuffInWindow. That method reads the saved level and sets the title, the price and
+ * ShowUpgradeDetailsInWindow. That method reads the saved level and sets the title, the price and
  * whether the upgrade button is shown.
  */
 using UnityEngine;
@@ -55,22 +55,22 @@ public class UpgradesPopupWindow : CorePopupCreator
 		if (_upgradeType == UpgradesPurchaseManager.UpgradeType.ENGINE)
 		{
 			playerPrefsStr = PlayerPrefsStrings.EngineUpgradeOnCar[UpgradesPopupWindow.carSelected];
-			SetMoreStuffInWindow(popupWindow, "Engine", playerPrefsStr, popupWindow.upgradeCosts.engineCosts);
+			ShowUpgradeDetailsInWindow(popupWindow, "Engine", playerPrefsStr, popupWindow.upgradeCosts.engineCosts);
 		}
 		else if (_upgradeType == UpgradesPurchaseManager.UpgradeType.BOOST)
 		{
 			playerPrefsStr = PlayerPrefsStrings.BoostUpgradeOnCar[UpgradesPopupWindow.carSelected];
-			SetMoreStuffInWindow(popupWindow, "Boost", playerPrefsStr, popupWindow.upgradeCosts.boostCosts);
+			ShowUpgradeDetailsInWindow(popupWindow, "Boost", playerPrefsStr, popupWindow.upgradeCosts.boostCosts);
 		}
 		else if (_upgradeType == UpgradesPurchaseManager.UpgradeType.BRAKES)
 		{
 			playerPrefsStr = PlayerPrefsStrings.BrakesUpgradeOnCar[UpgradesPopupWindow.carSelected];
-			SetMoreStuffInWindow(popupWindow, "Brakes", playerPrefsStr, popupWindow.upgradeCosts.brakesCosts);
+			ShowUpgradeDetailsInWindow(popupWindow, "Brakes", playerPrefsStr, popupWindow.upgradeCosts.brakesCosts);
 		}
 		else if (_upgradeType == UpgradesPurchaseManager.UpgradeType.BODYKIT)
 		{
 			playerPrefsStr = PlayerPrefsStrings.BodyKitUpgradeOnCar[UpgradesPopupWindow.carSelected];
-			SetMoreStuffInWindow(popupWindow, "Bodykit", playerPrefsStr, popupWindow.upgradeCosts.bodykitCosts);
+			ShowUpgradeDetailsInWindow(popupWindow, "Bodykit", playerPrefsStr, popupWindow.upgradeCosts.bodykitCosts);
 		}
 		else
 		{
@@ -101,22 +101,22 @@ public class UpgradesPopupWindow : CorePopupCreator
 			if (_upgradeType == UpgradesPurchaseManager.UpgradeType.ENGINE)
 			{
 				playerPrefsStr = PlayerPrefsStrings.EngineUpgradeOnCar[UpgradesPopupWindow.carSelected];
-				SetMoreStuffInWindow(window, "Engine", playerPrefsStr, window.upgradeCosts.engineCosts);
+				ShowUpgradeDetailsInWindow(window, "Engine", playerPrefsStr, window.upgradeCosts.engineCosts);
 			}
 			if (_upgradeType == UpgradesPurchaseManager.UpgradeType.BOOST)
 			{
 				playerPrefsStr = PlayerPrefsStrings.BoostUpgradeOnCar[UpgradesPopupWindow.carSelected];
-				SetMoreStuffInWindow(window, "Boost", playerPrefsStr, window.upgradeCosts.boostCosts);
+				ShowUpgradeDetailsInWindow(window, "Boost", playerPrefsStr, window.upgradeCosts.boostCosts);
 			}
 			if (_upgradeType == UpgradesPurchaseManager.UpgradeType.BRAKES)
 			{
 				playerPrefsStr = PlayerPrefsStrings.BrakesUpgradeOnCar[UpgradesPopupWindow.carSelected];
-				SetMoreStuffInWindow(window, "Brakes", playerPrefsStr, window.upgradeCosts.brakesCosts);
+				ShowUpgradeDetailsInWindow(window, "Brakes", playerPrefsStr, window.upgradeCosts.brakesCosts);
 			}
 			if (_upgradeType == UpgradesPurchaseManager.UpgradeType.BODYKIT)
 			{
 				playerPrefsStr = PlayerPrefsStrings.BodyKitUpgradeOnCar[UpgradesPopupWindow.carSelected];
-				SetMoreStuffInWindow(window, "Bodykit", playerPrefsStr, window.upgradeCosts.bodykitCosts);
+				ShowUpgradeDetailsInWindow(window, "Bodykit", playerPrefsStr, window.upgradeCosts.bodykitCosts);
 			}
 			
 		});
@@ -128,7 +128,7 @@ public class UpgradesPopupWindow : CorePopupCreator
 	/// engine level of 2 gives priceArray[carSelected,2] and the title "Engine3". At level 4 or
 	/// above, the title shows the current level and the upgrade button is hidden.
 	/// </summary>
-	private static void SetMoreStuffInWindow(UpgradesPopupWindow window, string titleText, string playerPrefsStr, int[,] priceArray)
+	private static void ShowUpgradeDetailsInWindow(UpgradesPopupWindow window, string titleText, string playerPrefsStr, int[,] priceArray)
 	{
 		string titleStr;
 		// A key that was never saved reads as 0, so a car with no upgrades starts at level 0.
