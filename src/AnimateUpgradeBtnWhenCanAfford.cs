@@ -48,27 +48,27 @@ public class AnimateUpgradeBtnWhenCanAfford : MonoBehaviour {
 	int FindCostOfNextUpgradeOnThisCar(UpgradeType type ,int carSelected){
 		upgradesRemaining = true;
 		int nextUpgradeCost = 0;
-		string currentLvl = string.Empty;
+		string upgradeLevelKey = string.Empty;
 		int[,] upgradeCostsArray = upgradeCosts.engineCosts;
 		
 		if(type == UpgradeType.ENGINE){
-			currentLvl = PlayerPrefsStrings.EngineUpgradeOnCar[carSelected];
+			upgradeLevelKey = PlayerPrefsStrings.EngineUpgradeOnCar[carSelected];
 			upgradeCostsArray = upgradeCosts.engineCosts;
 		}
 		if(type == UpgradeType.BODYKIT){
-			currentLvl = PlayerPrefsStrings.BodyKitUpgradeOnCar[carSelected];
+			upgradeLevelKey = PlayerPrefsStrings.BodyKitUpgradeOnCar[carSelected];
 			upgradeCostsArray = upgradeCosts.bodykitCosts;
 		}
 		if(type == UpgradeType.BOOST){
-			currentLvl = PlayerPrefsStrings.BoostUpgradeOnCar[carSelected];
+			upgradeLevelKey = PlayerPrefsStrings.BoostUpgradeOnCar[carSelected];
 			upgradeCostsArray = upgradeCosts.boostCosts;
 		}
 		if(type == UpgradeType.AIRBRAKES){
-			currentLvl = PlayerPrefsStrings.BrakesUpgradeOnCar[carSelected];
+			upgradeLevelKey = PlayerPrefsStrings.BrakesUpgradeOnCar[carSelected];
 			upgradeCostsArray = upgradeCosts.brakesCosts;
 		}
 		
-		int currentLvlForType = PlayerPrefs.GetInt(currentLvl);
+		int currentLvlForType = PlayerPrefs.GetInt(upgradeLevelKey);
 		if(currentLvlForType < 4){
 			nextUpgradeCost = upgradeCostsArray[carSelected, currentLvlForType];
 			

@@ -46,11 +46,11 @@ public class CarColours : MonoBehaviour {
 		coloursHaveBeenSetUp = true;
 	}
 	
-	void AddToArrayOfArrays(Color [] colourToAdd,int _i){
+	void AddToArrayOfArrays(Color [] coloursToAdd,int carRow){
 		int index  = 0;
 		
-		foreach (Color col in colourToAdd) {
-			coloursForAllCars[_i,index++] = col;
+		foreach (Color col in coloursToAdd) {
+			coloursForAllCars[carRow,index++] = col;
 		}
 	}
 }

@@ -41,10 +41,10 @@ public class CarSelectCarColourChanger : MonoBehaviour {
 		
 		gos = GameObject.FindGameObjectsWithTag("CarColoursToChange");
 		
-		Color doColour = CarColours.instance.coloursForAllCars[carThatsBeenLoaded, colourInt];
+		Color colour = CarColours.instance.coloursForAllCars[carThatsBeenLoaded, colourInt];
 		
 		for(int i = 0; i < gos.Length; i++){
-			gos[i].renderer.material.SetColor("_Diffuse1",doColour);
+			gos[i].renderer.material.SetColor("_Diffuse1",colour);
 		}
 
 		PlayerPrefs.SetInt(PlayerPrefsStrings.ColourOnCar[carThatsBeenLoaded], colourInt);

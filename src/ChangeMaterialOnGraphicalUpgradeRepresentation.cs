@@ -41,39 +41,39 @@ public class ChangeMaterialOnGraphicalUpgradeRepresentation : MonoBehaviour
 	
 	public void UpdateMaterials(int upgradeNumber, bool resetSpritesFirst)
 	{
-		GeekSpriteReference upgradeSprite1 = new GeekSpriteReference("UpgradesWindowSprites", "UpgradeBought");
-		GeekSpriteReference upgradeSprite2 = new GeekSpriteReference("UpgradesWindowSprites", "UpgradeNeeded");
+		GeekSpriteReference boughtSprite = new GeekSpriteReference("UpgradesWindowSprites", "UpgradeBought");
+		GeekSpriteReference neededSprite = new GeekSpriteReference("UpgradesWindowSprites", "UpgradeNeeded");
 		
 		if(upgradeNumber >= 1)
 		{
-			upgradeGs1.SwapSprite(upgradeSprite1);
+			upgradeGs1.SwapSprite(boughtSprite);
 		}else
 		{
-			upgradeGs1.SwapSprite(upgradeSprite2);
+			upgradeGs1.SwapSprite(neededSprite);
 		}
 		
 		if(upgradeNumber >= 2)
 		{
-			upgradeGs2.SwapSprite(upgradeSprite1);
+			upgradeGs2.SwapSprite(boughtSprite);
 		}else
 		{
-			upgradeGs2.SwapSprite(upgradeSprite2);
+			upgradeGs2.SwapSprite(neededSprite);
 		}
 		
 		if(upgradeNumber >= 3)
 		{
-			upgradeGs3.SwapSprite(upgradeSprite1);
+			upgradeGs3.SwapSprite(boughtSprite);
 		}else
 		{
-			upgradeGs3.SwapSprite(upgradeSprite2);
+			upgradeGs3.SwapSprite(neededSprite);
 		}
 		
 		if(upgradeNumber >= 4)
 		{
-			upgradeGs4.SwapSprite(upgradeSprite1);
+			upgradeGs4.SwapSprite(boughtSprite);
 		}else
 		{
-			upgradeGs4.SwapSprite(upgradeSprite2);
+			upgradeGs4.SwapSprite(neededSprite);
 		}
 		
 		

@@ -47,9 +47,9 @@ public static StaticCarStats instance
  public UnitDefinition carType (int carNumber)
 {
 	// The int must line up with the UnitType enum order, since it is cast directly.
-	UnitDefinition.UnitType unitNumb = (UnitDefinition.UnitType)carNumber;
+	UnitDefinition.UnitType unitType = (UnitDefinition.UnitType)carNumber;
 
-	return StartingCarValues.instance.GetDefinitionByType(unitNumb);
+	return StartingCarValues.instance.GetDefinitionByType(unitType);
 }
 
 public static void SetPlayerPrefStrings ()

@@ -392,22 +392,22 @@ public class TrackSelectGuiManager : MonoBehaviour
 		GlobalCameraInputHandler.SetEnabled( false );
 		loadingDallenexOpponentTextStatic.enabled = makeDarker;
 		
-		float fromSize;
-		float toSize;
+		float fromAlpha;
+		float toAlpha;
 		
 		if( makeDarker )
 		{
-			fromSize = 0f;
-			toSize = 0.8f;
+			fromAlpha = 0f;
+			toAlpha = 0.8f;
 		}
 		else
 		{
-			fromSize = 0f;
-			toSize = 0f;
+			fromAlpha = 0f;
+			toAlpha = 0f;
 		}
 		
 		
-		iTween.ValueTo( thisGoStatic, iTween.Hash( "from", fromSize, "to", toSize, "time", 0.3f, "onupdate", "UpdateDallenexBlackBgColor", "ignoretimescale", true, "easetype", "linear" ) );
+		iTween.ValueTo( thisGoStatic, iTween.Hash( "from", fromAlpha, "to", toAlpha, "time", 0.3f, "onupdate", "UpdateDallenexBlackBgColor", "ignoretimescale", true, "easetype", "linear" ) );
 	}
 	
 	public void UpdateDallenexBlackBgColor( float newAlpha )

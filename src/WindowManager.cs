@@ -85,13 +85,13 @@ public class WindowManager : StaticScript {
         Application.LoadLevel(window);
         loadingCount --;
         if(onloaded != null){
-            T test = getWindowOfType<T>();
+            T loadedWindow = getWindowOfType<T>();
             // Polls every 0.02 seconds, with no time limit, until a window of type T registers.
-            while(test == null){
-                test = getWindowOfType<T>();
+            while(loadedWindow == null){
+                loadedWindow = getWindowOfType<T>();
                 yield return new WaitForSeconds(0.02f);
             }
-            onloaded(test);
+            onloaded(loadedWindow);
         }
     }
 
@@ -107,12 +107,12 @@ public class WindowManager : StaticScript {
         yield return async;
         loadingCount --;
         if(onloaded != null){
-            T test = getWindowOfType<T>();
-            while(test == null){
-                test = getWindowOfType<T>();
+            T loadedWindow = getWindowOfType<T>();
+            while(loadedWindow == null){
+                loadedWindow = getWindowOfType<T>();
                 yield return new WaitForSeconds(0.02f);
             }
-            onloaded(test);
+            onloaded(loadedWindow);
         }
     }
     
