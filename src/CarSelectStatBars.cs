@@ -94,7 +94,7 @@ public class CarSelectStatBars : MonoBehaviour
 		maximumStatBoost = 40f - boostNegator;
 		maximumStatAirBrakes = 23f - airBrakesNegator;
 		
-		float newMax = (float)StaticCarStats.instance.carType(currCarSelected).engineBodyKitGuiBarDifference * 0.2f;
+		float newMax = StaticCarStats.instance.carType(currCarSelected).engineBodyKitGuiBarDifference * 0.2f;
 		maximumStatEngine *= (1.0f + newMax);
 		maximumStatBodyKit *= (1.0f - newMax*2.0f);
 		

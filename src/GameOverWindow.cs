@@ -503,7 +503,7 @@ public class GameOverWindow : WindowJH
     {
         GlobalCameraInputHandler.SetEnabled(false);
         loadingDallenexOpponentText.enabled = true;
-        iTween.ValueTo(gameObject, iTween.Hash("from", (float)0, "to", (float)0.8, "time", (float)0.3,
+        iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", 0.8f, "time", 0.3f,
                                                "onupdate", "UpdateDallenexBlackBgColor",
                                                "ignoretimescale", true, "easetype", "linear"));
     }

@@ -23,11 +23,11 @@ public class TempGui : MonoBehaviour {
 		guiTextCar.text = "Car number " + (carTypeInt + 1);
 		guiTextEngine.text = "Engine = " + (PlayerPrefs.GetInt(PlayerPrefsStrings.EngineUpgradeOnCar[carTypeInt], 0) + 1) + " / 5";
 		guiTextBodykit.text = "Bodykit = " + (PlayerPrefs.GetInt(PlayerPrefsStrings.BodyKitUpgradeOnCar[carTypeInt], 0) + 1) + " / 5";
-		guiTextTotalPower.text = "Total power = " + ((float)carType.topSpeed * (1 + (PlayerPrefs.GetInt(PlayerPrefsStrings.BodyKitUpgradeOnCar[carTypeInt]) * 0.083333f + PlayerPrefs.GetInt(PlayerPrefsStrings.EngineUpgradeOnCar[carTypeInt]) * 0.01667f))).ToString("f1");
-		guiTextBoostTimeAllowed.text = "Boost = " + ((float)carType.startingBoostLength + PlayerPrefs.GetInt(PlayerPrefsStrings.BoostUpgradeOnCar[carTypeInt], 0) * 2f).ToString() + " seconds";
-		if((int)carType.numberOfCar > 3)
+		guiTextTotalPower.text = "Total power = " + (carType.topSpeed * (1 + (PlayerPrefs.GetInt(PlayerPrefsStrings.BodyKitUpgradeOnCar[carTypeInt]) * 0.083333f + PlayerPrefs.GetInt(PlayerPrefsStrings.EngineUpgradeOnCar[carTypeInt]) * 0.01667f))).ToString("f1");
+		guiTextBoostTimeAllowed.text = "Boost = " + (carType.startingBoostLength + PlayerPrefs.GetInt(PlayerPrefsStrings.BoostUpgradeOnCar[carTypeInt], 0) * 2f).ToString() + " seconds";
+		if(carType.numberOfCar > 3)
 		{
-			guiTextAirBrakes.text = "Air Brakes = " + ((float)carType.startingAirBrakeStrength + PlayerPrefs.GetInt(PlayerPrefsStrings.BrakesUpgradeOnCar[carTypeInt], 0) * 2f).ToString();
+			guiTextAirBrakes.text = "Air Brakes = " + (carType.startingAirBrakeStrength + PlayerPrefs.GetInt(PlayerPrefsStrings.BrakesUpgradeOnCar[carTypeInt], 0) * 2f).ToString();
 		}
 		else
 		{
