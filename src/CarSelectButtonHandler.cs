@@ -15,8 +15,6 @@ public class CarSelectButtonHandler : MonoBehaviour {
 	public BoughtCarCamEffect boughtCarCamEffect;
 	public BoughtCarFlashManager boughtCarFlashManager;
 	
-	private static WindowManager.onWindowLoadComplete<GoToShopPopupWindow> gi;
-	
 	private float timeLastCarSelected;
 	private float timeLastThingPurchased;
 	

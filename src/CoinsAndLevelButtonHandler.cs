@@ -3,8 +3,6 @@ using UnityEngine;
 
 public class CoinsAndLevelButtonHandler : MonoBehaviour
 {
-    private static WindowManager.onWindowLoadComplete<IapWindow> gm;
-
 	public void ExtraCoinsBtnPressed()
     {
         if (!WindowManager.defaultManager.isLoading) {

@@ -4,7 +4,6 @@ using UnityEngine;
 public class IapEventListener : MonoBehaviour {
 	
 	public IapGuiSetup iapGuiSetup;
-	static System.Action<AuthWWW.Result> gp;
 	
 	
 

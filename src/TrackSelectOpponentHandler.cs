@@ -13,7 +13,6 @@ public class TrackSelectOpponentHandler : MonoBehaviour
 
 	private void Start()
 	{
-		int ii = 0;
 		trackSelectWindow = TrackSelectWindow.instance;
 		
 		allJsonAiRecords.SetGhostRecordsArray();
