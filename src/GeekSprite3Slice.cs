@@ -16,19 +16,19 @@ public class GeekSprite3Slice : MonoBehaviour {
 	}
 
 	void OnEnable(){
-		centerSprite.OnSpriteRegenerated += HandleSpriteRengeration;
+		centerSprite.OnSpriteRegenerated += HandleSpriteRegeneration;
 	}
 
 	void OnDisable(){
-		centerSprite.OnSpriteRegenerated -= HandleSpriteRengeration;
+		centerSprite.OnSpriteRegenerated -= HandleSpriteRegeneration;
 	}
 
 	// Use this for initialization
 	void Start () {
-		HandleSpriteRengeration();
+		HandleSpriteRegeneration();
 	}
 
-	void HandleSpriteRengeration ()
+	void HandleSpriteRegeneration ()
 	{
 		QuadData centerQuadData = centerSprite.currentQuadData;
 		float depth = 0;

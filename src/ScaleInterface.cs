@@ -169,7 +169,7 @@ public class ScaleInterface : MonoBehaviour {
             if (lastHeight != nextHeight || lastWidth != nextWidth)
             {   
                 lastHeight = nextHeight; lastWidth = nextWidth;
-                UpdatePropotions(nextWidth, nextHeight);
+                UpdateProportions(nextWidth, nextHeight);
             }
         }
     }
@@ -178,9 +178,9 @@ public class ScaleInterface : MonoBehaviour {
         originalDimensions = dimensions;
         if (cam != null)
             Debug.Log("---cam:" + cam);
-        UpdatePropotions(dimensions.width, dimensions.height);
+        UpdateProportions(dimensions.width, dimensions.height);
     }
-    private void UpdatePropotions(float w, float h)
+    private void UpdateProportions(float w, float h)
     {
         float origAspectRatio = ((float)originalDimensions.width / (float)originalDimensions.height);
         // get change ratios
