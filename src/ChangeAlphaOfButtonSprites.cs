@@ -14,7 +14,7 @@ public class ChangeAlphaOfButtonSprites : ChangeAlphaOfGeekSprites {
 	{
 		if(button)
 		{
-			button.inputAction += Button;
+			button.inputAction += HandleInputAction;
 		}
 	}
 
@@ -22,11 +22,11 @@ public class ChangeAlphaOfButtonSprites : ChangeAlphaOfGeekSprites {
 	{
 		if(button)
 		{
-			button.inputAction -= Button;
+			button.inputAction -= HandleInputAction;
 		}
 	}
 
-	private void Button(InputElement element, InputElement.InputAction action, IInput input)
+	private void HandleInputAction(InputElement element, InputElement.InputAction action, IInput input)
 	{
 		if (action == InputElement.InputAction.DOWN)
 		{

@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class ChangeAlphaOverTimeOnBackground : ChangeAlphaOverTime {
 
-    private float fromFloat;
-    private float toFloat;
+    private float fromAlpha;
+    private float toAlpha;
 
     private void Awake ()
     {
@@ -12,18 +12,18 @@ public class ChangeAlphaOverTimeOnBackground : ChangeAlphaOverTime {
     }
 
 	public IEnumerator TweenAlpha () {
-        fromFloat = 0;
-        toFloat = 1;
+        fromAlpha = 0;
+        toAlpha = 1;
         TweenNow ();
         yield return new WaitForSeconds (TweenTimeReferences.timeForCarSelectButtonsToChangePosition);
-        fromFloat = 1;
-        toFloat = 0;
+        fromAlpha = 1;
+        toAlpha = 0;
         TweenNow ();
     }
 
     private void TweenNow ()
     {
-        iTween.ValueTo(gameObject, iTween.Hash("from", fromFloat, "to", toFloat, "time", TweenTimeReferences.timeForCarSelectButtonsToChangePosition,
+        iTween.ValueTo(gameObject, iTween.Hash("from", fromAlpha, "to", toAlpha, "time", TweenTimeReferences.timeForCarSelectButtonsToChangePosition,
 			"onupdate", "SetNewAlpha_OnMaterial", "ignoretimescale", true,
 			"easetype", "linear"));
     }

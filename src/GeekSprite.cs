@@ -113,14 +113,14 @@ public class GeekSprite : MonoBehaviour {
 		}
 		
 		int count = 0;
-		for ( int u = 0; u < config.tilesX; u++ ){
+		for ( int x = 0; x < config.tilesX; x++ ){
 			for( int y = 0; y < config.tilesY; y++ ){
 				originalQuadData.PushTo(
 					ref meshVerts, 
 					ref meshUVs, 
 					ref meshTris, 
 					ref meshColors,
-					new Vector3(xPos, -yPos, u%2 == y%2?-0f * config.paddingY:0) + new Vector3(0,0,config.offsetZ),
+					new Vector3(xPos, -yPos, x%2 == y%2?-0f * config.paddingY:0) + new Vector3(0,0,config.offsetZ),
 					count*4,
 					config.scaleX * config.scale,
 					config.scaleY * config.scale
@@ -132,15 +132,15 @@ public class GeekSprite : MonoBehaviour {
 			xPos+=originalQuadData.meshWidth*(config.scaleX * config.scale) + config.paddingX;
 		}
 		
-		Texture m_MainTexture = meshRenderer.sharedMaterial.mainTexture;
-		float m_fX = 1.0f / m_MainTexture.width;
-		float m_fY = 1.0f / m_MainTexture.height;
+		Texture mainTexture = meshRenderer.sharedMaterial.mainTexture;
+		float texelWidth = 1.0f / mainTexture.width;
+		float texelHeight = 1.0f / mainTexture.height;
 		
 		for ( int i = 0; i < meshUVs.Length; i+=4 ){
-			meshUVs[i] += new Vector2(m_fX * config.contractUVLeft, m_fY * -config.contractUVTop);
-			meshUVs[i+1] += new Vector2(m_fX * -config.contractUVRight, m_fY * -config.contractUVTop);
-			meshUVs[i+2] += new Vector2(m_fX * -config.contractUVRight, m_fY * config.contractUVBottom);
-			meshUVs[i+3] += new Vector2(m_fX * config.contractUVLeft, m_fY * config.contractUVBottom);
+			meshUVs[i] += new Vector2(texelWidth * config.contractUVLeft, texelHeight * -config.contractUVTop);
+			meshUVs[i+1] += new Vector2(texelWidth * -config.contractUVRight, texelHeight * -config.contractUVTop);
+			meshUVs[i+2] += new Vector2(texelWidth * -config.contractUVRight, texelHeight * config.contractUVBottom);
+			meshUVs[i+3] += new Vector2(texelWidth * config.contractUVLeft, texelHeight * config.contractUVBottom);
 			
 			if(config.swapUVX && (!config.tileUVX || (i%8)!=0) || (!config.swapUVX && config.tileUVX && (i%8)==0)){
 				Vector2 temp = meshUVs[i];

@@ -149,17 +149,17 @@ public class MenuSelector : MonoBehaviour
 		}
 		if (currentPoint.type == MenuSelectorPointType.LEFT || currentPoint.type == MenuSelectorPointType.BOTH) {
 			leftPointerArrow.layer = activeLayer;
-			Vector3 position = leftPointer.transform.position;
-			position.x = currentPoint.leftPos.position.x;
-			position.y = currentPoint.leftPos.position.y;
-			leftPointer.transform.position = position;
+			Vector3 leftPointerPosition = leftPointer.transform.position;
+			leftPointerPosition.x = currentPoint.leftPos.position.x;
+			leftPointerPosition.y = currentPoint.leftPos.position.y;
+			leftPointer.transform.position = leftPointerPosition;
 		}
 		if (currentPoint.type == MenuSelectorPointType.RIGHT || currentPoint.type == MenuSelectorPointType.BOTH) {
 			rightPointerArrow.layer = activeLayer;
-			Vector3 position2 = rightPointer.transform.position;
-			position2.x = currentPoint.rightPos.position.x;
-			position2.y = currentPoint.rightPos.position.y;
-			rightPointer.transform.position = position2;
+			Vector3 rightPointerPosition = rightPointer.transform.position;
+			rightPointerPosition.x = currentPoint.rightPos.position.x;
+			rightPointerPosition.y = currentPoint.rightPos.position.y;
+			rightPointer.transform.position = rightPointerPosition;
 		}
 		pointHistory.Enqueue(newPoint);
 		if (currentPoint.coreObj != null) {

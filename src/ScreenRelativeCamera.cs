@@ -85,9 +85,9 @@ public class ScreenRelativeCamera : MonoBehaviour
 		
 		if(scaleCamera && runTime)
 		{
-			float newRatio = ratioX/ratioY; // convert width/height to float
-			float _newRatio = camera.pixelWidth/camera.pixelHeight;
-			float ratioPercent = _newRatio/newRatio;
+			float designRatio = ratioX/ratioY; // convert width/height to float
+			float screenRatio = camera.pixelWidth/camera.pixelHeight;
+			float ratioPercent = screenRatio/designRatio;
 			camera.orthographicSize = defaultOrthographicSize + (defaultOrthographicSize-defaultOrthographicSize*ratioPercent);
 		}
 	

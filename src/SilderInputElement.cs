@@ -40,7 +40,7 @@ public class SilderInputElement : MonoBehaviour
 	
 	void HandleInputInputAction (InputElement element, InputElement.InputAction action, IInput input)
 	{
-		Vector3 vector = input.GetInputCamera().camera.ScreenToWorldPoint( new Vector3( input.GetPosition().x, input.GetPosition().y, 0 ) );
+		Vector3 worldTouch = input.GetInputCamera().camera.ScreenToWorldPoint( new Vector3( input.GetPosition().x, input.GetPosition().y, 0 ) );
 
 		if ( action == InputElement.InputAction.DOWN )
 		{ 
@@ -49,7 +49,7 @@ public class SilderInputElement : MonoBehaviour
 		{
 			handle.transform.position = new Vector3(
 				Mathf.Max(
-					Mathf.Min( vector.x, this.transform.position.x + halfLength ),
+					Mathf.Min( worldTouch.x, this.transform.position.x + halfLength ),
 					this.transform.position.x - halfLength
 				),
 				handle.transform.position.y,
