@@ -49,7 +49,7 @@ public class AnimatedGeekSprite : MonoBehaviour
 			{
 				frame = index;
 				
-				geekSprite.SwapSprite(currentAnimation.sprites[frame] as GeekSpriteReference,currentAnimation.sprites[frame].config);
+				geekSprite.SwapSprite(currentAnimation.sprites[frame],currentAnimation.sprites[frame].config);
 			}
 		}
 	}

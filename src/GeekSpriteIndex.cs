@@ -40,8 +40,7 @@ public class GeekSpriteIndex : ScriptableObject {
 	}
 	
 	public static GeekSpriteIndex GetInstance(){
-		GeekSpriteIndex instance = Resources.Load("GeekSprites") as GeekSpriteIndex;
-		return instance;
+		return Resources.Load("GeekSprites") as GeekSpriteIndex;
 	}
 	
 	public class CollectionNames{
