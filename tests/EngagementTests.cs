@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-	// Jobs 6, 7 and 32-36: pause menu, helper popups, low-FPS advice, 24-hour top times, server alerts, remote
+	// The pause menu, helper popups, low-FPS advice, 24-hour top times, server alerts, remote
 	// actions, analytics and push notifications.
 	public class EngagementTests : GameTest
 	{

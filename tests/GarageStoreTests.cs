@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-	// Jobs 8-11 (the garage) and 20-22 (coins, coin packs, free coins), through the car select and store screens.
+	// The garage, coins, coin packs and free coins, through the car select and store screens.
 	public class GarageStoreTests : GameTest
 	{
 		ServiceHost services;

@@ -4,9 +4,9 @@ using Xunit;
 
 namespace Tests
 {
-	// Issue 4: touch input through the cameras' input handlers, popups switching world input off, text
-	// fields, and the sprite mesh built through QuadData. Issue 28: sprites and their animation, scroll
-	// areas, the results screen's animation sequence and drag rotation.
+	// Touch input through the cameras' input handlers, popups switching world input off, text fields, the
+	// sprite mesh built through QuadData, sprites and their animation, scroll areas, the results screen's
+	// animation sequence and drag rotation.
 	public class InputTests : GameTest
 	{
 		// An orthographic camera at z -10 looking at the layers of mask, with its input handler.

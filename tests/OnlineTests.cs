@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-	// Jobs 23-31: the Dallenex overlay and the ZenroRa client against the online service stand-in, played
+	// The Dallenex overlay and the ZenroRa client against the online service stand-in, played
 	// through taps on the overlay's buttons (its camera's input handler) and text typed into its fields.
 	public class OnlineTests : GameTest
 	{
@@ -386,7 +386,7 @@ namespace Tests
 			OpenOverlay();
 			Assert.Equal("Version out of date.\nPlease download the latest version.", Shown<DallenexOverlayErrorView>().errorText.text);
 		}
-		// Rules the online jobs rest on.
+		// Rules the online features rest on.
 
 		[Fact]
 		public void AnAnswerFromBeforeALogOutNeitherSignsBackInNorCounts()

@@ -11,7 +11,7 @@ using ZenroRa;
 
 namespace Tests
 {
-	// Jobs 12-19: track select, AI and online challenges, the race from countdown to results, rewards, ghosts, tutorials and fuel.
+	// Track select, AI and online challenges, the race from countdown to results, rewards, ghosts, tutorials and fuel.
 	public class RaceTests : GameTest
 	{
 		ServiceHost services;

@@ -12,8 +12,8 @@ using ZenroRa;
 
 namespace Tests
 {
-	// Jobs 1-5 and 37: the start, remote settings, sessions, the main menu, the options and the test-build expiry, played
-	// as the player does.
+	// The start, remote settings, sessions, the main menu, the options and the test-build expiry, played as the
+	// player does.
 	public class StartTests : GameTest
 	{
 		readonly ServiceHost services = ServiceHost.Start();
@@ -81,7 +81,7 @@ namespace Tests
 			Assert.Equal(new[] { 1, 0, 1, 10 }, new[] { "UnlockedTrack0", "AiLevelUnlockedOnTrack0", "UnlockedCar0", "Fuel" }.Select(k => PlayerPrefs.GetInt(k, -1)));
 		}
 
-		// Job 37: today is outside the test build's window, so its popup stands over the main menu, which answers no tap.
+		// Today is outside the test build's window, so its popup stands over the main menu, which answers no tap.
 		[Fact]
 		public void TheTestBuildExpiryPopupStandsOverTheMainMenu()
 		{
