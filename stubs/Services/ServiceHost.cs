@@ -66,7 +66,7 @@ namespace Services
 		private readonly List<IService> services = new List<IService>();
 		private readonly object gate = new object();
 		private readonly string dataFile;
-		private static readonly JsonSerializerOptions fields = new JsonSerializerOptions { IncludeFields = true };
+		private static readonly JsonSerializerOptions withFields = new JsonSerializerOptions { IncludeFields = true };
 
 		public string BaseUrl { get; }
 
@@ -82,7 +82,7 @@ namespace Services
 				if (attribute == null || !typeof(IService).IsAssignableFrom(type)) continue;
 				IService service = (IService)Activator.CreateInstance(type);
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
-					if (kept?[type.Name]?[field.Name] is JsonNode value) field.SetValue(service, value.Deserialize(field.FieldType, fields));
+					if (kept?[type.Name]?[field.Name] is JsonNode value) field.SetValue(service, value.Deserialize(field.FieldType, withFields));
 				services.Add(service);
 				Register(attribute.Host, service.Handle);
 			}
@@ -174,7 +174,7 @@ namespace Services
 
 		// Each service's public fields, by service and field name.
 		private JsonObject Data() => new JsonObject(services.Select(s => KeyValuePair.Create(s.GetType().Name, (JsonNode)new JsonObject(
-			s.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => KeyValuePair.Create(f.Name, JsonSerializer.SerializeToNode(f.GetValue(s), f.FieldType, fields)))))));
+			s.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => KeyValuePair.Create(f.Name, JsonSerializer.SerializeToNode(f.GetValue(s), f.FieldType, withFields)))))));
 
 		private static ServiceRequest Read(HttpListenerRequest http)
 		{

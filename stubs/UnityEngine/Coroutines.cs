@@ -77,15 +77,15 @@ namespace UnityEngine
 			try { more = routine.MoveNext(); }
 			catch (Exception e) { Debug.LogException(e); more = false; }
 			if (!more || done) { Finish(); return; }
-			object y = routine.Current;
+			object yielded = routine.Current;
 			waitFor = null;
 			phase = Phase.Update;
 			resumeFrame = Time.frameCount + 1;
 			resumeTime = 0f;
-			if (y is WaitForSeconds) resumeTime = Time.time + ((WaitForSeconds)y).seconds;
-			else if (y is WaitForEndOfFrame) { phase = Phase.EndOfFrame; resumeFrame = Engine.InFrame ? Time.frameCount : Time.frameCount + 1; }
-			else if (y is WaitForFixedUpdate) { phase = Phase.Fixed; resumeFrame = Time.frameCount; }
-			else if (y is Coroutine || (y != null && IsDoneProperty(y.GetType()) != null)) waitFor = y;
+			if (yielded is WaitForSeconds) resumeTime = Time.time + ((WaitForSeconds)yielded).seconds;
+			else if (yielded is WaitForEndOfFrame) { phase = Phase.EndOfFrame; resumeFrame = Engine.InFrame ? Time.frameCount : Time.frameCount + 1; }
+			else if (yielded is WaitForFixedUpdate) { phase = Phase.Fixed; resumeFrame = Time.frameCount; }
+			else if (yielded is Coroutine || (yielded != null && IsDoneProperty(yielded.GetType()) != null)) waitFor = yielded;
 		}
 
 		static PropertyInfo IsDoneProperty(Type type)
