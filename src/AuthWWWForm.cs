@@ -71,7 +71,7 @@ public class AuthWWWForm : IJSONEncodable
 		Add("androiddeviceid", SessionHandler.androidDeviceId);
 		Add("version", GameSettings.instance.buildSettings.version);
 		Add("bundle", GameSettings.instance.buildSettings.bundleVersion.ToString());
-		Add("duid", SessionHandler.GetDeviceIdenitfier());
+		Add("duid", SessionHandler.GetDeviceIdentifier());
 		Add("client", SessionHandler.clientId);
 		Add("session", SessionHandler.sessionId);
 		Add("connection", Application.internetReachability.ToString());

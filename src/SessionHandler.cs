@@ -13,7 +13,7 @@ public class SessionHandler : StaticScript
 
 	private static DateTime lastPauseTime = DateTime.Now;
 	
-	public static string GetDeviceIdenitfier()
+	public static string GetDeviceIdentifier()
 	{
 		if (!string.IsNullOrEmpty(SessionHandler.duid))
 			return SessionHandler.duid;
@@ -27,8 +27,8 @@ public class SessionHandler : StaticScript
 			if (Application.platform == RuntimePlatform.Android)
 			{
 				//Instantiate the Android Java Plugin class
-				using (var advertisingIdClass = new AndroidJavaClass("com.renrorel.tracking.Tracking"))
-					return advertisingIdClass.CallStatic<string>("GetIMEI");
+				using (var trackingClass = new AndroidJavaClass("com.renrorel.tracking.Tracking"))
+					return trackingClass.CallStatic<string>("GetIMEI");
 			}
 			return null;
 		}
@@ -42,8 +42,8 @@ public class SessionHandler : StaticScript
 			if (Application.platform == RuntimePlatform.Android)
 			{
 				//Instantiate the Android Java Plugin class
-				using (var advertisingIdClass = new AndroidJavaClass("com.renrorel.tracking.Tracking"))
-					_result = advertisingIdClass.CallStatic<string>("GetMACAddress");
+				using (var trackingClass = new AndroidJavaClass("com.renrorel.tracking.Tracking"))
+					_result = trackingClass.CallStatic<string>("GetMACAddress");
 			}
 
 			if(!string.IsNullOrEmpty(_result))

@@ -257,7 +257,7 @@ namespace Tests
 			GameSettings.Init();
 			Notifications.instance.Init();
 			RunUntil(() => tokens.tokens.Count == 1);
-			Assert.Equal(token, tokens.tokens[SessionHandler.GetDeviceIdenitfier()]);
+			Assert.Equal(token, tokens.tokens[SessionHandler.GetDeviceIdentifier()]);
 		}
 
 		// Faults mended in place.
