@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 public class JSONWrapper : IJSONEncodable, IJSONEntity{
 	public delegate IJSONEntity GetDefaultEntity();
-	private static Dictionary<string, GetDefaultEntity> factorys = new Dictionary<string, GetDefaultEntity>();
+	private static Dictionary<string, GetDefaultEntity> factories = new Dictionary<string, GetDefaultEntity>();
 	
 	public System.Collections.IDictionary data;
 
@@ -22,7 +22,7 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity{
 	}
 
 	public static void AddFactory(string key, GetDefaultEntity factory){
-		factorys.Add(key, factory);
+		factories.Add(key, factory);
 	}
 
 	#region Utility Function
@@ -105,9 +105,9 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity{
 	}
 
 	public T GetEnum<T>(string name, T defaultVal){
-		string defName = GetString(name, defaultVal.ToString());
+		string valueName = GetString(name, defaultVal.ToString());
 		foreach(Enum enm in Enum.GetValues(typeof(T))){
-			if(enm.ToString() == defName) return (T)Enum.Parse(typeof(T), enm.ToString());
+			if(enm.ToString() == valueName) return (T)Enum.Parse(typeof(T), enm.ToString());
 		}
 		return defaultVal;	
 	}
@@ -350,18 +350,18 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity{
 		return obj.Contains("__type")?(string)obj["__type"]:null;
 	}
 
-	public T Get<T>(string name, Dictionary<string, GetDefaultEntity> factorys) where T:IJSONEntity{
+	public T Get<T>(string name, Dictionary<string, GetDefaultEntity> factories) where T:IJSONEntity{
 		if(IsValid() && data.Contains(name)){
 			IDictionary obj = GetObject(name);
 			if(obj == null) return default(T);
-			return ToCustomeType<T>(obj, factorys);
+			return ToCustomType<T>(obj, factories);
 		}
 		return default(T);
 	}
 
-	private T ToCustomeType<T>(IDictionary obj, Dictionary<string, GetDefaultEntity> factorys) where T:IJSONEntity{
+	private T ToCustomType<T>(IDictionary obj, Dictionary<string, GetDefaultEntity> factories) where T:IJSONEntity{
 		string type = GetCustomType(obj) ?? string.Empty;
-		GetDefaultEntity factory = factorys.ContainsKey(type) ? factorys[type] : null;
+		GetDefaultEntity factory = factories.ContainsKey(type) ? factories[type] : null;
 		if(factory == null) return default(T);
 		
 		IJSONEntity result = factory();
@@ -370,13 +370,13 @@ public class JSONWrapper : IJSONEncodable, IJSONEntity{
 		return (T)result;
 	}
 
-	public List<T> GetList<T>(string name, Dictionary<string, GetDefaultEntity> factorys) where T:IJSONEntity{
+	public List<T> GetList<T>(string name, Dictionary<string, GetDefaultEntity> factories) where T:IJSONEntity{
 		if(IsValid() && data.Contains(name)){
 			ArrayList arr = GetList(name);
 			if(arr == null) return null;
 			List<T> result = new List<T>();
 			for(int i = 0; i < arr.Count; i++){
-				T entity = ToCustomeType<T>((IDictionary)arr[i], factorys);
+				T entity = ToCustomType<T>((IDictionary)arr[i], factories);
 				if(entity!=null) result.Add(entity);
 			}
 			return result;
