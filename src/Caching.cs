@@ -124,7 +124,7 @@ public partial class JSONTTLData<T> : TTLData<T>, IJSONEncodable, IJSONEntity wh
 }
 
 /// <summary>
-/// LockBasedEncache is used to hold on to an item of type T while some locks want it. Should be used instead of caching whenever necessary.
+/// LockBasedCache is used to hold on to an item of type T while some locks want it. Should be used instead of caching whenever necessary.
 /// </summary>
 public class LockBasedCache<T> where T : class {	
 	private Dictionary<string, Item<T>> data = new Dictionary<string, Item<T>>();

@@ -26,8 +26,8 @@ public class MongoDate : IJSONEncodable, IJSONEntity
 	{
 		get
 		{
-			DateTime play = new DateTime(1970,1,1,0,0,0,0);
-			return new MongoDate{ sec = (int)(DateTime.UtcNow - play).TotalSeconds };
+			DateTime epoch = new DateTime(1970,1,1,0,0,0,0);
+			return new MongoDate{ sec = (int)(DateTime.UtcNow - epoch).TotalSeconds };
 		}
 	}
 	public static bool operator >( MongoDate a, MongoDate b )

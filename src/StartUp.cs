@@ -51,9 +51,9 @@ public class Startup : StaticScript
 		testingLongTrackStatic = testingLongTrack;
 		
 
-			GameObject plugins = new GameObject();
-			plugins.AddComponent<DallenexPlayCounter>().gameObject.AddComponent<StaticScript>();
-			plugins.name = "DallenexPlayCounter";
+			GameObject playCounterGo = new GameObject();
+			playCounterGo.AddComponent<DallenexPlayCounter>().gameObject.AddComponent<StaticScript>();
+			playCounterGo.name = "DallenexPlayCounter";
 
 		GameObject musicGo = new GameObject();
         Music music = musicGo.AddComponent<Music>();

@@ -83,16 +83,16 @@ public class TextureProfiler : MonoBehaviour
 		Texture[] textures = Resources.FindObjectsOfTypeAll(typeof(Texture)) as Texture[];
 		Array.Sort(textures,new TextureSorter());
 
-		float tMem = 0;
+		float totalMb = 0;
 		foreach(Texture t in textures)
 		{
-			float kb = Profiler.GetRuntimeMemorySize(t)/1024.0f/1024.0f;
+			float mb = Profiler.GetRuntimeMemorySize(t)/1024.0f/1024.0f;
 
-			output += "t:"+t.name+" ,s:"+kb.ToString("F2") + "mb ,w:" +t.width+" ,h:"+t.height+"\n";
-			tMem += kb;
+			output += "t:"+t.name+" ,s:"+mb.ToString("F2") + "mb ,w:" +t.width+" ,h:"+t.height+"\n";
+			totalMb += mb;
 		}
 
-		outputStr = "Total:" +tMem + "mb\n" +output;
+		outputStr = "Total:" +totalMb + "mb\n" +output;
 	}
 }
 
