@@ -122,7 +122,6 @@ public static class StringExtensions
 	{
 		string[] splits = aText.Split(new string[] { "&#x" }, StringSplitOptions.None);
 
-		string retVal;
 		for (int i = 1; i < splits.Length; i++)
 		{
 			int index = splits[i].IndexOf(';');
@@ -137,9 +136,7 @@ public static class StringExtensions
 			catch {}
 		}
 
-		retVal = String.Join(String.Empty, splits);
-
-		return retVal;
+		return String.Join(String.Empty, splits);
 	}
 
 }

@@ -5,14 +5,12 @@ public static class StringFormatting
 {
   public static string FormatTimeInSecondsShort(float duration)
 	{
-		string timeString = NiceFormatShortMilliseconds(TimeSpan.FromSeconds(duration));
-		return timeString;
+		return NiceFormatShortMilliseconds(TimeSpan.FromSeconds(duration));
 	}
 	
 	public static string FormatTimeInSecondsLong(float duration)
 	{
-		string timeString = NiceFormatLongMilliseconds(TimeSpan.FromSeconds(duration));
-		return timeString;
+		return NiceFormatLongMilliseconds(TimeSpan.FromSeconds(duration));
 	}
 	
 	public static string NiceFormatShortMilliseconds(TimeSpan t)

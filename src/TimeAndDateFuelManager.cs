@@ -71,7 +71,7 @@ public class TimeAndDateFuelManager : MonoBehaviour {
 		Debug.LogWarning ("@@@ - OnNewSession");
 		currentDateTime = DateTime.Now;
 		if (PlayerPrefs.GetString(PlayerPrefsStrings.LastTimeAppWasClosed, "0") == "0") {
-			lastTimeAppWasClosed_Long = Convert.ToInt64(currentDateTime.ToBinary().ToString());
+			lastTimeAppWasClosed_Long = currentDateTime.ToBinary();
 		}
 		else{
 			lastTimeAppWasClosed_Long = Convert.ToInt64 (PlayerPrefs.GetString(PlayerPrefsStrings.LastTimeAppWasClosed));
