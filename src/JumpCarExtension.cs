@@ -235,7 +235,7 @@ public class JumpCarExtension : DallenexExtension {
 		if(didWin)
 		{
 			// Add exp
-			DallenexClientAPI.instance.HandleRequest<AddProgressRequest, AddProgressRequesttResult>(new AddProgressRequest(GetExpGain(ghost) + GetMultipleWinBonusExpGain()), delegate(AddProgressRequest request, AddProgressRequesttResult result, RequestState state) {
+			DallenexClientAPI.instance.HandleRequest<AddProgressRequest, AddProgressRequestResult>(new AddProgressRequest(GetExpGain(ghost) + GetMultipleWinBonusExpGain()), delegate(AddProgressRequest request, AddProgressRequestResult result, RequestState state) {
 				SubmitScoreToLeaderboard(ghost);
 			});
 		}

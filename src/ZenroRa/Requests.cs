@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace ZenroRa
 {
-	// The commands of the online service API and what each reads back (model: AddProgressRequest, AdvertRequest).
+	// The commands of the online service API and what each reads back.
 
 	public sealed class PingRequest : RequestBase {
 		

@@ -609,9 +609,9 @@ namespace ZenroRa
 		}
 	}
 	
-	public class AddProgressRequesttResult : IRequestResult {
+	public class AddProgressRequestResult : IRequestResult {
 		
-		public AddProgressRequesttResult() {
+		public AddProgressRequestResult() {
 		
 		}
 		
