@@ -23,16 +23,16 @@ public class DallenexOverlayAccountView : BaseDallenexView {
     }
 
     void OnEnable() {
-        logoutButton.inputAction += HandleInputActon;
-        registerButton.inputAction += HandleInputActon;
+        logoutButton.inputAction += HandleInputAction;
+        registerButton.inputAction += HandleInputAction;
     }
 
     void OnDisable() {
-        logoutButton.inputAction -= HandleInputActon;
-        registerButton.inputAction -= HandleInputActon;
+        logoutButton.inputAction -= HandleInputAction;
+        registerButton.inputAction -= HandleInputAction;
     }
 
-    void HandleInputActon(InputElement element, InputElement.InputAction action, IInput input) {
+    void HandleInputAction(InputElement element, InputElement.InputAction action, IInput input) {
         if (action == InputElement.InputAction.UP && element == logoutButton) {
             client.Logout();
             overlay.ShowView<DallenexOverlayWelcomeView>();

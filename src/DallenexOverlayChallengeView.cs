@@ -59,13 +59,13 @@ public class DallenexOverlayChallengeView : BaseDallenexView {
             ChallengeLabel label = obj.GetComponent<ChallengeLabel>();
             label.SetDetails(result.ghosts[i], overlay.extension.GhostReward(result.ghosts[i]));
             yPos -= 0.25f;
-            obj.GetComponentInChildren<InputElement>().inputAction += HandleinputAction;
+            obj.GetComponentInChildren<InputElement>().inputAction += HandleInputAction;
         }
         scrollArea.contentExtents.height = Mathf.Max(scrollArea.boundExtents.height, Mathf.Abs(yPos) + 0.1f);
         scrollArea.contentExtents.y = -scrollArea.contentExtents.height;
     }
 
-    private void HandleinputAction(InputElement element, InputElement.InputAction action, IInput input) {
+    private void HandleInputAction(InputElement element, InputElement.InputAction action, IInput input) {
         if (action != InputElement.InputAction.UP || !input.IsConsideredClick()) {
             return;
         }

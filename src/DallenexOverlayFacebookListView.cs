@@ -77,7 +77,7 @@ public class DallenexOverlayFacebookListView : BaseDallenexView {
         // destroy old items
         foreach(GameObject item in currentList) {
 
-            item.GetComponentInChildren<InputElement>().inputAction -= HandleinputAction;
+            item.GetComponentInChildren<InputElement>().inputAction -= HandleInputAction;
 
             Destroy(item);
         }
@@ -89,7 +89,7 @@ public class DallenexOverlayFacebookListView : BaseDallenexView {
     }
 
     // override to handle input
-    protected virtual void HandleinputAction(InputElement element, InputElement.InputAction action, IInput input) {
+    protected virtual void HandleInputAction(InputElement element, InputElement.InputAction action, IInput input) {
 
     }
 
@@ -115,7 +115,7 @@ public class DallenexOverlayFacebookListView : BaseDallenexView {
 	    tween.delay = currentList.Count * 0.1f;
 	    tween.moveFromRelative(new Vector3(0, -10, 0));
 
-        go.GetComponentInChildren<InputElement>().inputAction += HandleinputAction;
+        go.GetComponentInChildren<InputElement>().inputAction += HandleInputAction;
 
         currentList.Add(go);
 

@@ -77,7 +77,7 @@ public class DallenexOverlayFacebookView : DallenexOverlayFacebookListView {
         loaderText = string.Empty;
     }
     
-    protected override void HandleinputAction (InputElement element, InputElement.InputAction action, IInput input)
+    protected override void HandleInputAction (InputElement element, InputElement.InputAction action, IInput input)
 	{
 		if(action != InputElement.InputAction.OnClicked || !input.IsConsideredClick()) {
 		    return;

@@ -6,10 +6,10 @@ public class DallenexOverlayGameView : BaseDallenexView {
 	public override void Opened() {
         base.Opened();
 		
-		client.HandleRequest<GameRequest, GameRequestResult>(new GameRequest(), HandleGameRequestResponce);
+		client.HandleRequest<GameRequest, GameRequestResult>(new GameRequest(), HandleGameRequestResponse);
 	}
 
-    void HandleGameRequestResponce(GameRequest request, GameRequestResult result, ZenroRa.RequestState state) {
+    void HandleGameRequestResponse(GameRequest request, GameRequestResult result, ZenroRa.RequestState state) {
 
         // ignore request we are not alive
         if(!isAlive) {

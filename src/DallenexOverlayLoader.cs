@@ -4,7 +4,7 @@ public class DallenexOverlayLoader : MonoBehaviour {
     public tk2dTextMesh loadingText;
     public ProgressBar progress;
 
-    void HandleOptionalButtoninputActon(InputElement element, InputElement.InputAction action, IInput input) {
+    void HandleOptionalButtonInputAction(InputElement element, InputElement.InputAction action, IInput input) {
         if (action == InputElement.InputAction.UP) {
         }
     }

@@ -161,9 +161,9 @@ public class DallenexOverlayPvPView : DallenexOverlayFacebookListView
         loaderText = string.Empty;
     }
 
-    protected override void HandleinputAction(InputElement element, InputElement.InputAction action, IInput input)
+    protected override void HandleInputAction(InputElement element, InputElement.InputAction action, IInput input)
     {
-        base.HandleinputAction(element, action, input);
+        base.HandleInputAction(element, action, input);
 
         if (action != InputElement.InputAction.UP)
         {
