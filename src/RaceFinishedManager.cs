@@ -262,7 +262,7 @@ public class RaceFinishedManager : MonoBehaviour {
 				
 				Debug.Log (TrackReferences.trackTypeList[StaticGlobalManager.trackNumber].trackEnum);
 				TrackReferences.TrackEnum trackEnum = TrackReferences.trackTypeList[StaticGlobalManager.trackNumber].trackEnum;
-		   		Top24HourTimesManager.RetreiveTopTimesDataItem(trackEnum, username,
+		   		Top24HourTimesManager.RetrieveTopTimesDataItem(trackEnum, username,
 						trackName, timeTaken, topSpeedString);
 			}	
 			else {

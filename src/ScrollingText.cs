@@ -79,22 +79,22 @@ public class ScrollingText : MonoBehaviour {
 		}
 		else
 		{
-			RetreiveNewJson (TrackSelectWindow.instance.trackNumber);
+			RetrieveNewJson (TrackSelectWindow.instance.trackNumber);
 			StartCoroutine ("StartCountdownForWelcomeText");
 		}
 	}
 
 	[System.Obsolete]
-	private void RetreiveNewJson (int trackInt)
+	private void RetrieveNewJson (int trackInt)
 	{
 		_trackInt = trackInt;
 		TrackReferences.TrackEnum trackEnum = TrackReferences.trackTypeList[trackInt].trackEnum;
-		RetreiveNewJson (trackEnum);
+		RetrieveNewJson (trackEnum);
 	}
 
-	private void RetreiveNewJson (TrackReferences.TrackEnum trackEnum)
+	private void RetrieveNewJson (TrackReferences.TrackEnum trackEnum)
 	{
-		Top24HourTimesManager.RetreiveTopTimesDataItem (trackEnum, DisplayText);
+		Top24HourTimesManager.RetrieveTopTimesDataItem (trackEnum, DisplayText);
 	}
 
 	private void DisplayText (TopTimesDataItem topTimesDataItem) {
@@ -117,7 +117,7 @@ public class ScrollingText : MonoBehaviour {
 		}
 		else
 		{
-			RetreiveNewJson (TrackSelectWindow.instance.trackNumber);
+			RetrieveNewJson (TrackSelectWindow.instance.trackNumber);
 		}
 
 		url = topTimesDataItem.clickUrl;

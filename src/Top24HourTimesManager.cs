@@ -14,7 +14,7 @@ public class Top24HourTimesManager : MonoBehaviour {
 	/// Shared by all calls; set while a request is in flight and cleared in the response callback
 	/// or on a cache hit.
 	/// </summary>
-	static bool retreivingData = false;
+	static bool retrievingData = false;
 	/// <summary>
 	/// Keyed by entry id, which each call matches against the track-and-car key it builds.
 	/// </summary>
@@ -28,11 +28,11 @@ public class Top24HourTimesManager : MonoBehaviour {
 	/// <returns>Dynamically calls the onFoundData method in the first class is was called from after it receives the requested data</returns>
 	/// <param name="trackEnum">Track enum.</param>
 	/// <param name="onFoundData">On found data.</param>
-	public static void RetreiveTopTimesDataItem (TrackReferences.TrackEnum trackEnum, System.Action<TopTimesDataItem> onFoundData)
+	public static void RetrieveTopTimesDataItem (TrackReferences.TrackEnum trackEnum, System.Action<TopTimesDataItem> onFoundData)
 	
 	{		
 		bool submittingTimeToDallenex = false;
-		RetreiveTopTimesDataItem(submittingTimeToDallenex,trackEnum,onFoundData);
+		RetrieveTopTimesDataItem(submittingTimeToDallenex,trackEnum,onFoundData);
 	}
 	
 	/// <summary>
@@ -46,27 +46,27 @@ public class Top24HourTimesManager : MonoBehaviour {
 	/// <param name="track">Player track.</param>
 	/// <param name="time">Player time.</param>
 	/// <param name="topSpeed">Player top speed.</param>
-	public static void RetreiveTopTimesDataItem (TrackReferences.TrackEnum trackEnum, string name,string track,string time,string topSpeed)
+	public static void RetrieveTopTimesDataItem (TrackReferences.TrackEnum trackEnum, string name,string track,string time,string topSpeed)
 	
 	{		
 		bool submittingTimeToDallenex = true;
 		// No callback is passed, so a submission only refreshes the cache, and a later lookup for
 		// the same track and car can then hit it.
-		RetreiveTopTimesDataItem(submittingTimeToDallenex,trackEnum,null,name,track,time,topSpeed);
+		RetrieveTopTimesDataItem(submittingTimeToDallenex,trackEnum,null,name,track,time,topSpeed);
 	}
 	
-	static void RetreiveTopTimesDataItem (bool submittingTime, TrackReferences.TrackEnum trackEnum, System.Action<TopTimesDataItem> onFoundData, string name =null,string track = null,string time = null, string topSpeed = null)
+	static void RetrieveTopTimesDataItem (bool submittingTime, TrackReferences.TrackEnum trackEnum, System.Action<TopTimesDataItem> onFoundData, string name =null,string track = null,string time = null, string topSpeed = null)
 	
 	{	
 		//submitting time and return early if being called already
-		Debug.LogWarning("retreivingData"+retreivingData);
+		Debug.LogWarning("retrievingData"+retrievingData);
 		Debug.LogWarning("trackEnum = "+trackEnum);
 		
 		// Overlapping calls are dropped rather than queued, and their onFoundData is never called.
-		if(retreivingData == true){
+		if(retrievingData == true){
 			return;
 		}
-		retreivingData = true;
+		retrievingData = true;
 		
 		// The car name comes from the player's currently selected car, so cached results are kept
 		// per track and car.
@@ -121,7 +121,7 @@ public class Top24HourTimesManager : MonoBehaviour {
 						dataCache.Set(dataItem.id, new TTLData<TopTimesDataItem>(dataItem, LifespanOfCache));
 						if(dataItem.id == trackKey){	
 							Debug.LogWarning("******** MATCHED dataItem.id = "+dataItem.id);								
-							retreivingData = false;
+							retrievingData = false;
 							if(onFoundData != null){
 								onFoundData(dataItem);
 							}
@@ -132,13 +132,13 @@ public class Top24HourTimesManager : MonoBehaviour {
 				}
 				
 				// Cleared on both success and error, so later calls are not blocked.
-				retreivingData = false;
+				retrievingData = false;
 			});
 			
 		}else{
 			Debug.LogWarning("CACHE - REQUESTING DATA FROM CACHE");
 			// On a cache hit, the callback runs synchronously before this method returns.
-			retreivingData = false;
+			retrievingData = false;
 			if(onFoundData != null){
 				onFoundData(cachedItem.data);
 			}

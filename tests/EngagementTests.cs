@@ -162,7 +162,7 @@ namespace Tests
 			GameSettings.Init();
 			TrackType track = TrackReferences.trackTypeList[0];
 			string key = track.TrackKey() + "-" + StartingCarValues.instance.definitions[0].nameOfCar;
-			Top24HourTimesManager.RetreiveTopTimesDataItem(track.trackEnum, "Racer", key, "41.250", "120.000");
+			Top24HourTimesManager.RetrieveTopTimesDataItem(track.trackEnum, "Racer", key, "41.250", "120.000");
 			RunUntil(() => board.boards.ContainsKey(key));
 			Engine.RunFrames(5);
 
