@@ -24,7 +24,7 @@ public abstract class DallenexExtension : IGhostHandler
 	public virtual void 					AdvertClicked(Advert advert) {}
 	public abstract void 					GhostComplete(Ghost ghost, bool didWin);
 	public abstract string 					GhostReward(Ghost ghost);
-	public abstract string					PvPReward(PvP ghost);
+	public abstract string					PvPReward(PvP pvp);
 	public abstract void 					PlayGhost(Ghost ghost);
 	public abstract void 					PlayPvP(PvP pvp);
 	public abstract void 					PvPComplete(PvP pvp, bool didWin);

@@ -19,12 +19,12 @@ public class GhostHistory
 
     public State GetPlayState(Ghost ghost)
     {
-        string json = PlayerPrefs.GetString("GhostHistory_" + type + "_" + ghost.user.id, string.Empty);
-        if (json == ghost.dateAdded)
+        string playedDateAdded = PlayerPrefs.GetString("GhostHistory_" + type + "_" + ghost.user.id, string.Empty);
+        if (playedDateAdded == ghost.dateAdded)
         {
             return State.HasPlayed;
         }
-        else if (json == string.Empty)
+        else if (playedDateAdded == string.Empty)
         {
             return State.NeverPlayed;
         }

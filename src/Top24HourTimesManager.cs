@@ -111,13 +111,13 @@ public class Top24HourTimesManager : MonoBehaviour {
 				if(obj.error == null){
 					Debug.Log(obj.json);
 					
-					TopTimesData receivedJson = new TopTimesData();
-					receivedJson.PopulateFromJSON(obj.json);
+					TopTimesData topTimesData = new TopTimesData();
+					topTimesData.PopulateFromJSON(obj.json);
 					
 					// Every returned entry is cached, not just the requested one, so later lookups
 					// for other tracks and cars may hit the cache. If no id matches the key, the
 					// callback is not called.
-					receivedJson.topTimesItems.ForEach(delegate(TopTimesDataItem dataItem) {
+					topTimesData.topTimesItems.ForEach(delegate(TopTimesDataItem dataItem) {
 						dataCache.Set(dataItem.id, new TTLData<TopTimesDataItem>(dataItem, LifespanOfCache));
 						if(dataItem.id == trackKey){	
 							Debug.LogWarning("******** MATCHED dataItem.id = "+dataItem.id);								

@@ -298,11 +298,11 @@ namespace ZenroRa
 			
 			if(result.Get("session", ref session)) {
 			
-				string temp = details.sessionKey;
+				string sessionKey = details.sessionKey;
 				
-				session.Get<string>("sessionKey", ref temp);
+				session.Get<string>("sessionKey", ref sessionKey);
 				
-				details.sessionKey = temp;
+				details.sessionKey = sessionKey;
 				
 				JSONWrapper userJSON = new JSONWrapper();
 				

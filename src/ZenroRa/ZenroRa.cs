@@ -456,10 +456,10 @@ namespace ZenroRa
 			}
 		}
 		
-		public void Load(JSONWrapper events) {
+		public void Load(JSONWrapper json) {
 			
-			events.Get<U>("header", ref _header);
-			events.Get<GhostEvent<T>>("events", ref this.events);
+			json.Get<U>("header", ref _header);
+			json.Get<GhostEvent<T>>("events", ref this.events);
 			
 		}
 
