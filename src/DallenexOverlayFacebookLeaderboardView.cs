@@ -127,7 +127,7 @@ public class DallenexOverlayFacebookLeaderboardView : BaseDallenexView {
 
             // set user
             LeaderboardLabel label = go.GetComponent<LeaderboardLabel>();
-            Score score = (Score)result.scores[i];
+            Score score = result.scores[i];
             if(score != null) {
                 label.SetDetails(score);
 

@@ -51,11 +51,9 @@ public class JumpCarExtension : DallenexExtension {
 	
 	public override string GetWelcomeIntroText()
 	{
-		string welcomeIntroText = "Play real people" +
+		return "Play real people" +
 			"\n" + "Earn double Coins" +
 				"\n" + "Earn your game rank";
-		
-		return welcomeIntroText;
 	} 
 	
 	public override Advert GetAdvert()
@@ -74,8 +72,7 @@ public class JumpCarExtension : DallenexExtension {
 	}
 	
 	public int GetCoinGain(ZenroRa.Ghost ghost){
-		int coinGain = 100;
-		return coinGain;
+		return 100;
 	}
 	
 	public int GetExpGain(ZenroRa.Ghost ghost){
@@ -152,7 +149,6 @@ public class JumpCarExtension : DallenexExtension {
 				return;
 			} else {
 				int userToLoad = UnityEngine.Random.Range(0, ghostRequestResult.ghosts.Count);
-				int ii = 0;
 				Debug.Log("userToLoad = " + userToLoad);
 				
 				Ghost chosenGhost = ghostRequestResult.ghosts[userToLoad];

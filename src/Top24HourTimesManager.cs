@@ -70,7 +70,7 @@ public class Top24HourTimesManager : MonoBehaviour {
 		
 		// The car name comes from the player's currently selected car, so cached results are kept
 		// per track and car.
-		string carForAi = (string)StartingCarValues.instance.definitions[StaticCarStats.instance.carSelectedPP()].nameOfCar;
+		string carForAi = StartingCarValues.instance.definitions[StaticCarStats.instance.carSelectedPP()].nameOfCar;
 		
 		TrackType tempTrack = TrackReferences.GetTrack(trackEnum);
 		
