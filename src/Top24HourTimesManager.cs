@@ -72,10 +72,10 @@ public class Top24HourTimesManager : MonoBehaviour {
 		// per track and car.
 		string carForAi = StartingCarValues.instance.definitions[StaticCarStats.instance.carSelectedPP()].nameOfCar;
 		
-		TrackType tempTrack = TrackReferences.GetTrack(trackEnum);
+		TrackType trackType = TrackReferences.GetTrack(trackEnum);
 		
 		// For example, a TrackKey of T3 with a car named Rally gives the key T3-Rally.
-		string trackKey = tempTrack.TrackKey()+"-"+carForAi;
+		string trackKey = trackType.TrackKey()+"-"+carForAi;
 		Debug.Log("******** trackKey = "+trackKey);
 		
 		string listOfTracksWithVersions = StaticGlobalManager.listOfTracksWithVersionNums();	
