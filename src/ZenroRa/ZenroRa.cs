@@ -456,10 +456,10 @@ namespace ZenroRa
 			}
 		}
 		
-		public void Load(JSONWrapper events) {
+		public void Load(JSONWrapper json) {
 			
-			events.Get<U>("header", ref _header);
-			events.Get<GhostEvent<T>>("events", ref this.events);
+			json.Get<U>("header", ref _header);
+			json.Get<GhostEvent<T>>("events", ref this.events);
 			
 		}
 
@@ -609,9 +609,9 @@ namespace ZenroRa
 		}
 	}
 	
-	public class AddProgressRequesttResult : IRequestResult {
+	public class AddProgressRequestResult : IRequestResult {
 		
-		public AddProgressRequesttResult() {
+		public AddProgressRequestResult() {
 		
 		}
 		
