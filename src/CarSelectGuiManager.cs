@@ -323,7 +323,7 @@ public class CarSelectGuiManager : MonoBehaviour
         carInfoText.text = StaticCarStats.instance.carName(carSelectButtonHandler.currentCarSelectedInt);
         carInfoText.Commit();
 
-        purchaseAmountText.text = StringExtensions.ThousandSeperate(carCosts.carCosts[carSelectButtonHandler.currentCarSelectedInt]);
+        purchaseAmountText.text = StringExtensions.ThousandSeparate(carCosts.carCosts[carSelectButtonHandler.currentCarSelectedInt]);
         purchaseAmountText.Commit();
 
         SetAirBrakesAvailabilityText();

@@ -23,7 +23,7 @@ public class ChallengeLabel : MonoBehaviour
 
         rankIcon.SwapSprite(DallenexOverlay.instance.extension.GetSpriteForRank(ghost.user));
 
-        rank.text = DallenexOverlay.instance.extension.GetChallengeLabelPrefix() + ghost.rating.ThousandSeperate();
+        rank.text = DallenexOverlay.instance.extension.GetChallengeLabelPrefix() + ghost.rating.ThousandSeparate();
         rank.Commit();
 
         reward.text = rewardText;

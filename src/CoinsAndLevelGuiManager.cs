@@ -184,7 +184,7 @@ public class CoinsAndLevelGuiManager : MonoBehaviour
 	
 	private void UpdateTotalCoins(int newAmountOfCoins)
     {
-		totalCoinsText.text = StringExtensions.ThousandSeperate(newAmountOfCoins).ToString();
+		totalCoinsText.text = StringExtensions.ThousandSeparate(newAmountOfCoins).ToString();
 		totalCoinsText.Commit();
 	}
     #endregion

@@ -130,13 +130,13 @@ public class DallenexOverlayLeaderboardView : BaseDallenexView {
 		    LeaderboardLabel label = go.GetComponent<LeaderboardLabel>();
 		    label.SetDetails(result.scores[i]);
 
-            label.rankText.text = result.scores[i].rank.ThousandSeperate();
+            label.rankText.text = result.scores[i].rank.ThousandSeparate();
             label.rankText.Commit();
 
 	        label.usernameText.text = result.scores[i].user.GetPresentableName();
 	        label.usernameText.Commit();
 		
-            label.scoreText.text = result.scores[i].score.ThousandSeperate();
+            label.scoreText.text = result.scores[i].score.ThousandSeparate();
             label.scoreText.Commit();
 		
 		    y -= itemSize;

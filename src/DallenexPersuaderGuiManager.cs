@@ -7,6 +7,6 @@ public class DallenexPersuaderGuiManager : MonoBehaviour {
 
 	public void SetCoinsToReward(int coinsToRewardFromSigningUp)
 	{
-		extraCoinsForSigningUp.text = string.Empty + coinsToRewardFromSigningUp.ThousandSeperate();
+		extraCoinsForSigningUp.text = string.Empty + coinsToRewardFromSigningUp.ThousandSeparate();
 	}
 }

@@ -28,7 +28,7 @@ public class DallenexRankDisplay : MonoBehaviour {
 	void Start() {
 		TTLData<DefaultedPlayerPrefInt> cachedData = cache.Get(this.rankType.ToString());
 		if(cachedData != null) {
-			this.textMesh.text = cachedData.data.current.ThousandSeperate();
+			this.textMesh.text = cachedData.data.current.ThousandSeparate();
 			textMesh.Commit();
 		} else {
 			StartCoroutine("UpdateText");
@@ -41,7 +41,7 @@ public class DallenexRankDisplay : MonoBehaviour {
 						}
 						StopCoroutine("UpdateText");
 						if(state.result == RequestState.Result.SUCCESS && result.rank != 0) {
-							textMesh.text = result.rank.ThousandSeperate();
+							textMesh.text = result.rank.ThousandSeparate();
 							DefaultedPlayerPrefInt dppi = new DefaultedPlayerPrefInt("cachedRankData" + this.rankType.ToString(), result.rank);
 							dppi.current = result.rank;
 							cache.Set(this.rankType.ToString(), new TTLData<DefaultedPlayerPrefInt>(dppi, CACHE_TTL));
@@ -64,7 +64,7 @@ public class DallenexRankDisplay : MonoBehaviour {
 						}
 						StopCoroutine("UpdateText");
 						if(state.result == RequestState.Result.SUCCESS && result.rank != 0) {
-							textMesh.text = result.rank.ThousandSeperate();
+							textMesh.text = result.rank.ThousandSeparate();
 							DefaultedPlayerPrefInt dppi = new DefaultedPlayerPrefInt("cachedRankData" + this.rankType.ToString(), result.rank);
 							dppi.current = result.rank;
 							cache.Set(this.rankType.ToString(), new TTLData<DefaultedPlayerPrefInt>(dppi, CACHE_TTL));
@@ -83,7 +83,7 @@ public class DallenexRankDisplay : MonoBehaviour {
 						}
 						StopCoroutine("UpdateText");
 						if(state.result == RequestState.Result.SUCCESS && result.rank != 0) {
-							textMesh.text = result.rank.ThousandSeperate();
+							textMesh.text = result.rank.ThousandSeparate();
 							DefaultedPlayerPrefInt dppi = new DefaultedPlayerPrefInt("cachedRankData" + this.rankType.ToString(), result.rank);
 							dppi.current = result.rank;
 							cache.Set(this.rankType.ToString(), new TTLData<DefaultedPlayerPrefInt>(dppi, CACHE_TTL));
@@ -106,7 +106,7 @@ public class DallenexRankDisplay : MonoBehaviour {
 						}
 						StopCoroutine("UpdateText");
 						if(state.result == RequestState.Result.SUCCESS && result.rank != 0) {
-							textMesh.text = result.rank.ThousandSeperate();
+							textMesh.text = result.rank.ThousandSeparate();
 							DefaultedPlayerPrefInt dppi = new DefaultedPlayerPrefInt("cachedRankData" + this.rankType.ToString(), result.rank);
 							dppi.current = result.rank;
 							cache.Set(this.rankType.ToString(), new TTLData<DefaultedPlayerPrefInt>(dppi, CACHE_TTL));
@@ -140,7 +140,7 @@ public class DallenexRankDisplay : MonoBehaviour {
 		}
 		StopCoroutine("UpdateText");
 		if(state.result == RequestState.Result.SUCCESS && result.rank != 0) {
-			textMesh.text = result.rank.ThousandSeperate();
+			textMesh.text = result.rank.ThousandSeparate();
 			DefaultedPlayerPrefInt dppi = new DefaultedPlayerPrefInt("cachedRankData" + this.rankType.ToString(), result.rank);
 			dppi.current = result.rank;
 			cache.Set(this.rankType.ToString(), new TTLData<DefaultedPlayerPrefInt>(dppi, CACHE_TTL));
@@ -156,7 +156,7 @@ public class DallenexRankDisplay : MonoBehaviour {
 		}
 		StopCoroutine("UpdateText");
 		if(state.result == RequestState.Result.SUCCESS && result.rank != 0) {
-			textMesh.text = result.rank.ThousandSeperate();
+			textMesh.text = result.rank.ThousandSeparate();
 			DefaultedPlayerPrefInt dppi = new DefaultedPlayerPrefInt("cachedRankData" + this.rankType.ToString(), result.rank);
 			dppi.current = result.rank;
 			cache.Set(this.rankType.ToString(), new TTLData<DefaultedPlayerPrefInt>(dppi, CACHE_TTL));
@@ -172,7 +172,7 @@ public class DallenexRankDisplay : MonoBehaviour {
 		}
 		StopCoroutine("UpdateText");
 		if(state.result == RequestState.Result.SUCCESS && result.rank != 0) {
-			textMesh.text = result.rank.ThousandSeperate();
+			textMesh.text = result.rank.ThousandSeparate();
 			DefaultedPlayerPrefInt dppi = new DefaultedPlayerPrefInt("cachedRankData" + this.rankType.ToString(), result.rank);
 			dppi.current = result.rank;
 			cache.Set(this.rankType.ToString(), new TTLData<DefaultedPlayerPrefInt>(dppi, CACHE_TTL));
@@ -188,7 +188,7 @@ public class DallenexRankDisplay : MonoBehaviour {
 		}
 		StopCoroutine("UpdateText");
 		if(state.result == RequestState.Result.SUCCESS && result.rank != 0) {
-			textMesh.text = result.rank.ThousandSeperate();
+			textMesh.text = result.rank.ThousandSeparate();
 			DefaultedPlayerPrefInt dppi = new DefaultedPlayerPrefInt("cachedRankData" + this.rankType.ToString(), result.rank);
 			dppi.current = result.rank;
 			cache.Set(this.rankType.ToString(), new TTLData<DefaultedPlayerPrefInt>(dppi, CACHE_TTL));

@@ -53,10 +53,10 @@ public class IapGuiSetup : MonoBehaviour {
 		Debug.Log(" IapManager.instance.coinsRewardMassive = " + IapManager.instance.coinsRewardMassive);
 		
 		
-		iapDesc1.text = ((float)(int)IapManager.instance.coinsRewardSmall).ThousandSeperate();
-		iapDesc2.text = ((float)(int)IapManager.instance.coinsRewardMedium).ThousandSeperate();
-		iapDesc3.text = ((float)(int)IapManager.instance.coinsRewardBig).ThousandSeperate();
-		iapDesc4.text = ((float)(int)IapManager.instance.coinsRewardMassive).ThousandSeperate();
+		iapDesc1.text = ((float)(int)IapManager.instance.coinsRewardSmall).ThousandSeparate();
+		iapDesc2.text = ((float)(int)IapManager.instance.coinsRewardMedium).ThousandSeparate();
+		iapDesc3.text = ((float)(int)IapManager.instance.coinsRewardBig).ThousandSeparate();
+		iapDesc4.text = ((float)(int)IapManager.instance.coinsRewardMassive).ThousandSeparate();
 		if(!string.IsNullOrEmpty(coinsSmall.formattedPrice))
 		{
 			iapCost1.text = coinsSmall.formattedPrice;

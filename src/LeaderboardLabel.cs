@@ -16,13 +16,13 @@ public class LeaderboardLabel : MonoBehaviour
     {
         rankIcon.SwapSprite(DallenexOverlay.instance.extension.GetSpriteForRank(score.user));
 
-        rankText.text = score.rank.ThousandSeperate();
+        rankText.text = score.rank.ThousandSeparate();
         rankText.Commit();
 
         usernameText.text = score.user.GetPresentableName();
         usernameText.Commit();
 
-        scoreText.text = score.score.ThousandSeperate();
+        scoreText.text = score.score.ThousandSeparate();
         scoreText.Commit();
 
         if (facebookNameText != null)

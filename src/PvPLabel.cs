@@ -29,7 +29,7 @@ public class PvPLabel : MonoBehaviour
         rankIcon.SwapSprite(DallenexOverlay.instance.extension.GetSpriteForRank(them.user));
 
 
-        rank.text = "You: " + you.rating.ThousandSeperate() + " Them: " + them.rating.ThousandSeperate();
+        rank.text = "You: " + you.rating.ThousandSeparate() + " Them: " + them.rating.ThousandSeparate();
         rank.Commit();
 
         reward.text = rewardText;
