@@ -260,7 +260,7 @@ namespace Tests
 			Assert.Equal(token, tokens.tokens[SessionHandler.GetDeviceIdentifier()]);
 		}
 
-		// Faults mended in place.
+		// Rules the alerts, fuel, wallet and shadow setting rest on.
 
 		[Fact]
 		public void AlertsLackingCriteriaOrButtonsAreSkippedAndAPositionedAlertKeepsItsOwnDefinition()
